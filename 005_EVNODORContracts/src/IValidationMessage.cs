@@ -1,0 +1,23 @@
+namespace EVNODOR.Contracts
+{
+    /// <summary>
+    /// Contract für eine Validierungsmeldung
+    /// </summary>
+    public interface IValidationMessage
+    {
+        /// <summary>
+        /// Kennzeichen/Identifizierung der Meldung
+        /// </summary>
+        int ID { get; }
+
+        /// <summary>
+        /// Art/Typ der Meldung
+        /// </summary>
+        EValidationMessageType Type { get; }
+
+        /// <summary>
+        /// Meldung
+        /// </summary>
+        string Message { get; }
+    }
+}
