@@ -13,6 +13,7 @@ namespace EVNODOR.Contracts
         /// </summary>
         DIN_1045_1=1,
         EC_2,
+        KDS14,
     }
     /// <summary>
     /// Enum that specifies the exposure class
@@ -36,7 +37,17 @@ namespace EVNODOR.Contracts
         XD3,
         XS1,
         XS2,
-        XS3
+        XS3,
+        XForCalculation = Userdef,
+        X0_For_Concrete_Structures_Without_Reinforcement = X0,
+        X1_Structure_indoor_with_low_humidity = XC1,
+        XC2_Structure_in_humid_conditions = XC2,
+        XC3_Structure_outdoor_protected_from_rain = XC3,
+        XC4_Structure_outdoor_unprotected_exposure_to_dryingwetting = XC4,
+        XC5_Structurs_exposed_to_industrial_atmosphere,
+        UserDefined = Userdef,
+        X0XC1,
+        XF1,
     }
     /// <summary>
     /// Enum to select formwork accessories [none|plastic nailing plate|Magnetic plate|Metal nailing plate]
@@ -47,6 +58,10 @@ namespace EVNODOR.Contracts
         PlasticNailingPlate,
         MagneticPlate,
         MetalNailingPlate,
+        NoFormworkAccessories = None,
+        ZBBG16,
+        ZBBG20,
+        ZBBG22,
     }
     /// <summary>
     /// Enum to select application type [Corbel|FrameCorner|BeamSupport|SlabSupport|BoltConnect|SteelCorbel|DSTV]
@@ -57,9 +72,30 @@ namespace EVNODOR.Contracts
         FrameCorner,
         BeamSupport,
         SlabSupport,
+        Beam,
+        Slab,
+        HSD,
+        HSF,
+        HSK,
+        HSQ30,
+        EVNODOR,
+        Individuell,
+        Normal,
+        AnchorProvided,
+        MixProvided,
+        Wall,
+        Column,
+        Haunch,
         BoltConnect,
         SteelCorbel,
-        DSTV
+        DSTV,
+        CorbelDIN_EN1992_1_1,
+        CorbelSIA262_SWTK,
+        HSCC,
+        HSCB,
+        EVNODOR_PG,
+        HUC,
+        HSQ,
     }
     /// <summary>
     /// Profile types used when the application type is DSTV.
@@ -73,7 +109,19 @@ namespace EVNODOR.Contracts
         IS1,
         IS2,
         IW,
-        IG
+        IG,
+        IH_3,
+        IH_4,
+        IH_5,
+        IH_6,
+        IS_3,
+        IS_4,
+        IS_5,
+        K1,
+        K2,
+        T1,
+        V1,
+        V2,
     }
     /// <summary>
     /// Enum to select the HSCB type
@@ -99,6 +147,15 @@ namespace EVNODOR.Contracts
         /// never shifts its value.
         /// </summary>
         none=100,
+        Standard,
+        SH,
+        SB,
+        S,
+        SD,
+        HSB,
+        HSQ,
+        HSS,
+        Undefined,
     }
     /// <summary>
     /// Enum to select the EVNODOR anchor type
@@ -184,7 +241,16 @@ namespace EVNODOR.Contracts
         INVALIDL1COL,
         INVALIDPPSize,
         INVALIDACZ0,
-        SUSPRE
+        SUSPRE,
+        VARIANTE,
+        ACD,
+        SRN,
+        SWMAX,
+        TPMIN,
+        HSCBTyp_Wert_Muss_groeßer_sein,
+        HSCBTyp_Unknown_DSTV_connection,
+        KonstrSpezifikationen_Falsche_Anschlussstruktur,
+        _02211_Automatic,
     }
     /// <summary>
     /// Enum that specifies the validation message type [Note|Warning|Error]
@@ -197,7 +263,8 @@ namespace EVNODOR.Contracts
         /// </summary>
         Note=1,
         Warning=16,
-        Error=17
+        Error=17,
+        Hint=Note,
     }
     /// <summary>
     /// Enum to select the diameter
@@ -214,5 +281,12 @@ namespace EVNODOR.Contracts
         D16,
         D20,
         D25
+    }
+    /// <summary>
+    /// Bond condition of the reinforcement; Downward (1) means poor bond
+    /// </summary>
+    public enum EBondCondition
+    {
+        Downward = 1,
     }
 }

@@ -8,7 +8,7 @@ namespace EVNODOR.Contracts
         /// <summary>
         /// Kennzeichen/Identifizierung der Meldung
         /// </summary>
-        int ID { get; }
+        EValidationMessageID ID { get; }
 
         /// <summary>
         /// Art/Typ der Meldung

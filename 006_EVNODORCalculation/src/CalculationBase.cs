@@ -5,6 +5,7 @@ using System.Linq;
 using System.ComponentModel;
 
 using EVNODOR.Contracts;
+using IViewController = EVNODOR.Contracts.IViewController;
 using HDFrame.Common;
 using HDFrame.Services;
 using HDFrame.Measurement;
@@ -269,7 +270,7 @@ namespace EVNODOR.Calculation
             // Non-short-circuit & is used, so all four checks are always evaluated; the required
             // anchorage length is stored even when the check fails.
             hscb.Nachweis = pruefresultat[0] & pruefresultat[1] & pruefresultat[2] & pruefresultat[3];
-            hscb.Type = hscb.Nachweis ? EHSCBType.EVNODOR_H : EHSCBType.None;
+            hscb.Type = hscb.Nachweis ? EHSCBType.SH : EHSCBType.none;
         }
         protected void NachweisSD(ICalculatedParameter VCALPAR, IHSCB_Data hscb, double dTP, IProofOfHSCBValues VProofValues)
         {
@@ -300,7 +301,7 @@ namespace EVNODOR.Calculation
             pruefresultat[3] = VProofValues.ReqColumnBreite / Bcol <= 1;
 
             hscb.Nachweis = pruefresultat[0] & pruefresultat[1] & pruefresultat[2] & pruefresultat[3];
-            hscb.Type = hscb.Nachweis ? EHSCBType.EVNODOR_D : EHSCBType.None;
+            hscb.Type = hscb.Nachweis ? EHSCBType.SD : EHSCBType.none;
         }
         protected void NachweisS(ICalculatedParameter VCALPAR, IHSCB_Data hscb, double dTP, IProofOfHSCBValues VProofValues)
         {
@@ -315,7 +316,7 @@ namespace EVNODOR.Calculation
             pruefresultat[1] = VProofValues.ReqColumnBreite / Bcol <= 1;
 
             hscb.Nachweis = pruefresultat[0] & pruefresultat[1];
-            hscb.Type = hscb.Nachweis ? EHSCBType.EVNODOR_S : EHSCBType.None;
+            hscb.Type = hscb.Nachweis ? EHSCBType.S : EHSCBType.none;
         }
         protected void NachweisSB(ICalculatedParameter VCALPAR, IHSCB_Data hscb, double dTP, IProofOfHSCBValues VProofValues, int dBr = 15)
         {
@@ -370,7 +371,7 @@ namespace EVNODOR.Calculation
             }
 
             hscb.Nachweis = pruefresultat[0] & pruefresultat[1] & pruefresultat[2] & pruefresultat[3] & pruefresultat[4] & pruefresultat[5];
-            hscb.Type = hscb.Nachweis ? EHSCBType.EVNODOR_SB : EHSCBType.None;
+            hscb.Type = hscb.Nachweis ? EHSCBType.SB : EHSCBType.none;
             // The bending roll diameter is stored as a multiple of the bar diameter, for example
             // 15 * 20 = 300 mm.
             VProofValues.Biegrollendurchmesser = dBr * d;

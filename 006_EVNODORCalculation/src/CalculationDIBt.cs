@@ -237,7 +237,7 @@ namespace EVNODOR.Calculation
                 // Every run rebuilds the candidate list from scratch.
                 SuitableResults.Clear();
 
-                if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel)
+                if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel)
                 {
                     // EVNODORProvNum holds a fixed anchor count chosen by the user.
                     int nEVNODOR2Verify = Position.ConstructiveSpec.EVNODORProvNum;
@@ -309,9 +309,9 @@ namespace EVNODOR.Calculation
                         var time = timer.Elapsed.TotalMilliseconds;
                     }
                 }
-                else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.frameCorner)
+                else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.FrameCorner)
                     CalculateFrameCorner(Position.EVNODORAnchor, Position.ConstructiveSpec.EVNODORLayer, Position.ConstructiveSpec.Head, Position.Results);
-                else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.slap)
+                else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Slab)
                     CalculateBeamSlapSupport(Position.EVNODORAnchor, Position.ConstructiveSpec.EVNODORLayer, Position.ConstructiveSpec.Head, Position.Results);
             }
             catch (Exception ex)
@@ -330,7 +330,7 @@ namespace EVNODOR.Calculation
         public bool CanUseHSCBG(IHSCAnchor EVNODORAnchor)
         {
             bool canUseHSCBG = false;
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel && Position.ConstructiveSpec.IsDoubleCorbel == false)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel && Position.ConstructiveSpec.IsDoubleCorbel == false)
             {
                 if ((Position.Geometry.L1col[Linear.mm] >= 0 && Position.Geometry.L1col[Linear.mm] <= 200) ||
                     (Position.Geometry.Hcol[Linear.mm] < EVNODORAnchor.MinHcolDict[Position.ConstructiveSpec.Concrete])) canUseHSCBG = true;
@@ -406,7 +406,7 @@ namespace EVNODOR.Calculation
             double intLsc = Position.Geometry.Lsc[Linear.mm];
             // Beams and slabs have no column, so the corbel width stands in for the column width
             // in the cover rules below.
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.slap)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Slab)
                 intBcol = intBc;
             // 支承板尺寸
             double A_L = Position.Geometry.A_L[Linear.mm];
@@ -421,7 +421,7 @@ namespace EVNODOR.Calculation
             double ab2 = (intBc - B_L) / 2; // 对称布置 = (Bc - B_L) / 2
             // For beams and slabs, ad2 is measured from the support length A, less both bearing
             // plate lengths.
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.slap)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Slab)
                 ad2 = Position.Geometry.A[Linear.mm] - A_L - Position.Geometry.A_L2[Linear.mm];
             // 材料强度
             double nu = 0.85;
@@ -476,12 +476,12 @@ namespace EVNODOR.Calculation
             // The anchor cover is measured to the shaft. Half the head's overhang, (headB −
             // thread)/2, is added so the head itself keeps Cmindur + ΔCdev.
             double CvEVNODOR = Math.Max(C_EVNODOR, Cmindur + deltaCdev + (headB - thread) / 2);
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.frameCorner)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.FrameCorner)
                 CvEVNODOR = (intBcol > intBc + 2 * ColReDs) ? Math.Max(CvEVNODOR, CvBstMax + Dsw) : Math.Max(CvEVNODOR, CvBstMax + Dsw + ColReDs);
             // Mandrel diameter for bending the stirrups: 4·ds below 20 mm and 7·ds from 20 mm up.
             double lSwOfCH = (Dsw < 20) ? (4 * Dsw) : (7 * Dsw);
             // 计算锚筋层的侧面净尺寸
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel)
             {
                 if (CanUseHSCBG(EVNODORAnchor))
                 {
@@ -501,9 +501,9 @@ namespace EVNODOR.Calculation
             // 以名义保护层计算
             double CvBst0 = Position.ConstructiveSpec.Cnom[Linear.mm];
             double CvEVNODOR0 = Math.Max(C_EVNODOR, CvBst0 + (headB - thread) / 2);
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.frameCorner)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.FrameCorner)
                 CvEVNODOR0 = (intBcol > intBc + 2 * ColReDs) ? Math.Max(CvEVNODOR0, CvBst0 + Dsw) : Math.Max(CvEVNODOR0, CvBst0 + Dsw + ColReDs);
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel)
             {
                 if (CanUseHSCBG(EVNODORAnchor))
                 {
@@ -540,7 +540,7 @@ namespace EVNODOR.Calculation
             // Required bond length of the column bars: lb,rqd = ds/4·fyd/fbd. For example, ds 20,
             // fyd 435 and fbd 3.0 give 725 mm.
             results.VCALPAR.lbrqdColL = EVNODORAnchor.DsLcol / 4 * fydValue / fbdValue;
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.frameCorner)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.FrameCorner)
                 results.VCALPAR.IsColumnHeadConnection = results.VCALPAR.lbrqdColL > intL1col - resCvBst && intL1col >= 0;
             else
                 results.VCALPAR.IsColumnHeadConnection = false;
@@ -597,7 +597,7 @@ namespace EVNODOR.Calculation
 
             // The gap E between two anchor layers applies only to corbels other than type M.
             double E_EVNODOR_Value = Position.ConstructiveSpec.CorbelType == "M" ? 0 : E_EVNODOR;
-            if (Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.corbel)
+            if (Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Corbel)
                 E_EVNODOR_Value = 0;
             // d1 is the depth of the layer centroid below the top. For example, with a top head
             // cover of 40, headL 40 and E 20, two layers give 40 + 0.5·(80 + 20) = 90.
@@ -665,7 +665,7 @@ namespace EVNODOR.Calculation
             double FRdLP = Ac0 * fcd * Math.Min(Math.Sqrt(Ac1 / Ac0), 3);
             // Corbels use the vertical load Fed. Beams and slabs use the shear Ved.
             double Fed = Position.DesignLoad.Fed[Pointload.N];
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.slap)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Slab)
                 Fed = Position.DesignLoad.Ved[Pointload.N];
             double Beta = Fed / FRdLP;
 
@@ -1145,10 +1145,10 @@ namespace EVNODOR.Calculation
             double CvHSClSwOfCHHalf = cnom + Dsw + lSwOfCH / 2 - (lSwOfCH / 2 - ColReDs / 2) * Math.Sin(Math.PI / 4) + ColReDs / 2;
             if (CvHSClSwOfCHHalf > (intBcol - intBc) / 2 + CvEVNODOR
                 && !results.VCALPAR.IsColumnHeadConnection
-                && (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.frameCorner))
+                && (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.FrameCorner))
                 CvEVNODORKopf = CvHSClSwOfCHHalf - (intBcol - intBc) / 2;
             double zbEVNODOR = Math.Max(20 - (headB - thread), thread - (headB - thread)); // 锚头净间距限值
-            if (Position.ConstructiveSpec.CorbelType == "M" || Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.corbel) zbEVNODOR = Math.Max(zbEVNODOR, 0);
+            if (Position.ConstructiveSpec.CorbelType == "M" || Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Corbel) zbEVNODOR = Math.Max(zbEVNODOR, 0);
             else zbEVNODOR = Math.Max(zbEVNODOR, E_EVNODOR);
             // For example, head cover 40, 4 heads 40 wide and gaps of 20 give 80 + 160 + 60 = 300
             // mm.
@@ -1270,7 +1270,7 @@ namespace EVNODOR.Calculation
             int nHSCvorh = results.VHSCCS.nHSCvorh;
             double Zed = results.VHSCCS.Zed;
             double E_EVNODOR_Value = Position.ConstructiveSpec.CorbelType == "M" ? 0 : E_EVNODOR;
-            if (Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.corbel)
+            if (Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Corbel)
                 E_EVNODOR_Value = 0;
             // 计算值
             double zbEVNODOR = (Bc - 2 * CvEVNODORKopf - nEVNODOR1 * headB) / (nEVNODOR1 - 1);
@@ -1303,7 +1303,7 @@ namespace EVNODOR.Calculation
             double _AL = ALc;
 
             // 梁/板支座
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.slap)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Beam || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Slab)
             {
                 double A = Position.Geometry.A[Linear.mm];
                 double A_L2 = Position.Geometry.A_L2[Linear.mm];
@@ -1579,8 +1579,8 @@ namespace EVNODOR.Calculation
             double CvEVNODORKopf = results.VCALPAR.CvEVNODORKopf;
             double CvEVNODORKopf_o = results.VCALPAR.CvEVNODORKopf_o;
             double headL = results.VCALPAR.headL;
-            if ((Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel && Position.ConstructiveSpec.CorbelType == "M")
-                || Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.corbel)
+            if ((Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel && Position.ConstructiveSpec.CorbelType == "M")
+                || Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Corbel)
                 E_EVNODOR = 0;
             double AsHSCerf = results.VHSCCS.AsHSCerf;
             double Beta1 = results.VSRC.Beta;
@@ -1827,7 +1827,7 @@ namespace EVNODOR.Calculation
             int nEVNODOR = results.VHSCCS.nHSCvorh;
             double AsEVNODOR = nEVNODOR * Math.PI * EVNODORAnchor.Thread * EVNODORAnchor.Thread / 4;
             double Zjh = AsEVNODOR * fyd - Ved;
-            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.corbel)
+            if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Corbel)
                 Zjh = results.VHSCCS.Zed;
 
             // 柱纵筋配筋率
@@ -2061,7 +2061,7 @@ namespace EVNODOR.Calculation
             CalculateModelParameter(EVNODORAnchor, nLayer, EVNODORHead, results);
 
             // 计算参数标记
-            results.VCALPAR.ApplicationTyp = EApplicationTyp.corbel;
+            results.VCALPAR.ApplicationTyp = EApplicationTyp.Corbel;
 
             // 混凝土抗压承载力
             ConcreteCcompressionFailure(EVNODORAnchor, results);
@@ -2132,7 +2132,7 @@ namespace EVNODOR.Calculation
             CalculateModelParameter(EVNODORAnchor, nLayer, EVNODORHead, results);
 
             // 计算参数标记
-            results.VCALPAR.ApplicationTyp = EApplicationTyp.frameCorner;
+            results.VCALPAR.ApplicationTyp = EApplicationTyp.FrameCorner;
 
             results.VHSCCS.nLayer = nLayer;
             results.VHSCCS.DA = Position.ConstructiveSpec.DAnker[Linear.mm];
@@ -2198,7 +2198,7 @@ namespace EVNODOR.Calculation
             CalculateModelParameter(EVNODORAnchor, nLayer, EVNODORHead, results);
 
             // 计算参数标记
-            results.VCALPAR.ApplicationTyp = EApplicationTyp.beam;
+            results.VCALPAR.ApplicationTyp = EApplicationTyp.Beam;
 
             double CvBst = Position.Results.VCALPAR.CvBst;
 

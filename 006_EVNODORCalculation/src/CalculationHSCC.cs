@@ -223,9 +223,9 @@ namespace EVNODOR.Calculation
             double la = Position.Geometry.L1col[Linear.mm];
             double cnom = Position.ConstructiveSpec.Cnom[Linear.mm];
 
-            // The edge bar diameter DslEdge is used only for type H with a 20 mm bar; every other
+            // The edge bar diameter DslEdge is used only for type SH with a 20 mm bar; every other
             // case uses Laengsbewehrung.
-            results.VCALPAR.minDsLCol = results.HSCB.Durchmesser != 20 || results.HSCB.Type != EHSCBType.H ?
+            results.VCALPAR.minDsLCol = results.HSCB.Durchmesser != 20 || results.HSCB.Type != EHSCBType.SH ?
                 results.HSCB.Laengsbewehrung : results.HSCB.DslEdge;
 
             var dsLt = results.VCALPAR.minDsLCol;
@@ -320,7 +320,7 @@ namespace EVNODOR.Calculation
             else
             {
                 NachweisSH(results.VCALPAR, results.HSCB, results.HSCC.PPlateThickness, results.VHSCBPFVAL);
-                results.HSCC.BarSH = results.HSCB.Nachweis && results.HSCB.Type == EHSCBType.H;
+                results.HSCC.BarSH = results.HSCB.Nachweis && results.HSCB.Type == EHSCBType.SH;
             }
 
             // Column-head connections without a double corbel are checked again as type SB with

@@ -251,7 +251,7 @@ namespace EVNODOR.Project
             EVNODORType = "";
             EVNODORType2 = "";
             Hzub = 0;
-            FormworkAccessories = EFormworkAccessories.NONE;
+            FormworkAccessories = EFormworkAccessories.None;
             Beta = 0;
             // Ac_z0 resets to 1, not 0. This likely keeps a later ratio from dividing by zero.
             Ac_z0 = 1d;

@@ -335,7 +335,7 @@ namespace EVNODOR.Project
                     // other implementation.
                     var msg = (ValidationMessage)message;
                     // Errors with the VARIANTE id do not make the input invalid.
-                    if (msg.Type == EValidationMessageType.ERROR && msg.ID != EValidationMessageID.VARIANTE)
+                    if (msg.Type == EValidationMessageType.Error && msg.ID != EValidationMessageID.VARIANTE)
                         return false;
                 }
                 return true;

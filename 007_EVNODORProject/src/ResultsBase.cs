@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EVNODOR.Contracts;
+using HDFrame;
 
 namespace EVNODOR.Project
 {

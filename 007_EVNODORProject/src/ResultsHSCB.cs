@@ -85,7 +85,7 @@ namespace EVNODOR.Project
             // one exception and does not invalidate input.
             get { return MessageList.All(message =>
             {
-                return message.Type != EValidationMessageType.Error || message.ID == 1;
+                return message.Type != EValidationMessageType.Error || message.ID == EValidationMessageID.VARIANTE;
             }); }
         }
 

@@ -90,7 +90,7 @@ namespace EVNODOR.Project
 
         public override bool IsInputValid
         {
-            get { return MessageList.All(message => message.Type != EValidationMessageType.ERROR || message.ID == EValidationMessageID.VARIANTE); }
+            get { return MessageList.All(message => message.Type != EValidationMessageType.Error || message.ID == EValidationMessageID.VARIANTE); }
         }
 
         public IHSCC_Data HSCC

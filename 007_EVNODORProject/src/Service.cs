@@ -2,6 +2,7 @@ using HDFrame;
 using HDFrame.Common;
 using HDFrame.Measurement;
 using EVNODOR.Contracts;
+using IViewController = EVNODOR.Contracts.IViewController;
 using System;
 
 #pragma warning disable 1591
@@ -32,6 +33,20 @@ namespace EVNODOR.Project
         /// Create service instance
         /// </summary>
         public HDFrame.Common.IService CreateService() { return new ViewController(); }
+    }
+    /// <summary>
+    /// Data element service: the positions of the project
+    /// </summary>
+    public class DataElementServiceFactory : HDFrame.Common.IServiceFactory
+    {
+        public HDFrame.Common.IService CreateService() { return new DataElementService(); }
+    }
+    /// <summary>
+    /// Premium functions (locked)
+    /// </summary>
+    public class PlusServiceFactory : HDFrame.Common.IServiceFactory
+    {
+        public HDFrame.Common.IService CreateService() { return new PlusService(); }
     }
 
     /// <summary>

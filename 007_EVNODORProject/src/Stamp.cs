@@ -1,5 +1,6 @@
 using HDFrame.Data;
 using EVNODOR.Contracts;
+using HDFrame;
 using System;
 using System.Linq;
 using System.Text;

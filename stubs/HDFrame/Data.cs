@@ -1,0 +1,193 @@
+// Stand-in for the vendor's HDFrame framework (project data tree and its XML file), written from its callers.
+// The file holds the project and one element per position with the position's own GetXMLValues.
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.IO;
+using System.Reflection;
+using System.Security;
+using System.Text;
+using System.Xml;
+
+namespace HDFrame
+{
+    /// <summary>The project's header data: project number, builder lines and address lines.</summary>
+    public interface IStructureProject
+    {
+        string PrNr { get; }
+        string get_BP(byte index);
+        string get_Adr(byte index);
+    }
+}
+
+namespace HDFrame.Data
+{
+    public interface IDataXMLValues
+    {
+        string GetXMLValues();
+        void SetXMLValues(XmlNode xmlNode);
+    }
+
+    /// <summary>Something that knows the selected element of a data tree.</summary>
+    public interface IDataSelectedElementHandling
+    {
+        DataElement SelectedElement { get; set; }
+    }
+
+    public interface INotifyCollectionChangedPropertyChanged : System.Collections.Specialized.INotifyCollectionChanged, INotifyPropertyChanged
+    {
+    }
+
+    [Serializable]
+    public abstract class DataElement
+    {
+    }
+
+    [Serializable]
+    public class StructureElement : DataElement
+    {
+        public string Text { get; set; } = string.Empty;
+    }
+
+    /// <summary>A position of the data tree; its data is written and read through its own XML values.</summary>
+    [Serializable]
+    public abstract class StructurePosition : StructureElement, ICloneable, IDataXMLValues
+    {
+        public abstract string GetXMLValues();
+        public abstract void SetXMLValues(XmlNode xmlNode);
+
+        /// <summary>A new position of the same type with the same text and XML values.</summary>
+        public object Clone()
+        {
+            var clone = (StructurePosition)Activator.CreateInstance(GetType(), true);
+            clone.Text = Text;
+            clone.SetXMLValues(StructureData.ToNode(this));
+            return clone;
+        }
+    }
+
+    public class StructureCollection : ObservableCollection<StructureElement>
+    {
+    }
+
+    public class StructureComponent
+    {
+        public StructureCollection List { get; } = new StructureCollection();
+    }
+
+    [Serializable]
+    public class StructureProject : IStructureProject
+    {
+        public string PrNr { get; set; } = string.Empty;
+        public string[] BP { get; } = new string[5];
+        public string[] Adr { get; } = new string[5];
+        public string get_BP(byte index) => index < BP.Length ? BP[index] ?? string.Empty : string.Empty;
+        public string get_Adr(byte index) => index < Adr.Length ? Adr[index] ?? string.Empty : string.Empty;
+    }
+
+    /// <summary>The data tree of a project file: its positions, the selected one, and whether it changed since the last save or load.</summary>
+    public class StructureData : INotifyPropertyChanged
+    {
+        private const string PositionTag = "Position";
+        private readonly Assembly assembly;
+        private DataElement selectedElement;
+        private bool changed;
+
+        public StructureData(Assembly assembly, string name)
+        {
+            this.assembly = assembly;
+            Name = name;
+            RootComponent.List.CollectionChanged += (s, e) => Changed = true;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public string Name { get; }
+        public string DefaultFileExtension { get; set; }
+        public StructureComponent RootComponent { get; } = new StructureComponent();
+        public StructureProject Project { get; private set; } = new StructureProject();
+
+        public bool Changed
+        {
+            get { return changed; }
+            set { if (changed != value) { changed = value; OnPropertyChanged(nameof(Changed)); } }
+        }
+
+        public DataElement SelectedElement
+        {
+            get { return selectedElement; }
+            set { if (selectedElement != value) { selectedElement = value; OnPropertyChanged(nameof(SelectedElement)); } }
+        }
+
+        public void Clear()
+        {
+            SelectedElement = null;
+            RootComponent.List.Clear();
+            Project = new StructureProject();
+            Changed = false;
+        }
+
+        public void Save(string fileName)
+        {
+            var sb = new StringBuilder();
+            sb.Append("<" + RootName + " PrNr=\"" + SecurityElement.Escape(Project.PrNr) + "\">");
+            for (int i = 0; i < Project.BP.Length; i++) sb.Append(XML.ValueString("BP" + i, Project.get_BP((byte)i)));
+            for (int i = 0; i < Project.Adr.Length; i++) sb.Append(XML.ValueString("Adr" + i, Project.get_Adr((byte)i)));
+            foreach (var element in RootComponent.List)
+                if (element is StructurePosition position) sb.Append(GetDataXML(position));
+            sb.Append("</" + RootName + ">");
+            var doc = new XmlDocument();
+            doc.LoadXml(sb.ToString());
+            doc.Save(fileName);
+            Changed = false;
+        }
+
+        public void Load(string fileName)
+        {
+            var doc = new XmlDocument();
+            doc.Load(fileName);
+            Clear();
+            var root = doc.DocumentElement;
+            Project.PrNr = root.GetAttribute("PrNr");
+            for (int i = 0; i < Project.BP.Length; i++) Project.BP[i] = XML.GetAttributes(root.SelectSingleNode("BP" + i), "value", string.Empty);
+            for (int i = 0; i < Project.Adr.Length; i++) Project.Adr[i] = XML.GetAttributes(root.SelectSingleNode("Adr" + i), "value", string.Empty);
+            foreach (XmlElement node in root.SelectNodes(PositionTag))
+            {
+                var type = assembly.GetType(node.GetAttribute("type"), true);
+                var position = (StructurePosition)Activator.CreateInstance(type, true);
+                position.SetXMLValues(node);
+                position.Text = node.GetAttribute("Text");
+                RootComponent.List.Add(position);
+            }
+            if (RootComponent.List.Count > 0) SelectedElement = RootComponent.List[0];
+            Changed = false;
+        }
+
+        /// <summary>Loads a restoration copy: the data is not saved to any file yet, so it counts as changed.</summary>
+        public void LoadRestoration(string fileName)
+        {
+            Load(fileName);
+            Changed = true;
+        }
+
+        /// <summary>The XML of one position as it stands in the file.</summary>
+        public string GetDataXML(object model)
+        {
+            var values = model as IDataXMLValues;
+            if (values == null) return string.Empty;
+            var text = (model as StructureElement)?.Text ?? string.Empty;
+            return "<" + PositionTag + " type=\"" + model.GetType().FullName + "\" Text=\"" + SecurityElement.Escape(text) + "\">" + values.GetXMLValues() + "</" + PositionTag + ">";
+        }
+
+        internal static XmlNode ToNode(IDataXMLValues values)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<" + PositionTag + ">" + values.GetXMLValues() + "</" + PositionTag + ">");
+            return doc.DocumentElement;
+        }
+
+        private string RootName => string.IsNullOrEmpty(DefaultFileExtension) ? "Project" : DefaultFileExtension;
+
+        private void OnPropertyChanged(string name) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+    }
+}

@@ -1,0 +1,99 @@
+using System.IO;
+using System.Linq;
+using EVNODOR.Contracts;
+using EVNODOR.Services;
+using HDFrame.Data;
+using HDFrame.Measurement;
+using Xunit;
+
+namespace EVNODOR.Tests
+{
+    public class ProjectDataTests
+    {
+        [Fact]
+        public void PositionAppliedSavedAndLoadedKeepsItsInputs()
+        {
+            Runtime.Load();
+            var viewController = ApplicationServices.getService<IViewController>();
+            var position = (IPosition)viewController.Model;
+            position.Name = "Pos 1";
+            position.Geometry.Bc[Linear.mm] = 350;
+            position.Geometry.Hcol[Linear.mm] = 450;
+            position.DesignLoad.Fed[Pointload.kN] = 250;
+            position.DesignLoad.Hed[Pointload.kN] = 40;
+            position.ConstructiveSpec.Concrete = "C35/45";
+            position.ConstructiveSpec.DAnker[Linear.mm] = 16;
+
+            var data = ApplicationServices.getService<IDataElementService>();
+            data.Add((StructureElement)position);
+            Assert.True(data.Root.Changed);
+            var file = Path.GetTempFileName();
+            data.Root.Save(file);
+            Assert.False(data.Root.Changed);
+            data.Root.Clear();
+            Assert.Empty(data.Root.RootComponent.List);
+
+            data.Root.Load(file);
+            File.Delete(file);
+            var loaded = (IPosition)data.Root.RootComponent.List.Single();
+            Assert.Equal("Pos 1", loaded.Name);
+            Assert.Equal(350, loaded.Geometry.Bc[Linear.mm]);
+            Assert.Equal(450, loaded.Geometry.Hcol[Linear.mm]);
+            Assert.Equal(250, loaded.DesignLoad.Fed[Pointload.kN], 6);
+            Assert.Equal(40, loaded.DesignLoad.Hed[Pointload.kN], 6);
+            Assert.Equal("C35/45", loaded.ConstructiveSpec.Concrete);
+            Assert.Equal(16, loaded.ConstructiveSpec.DAnker[Linear.mm]);
+            Assert.False(data.Root.Changed);
+            // The loaded selection becomes the model being edited, as a copy of the stored one.
+            var model = (IPosition)viewController.Model;
+            Assert.NotSame(loaded, model);
+            Assert.Equal(350, model.Geometry.Bc[Linear.mm]);
+        }
+
+        [Fact]
+        public void ApplyingAPositionOfTheSameNameReplacesIt()
+        {
+            Runtime.Load();
+            var data = ApplicationServices.getService<IDataElementService>();
+            var position = (IPosition)ApplicationServices.getService<IViewController>().Model;
+            position.Name = "A";
+            data.Add((StructureElement)position);
+            position.Geometry.Bc[Linear.mm] = 500;
+
+            Assert.True(data.Constains((StructureElement)position));
+            data.ReplaceDataElement(data.GetCurrentComponentElement((StructureElement)position), (StructureElement)position);
+
+            var stored = (IPosition)data.Root.RootComponent.List.Single();
+            Assert.Equal(500, stored.Geometry.Bc[Linear.mm]);
+        }
+
+        [Fact]
+        public void BondStrengthFollowsTheConcreteClass()
+        {
+            Runtime.Load();
+            var position = (IPosition)ApplicationServices.getService<IViewController>().Model;
+            position.ConstructiveSpec.Concrete = "C30/37";
+            Assert.Equal(3.041, position.Fbd, 3);
+            // Above C50/60 the tensile strength follows the logarithmic rule.
+            position.ConstructiveSpec.Concrete = "C60/75";
+            Assert.Equal(System.Math.Round(2.25 * 0.7 * 2.12 * System.Math.Log(1 + 6.8) / 1.5, 3), position.Fbd, 3);
+            // Poor bond conditions take 70 %.
+            position.ConstructiveSpec.BondCondition = 1;
+            position.ConstructiveSpec.Concrete = "C30/37";
+            Assert.Equal(System.Math.Round(2.25 * 0.7 * 0.7 * 0.3 * System.Math.Pow(30, 2.0 / 3) / 1.5, 3), position.Fbd, 3);
+        }
+
+        [Fact]
+        public void LoadsAndLengthsConvertBetweenTheirUnits()
+        {
+            Runtime.Load();
+            var position = (IPosition)ApplicationServices.getService<IViewController>().Model;
+            position.DesignLoad.Ved[Pointload.kN] = 12.5;
+            Assert.Equal(12500, position.DesignLoad.Ved[Pointload.N], 6);
+            position.Geometry.Hc[Linear.cm] = 45;
+            Assert.Equal(450, position.Geometry.Hc[Linear.mm], 6);
+            position.DesignLoad.Med[PointMoment.kNm] = 2;
+            Assert.Equal(2000, position.DesignLoad.Med[PointMoment.kNmm], 6);
+        }
+    }
+}
