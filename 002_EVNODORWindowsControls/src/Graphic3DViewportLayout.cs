@@ -16,9 +16,7 @@ using devDept.Graphics;
 using EVNODOR.Contracts;
 using EVNODOR.Windows.Commands;
 using HDFrame.Measurement;
-using EVNODOR.ViewModel.Properties;
 using EVNODOR.ViewModel.Resources;
-using EVNODOR.Windows.Helpers;
 using HDFrame.WPF.Controlls;
 
 namespace EVNODOR.Windows.Controls

@@ -263,7 +263,7 @@ namespace EVNODOR.Windows.Controls
 
                 // The moment is only drawn for DSTV types up to F2 in the enum order.
                 if (loadName == "Med" &&
-                    Pos2Draw.HUC.DstvTyp <= HDFrame.BuildingStatics.SteelWood.DSTV.DstvTypCode.F2)
+                    Pos2Draw.HUC.DstvTyp <= EDSTVTyp.IH4)
                     createArrowMx(
                         R1x + bc / 2,
                         -moveup,

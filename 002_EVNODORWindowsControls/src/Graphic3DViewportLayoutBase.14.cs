@@ -1,20 +1,13 @@
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using HDFrame.Measurement;
-using EVNODOR.Controls;
-using EVNODOR.Data;
-using EVNODOR.Utils;
 using EVNODOR.ViewModel;
-using EVNODOR.ViewModel.ViewModel.DataSourceViewModel;
 using System;
 using System.Windows.Media;
 using Telerik.Windows.Controls.RibbonView;
 using devDept.Eyeshot;
 using EVNODOR.Contracts;
 using System.Linq;
-using EVNODOR.ViewModel.ViewModel.CommandBase;
-using HDFrame.WPF.Controlls.Dialog;
-using EVNODOR.ViewModel.ViewModel.FormViewModel;
 using System.Windows.Forms;
 using System.Windows;
 

@@ -12,16 +12,11 @@ using System.Resources;
 using HDFrame.Measurement;
 using devDept.Eyeshot.Translators;
 using System.Drawing.Imaging;
-using EVNODOR.Windows.Properties;
 using devDept.Eyeshot.Rendering;
-using HDFrame.Schraube3D;
 using System.Data;
-using HDFrame.FormelSammlung;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
 using devDept.Serialization;
-using HDFrame.MBaseMenu;
-using HDFrame.Bewehrungsgalgen;
 
 
 namespace EVNODOR.Windows.Controls

@@ -5,8 +5,6 @@ using devDept.Eyeshot;
 using wpf20 = devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using EVNODOR.Contracts.Enums;
-using EVNODOR.Contracts.DryDetect;
 using EVNODOR.Contracts;
 using Color = System.Drawing.Color;
 

@@ -7,8 +7,6 @@ using devDept.Geometry;
 
 using devDept.Eyeshot.Labels;
 using System.Drawing;
-using EVNODOR.Utility;
-using EVNODOR.Parts;
 using Label = devDept.Eyeshot.Labels.Label;
 using Region = devDept.Eyeshot.Entities.Region;
 using devDept.Graphics;

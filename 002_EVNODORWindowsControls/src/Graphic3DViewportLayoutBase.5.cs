@@ -12,12 +12,6 @@ namespace EVNODOR.Windows.Controls
 {
     public partial class Graphic3DViewportLayoutBase : Model
     {
-        public const string metalMatName = "Metall";
-        public const string metalMatName2 = "Metal2";
-
-        protected IHSCB_Data hscb;
-
-        public IPosition Pos2Draw { get; set; }
         public void CreateHUCPositionPlate()
     {
         double B_col = this.Pos2Draw.Geometry.Bcol[Linear.mm];

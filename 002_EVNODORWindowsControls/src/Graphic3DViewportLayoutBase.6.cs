@@ -1,7 +1,7 @@
 namespace EVNODOR.Windows.Controls
 {
 	using System;
-	using SellaVia.Measurement;
+	using HDFrame.Measurement;
 	using devDept.Eyeshot;
 	using devDept.Eyeshot.Entities;
 	using devDept.Geometry;
@@ -23,11 +23,11 @@ namespace EVNODOR.Windows.Controls
                 Invalidate();
                 return;
             }
-            double B = Pos2Draw.Geometry.Bcol[SellaVia.Measurement.Linear.mm];
-            double H = Pos2Draw.Geometry.Hcol[SellaVia.Measurement.Linear.mm];
-            double L1 = Pos2Draw.Geometry.L1col[SellaVia.Measurement.Linear.mm];
-            double L2 = Pos2Draw.Geometry.L2col[SellaVia.Measurement.Linear.mm];
-            double Hc = Pos2Draw.Geometry.Hc[SellaVia.Measurement.Linear.mm];
+            double B = Pos2Draw.Geometry.Bcol[HDFrame.Measurement.Linear.mm];
+            double H = Pos2Draw.Geometry.Hcol[HDFrame.Measurement.Linear.mm];
+            double L1 = Pos2Draw.Geometry.L1col[HDFrame.Measurement.Linear.mm];
+            double L2 = Pos2Draw.Geometry.L2col[HDFrame.Measurement.Linear.mm];
+            double Hc = Pos2Draw.Geometry.Hc[HDFrame.Measurement.Linear.mm];
             double minDistH = 250;
             double dist4DrawingLeftSide = L1;
             // The drawn length on either side of Hc is capped at minDistH (250 mm), and a negative
@@ -35,22 +35,22 @@ namespace EVNODOR.Windows.Controls
             if (L1 < 0 || L1 > minDistH)
                 dist4DrawingLeftSide = minDistH;
             double dist4DrawingRightSide = (L2 < 0 || L2 > minDistH) ? minDistH : L2;
-            double TC = Pos2Draw.Geometry.TC[SellaVia.Measurement.Linear.mm];
-            double Deltat = Pos2Draw.Geometry.DeltaT[SellaVia.Measurement.Linear.mm];
-            double Y0 = Pos2Draw.HUC.Y0[SellaVia.Measurement.Linear.mm];
-            double U0 = Pos2Draw.HUC.U0[SellaVia.Measurement.Linear.mm];
+            double TC = Pos2Draw.Geometry.TC[HDFrame.Measurement.Linear.mm];
+            double Deltat = Pos2Draw.Geometry.DeltaT[HDFrame.Measurement.Linear.mm];
+            double Y0 = Pos2Draw.HUC.Y0[HDFrame.Measurement.Linear.mm];
+            double U0 = Pos2Draw.HUC.U0[HDFrame.Measurement.Linear.mm];
             double dia = hscb.Durchmesser;
             double dsw0 = Pos2Draw.ResultsHSCB.VCALPAR.CvBst;
-			double dsw = Pos2Draw.ConstructiveSpec.Dsw[SellaVia.Measurement.Linear.mm];
+			double dsw = Pos2Draw.ConstructiveSpec.Dsw[HDFrame.Measurement.Linear.mm];
 
-            double hShearConnector = Pos2Draw.Geometry.DeltaT[SellaVia.Measurement.Linear.mm] + Pos2Draw.Geometry.TP[SellaVia.Measurement.Linear.mm];
+            double hShearConnector = Pos2Draw.Geometry.DeltaT[HDFrame.Measurement.Linear.mm] + Pos2Draw.Geometry.TP[HDFrame.Measurement.Linear.mm];
             double Fussbreite = Pos2Draw.ResultsHSCB.HSCB.Fussbreite;
             double Fusshoehe = Pos2Draw.ResultsHSCB.HSCB.Fusshoehe;
             // The second-row spacing is at least 2.2 hole diameters and never less than the foot
             // height, e.g. hole 20 and foot 40 give max(44, 40) = 44.
             double LochDurchm = Math.Max(2.2 * Pos2Draw.ResultsHSCB.HSCB.Lochdurchmesser, Fusshoehe);
             double offset = (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.ColumnConnection) ?
-                Pos2Draw.HUC.Y1[SellaVia.Measurement.Linear.mm] : LochDurchm;
+                Pos2Draw.HUC.Y1[HDFrame.Measurement.Linear.mm] : LochDurchm;
             // Default bar length is the section height less the cover value dsw0 and the connector
             // height at the top.
             double TatStabla = H - dsw0 - hShearConnector;
@@ -74,7 +74,7 @@ namespace EVNODOR.Windows.Controls
                     double SbLaengeY = Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeSBY
                         - SBDorn / 2 - dia;
                     EVNODOR_B_ConnectorName = HSCB_SB(dia, SBDorn, SbLaengeX, SbLaengeY, Fussbreite, Fusshoehe,
-                        yAnchor, Pos2Draw.Geometry.TP[SellaVia.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[SellaVia.Measurement.Linear.mm], true);
+                        yAnchor, Pos2Draw.Geometry.TP[HDFrame.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[HDFrame.Measurement.Linear.mm], true);
                     // A second bent bar is built for the compression row only when its designation
                     // names the SB variant; it is made one bar diameter shorter in X.
                     if (Pos2Draw.ResultsHSCB.Druckgurtbezeichnung.Contains("EVNODOR-B SB"))
@@ -82,23 +82,23 @@ namespace EVNODOR.Windows.Controls
                         SbLaengeX -= dia;
                         yAnchor = (dist4DrawingRightSide + U0 - dia / 2 - SBDorn / 2);
                         EVNODOR_B_SB_ConnectorName = HSCB_SB(dia, SBDorn, SbLaengeX, SbLaengeY, Fussbreite, Fusshoehe,
-                        yAnchor, Pos2Draw.Geometry.TP[SellaVia.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[SellaVia.Measurement.Linear.mm], true);
+                        yAnchor, Pos2Draw.Geometry.TP[HDFrame.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[HDFrame.Measurement.Linear.mm], true);
                     }
                 }
                 // This straight default is always built first; the two branches below replace it
                 // for their own types. For ShearCorbel it is still used wherever no bent-bar block
                 // name is set.
-                connName = HSCBConnector(dia, TatStabla, Fussbreite, Fusshoehe, Pos2Draw.Geometry.TP[SellaVia.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[SellaVia.Measurement.Linear.mm], "EVNODOR-B-SH", true);
+                connName = HSCBConnector(dia, TatStabla, Fussbreite, Fusshoehe, Pos2Draw.Geometry.TP[HDFrame.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[HDFrame.Measurement.Linear.mm], "EVNODOR-B-SH", true);
 
                 if (HSCBType == EHSCBType.ShearConnector)
                 {
                     TatStabla = Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeS;
-                    connName = HSCBConnector(dia, TatStabla, Fussbreite, Fusshoehe, Pos2Draw.Geometry.TP[SellaVia.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[SellaVia.Measurement.Linear.mm], "EVNODOR-B-S", true);
+                    connName = HSCBConnector(dia, TatStabla, Fussbreite, Fusshoehe, Pos2Draw.Geometry.TP[HDFrame.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[HDFrame.Measurement.Linear.mm], "EVNODOR-B-S", true);
                 }
                 else if (HSCBType == EHSCBType.ShearDoubleCorbel)
                 {
                     TatStabla = H - 2 * hShearConnector;
-                    connName = HSCBConnector(dia, TatStabla, Fussbreite, Fusshoehe, Pos2Draw.Geometry.TP[SellaVia.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[SellaVia.Measurement.Linear.mm], "EVNODOR-B-SD", true);
+                    connName = HSCBConnector(dia, TatStabla, Fussbreite, Fusshoehe, Pos2Draw.Geometry.TP[HDFrame.Measurement.Linear.mm] + Pos2Draw.Geometry.TC[HDFrame.Measurement.Linear.mm], "EVNODOR-B-SD", true);
                 }
                 
                 hscb_platzhalter("Druckstab_Mark", dia / 2);
@@ -130,7 +130,7 @@ namespace EVNODOR.Windows.Controls
                 double spaltzugStabDurchmesser = Pos2Draw.ResultsHSCB.HSCB.Dsw2;
                 // The splitting bar offset from the face is the largest of the stirrup, secondary
                 // and tension-splitting diameters.
-                double fSbCOY = Math.Max(Pos2Draw.ConstructiveSpec.Dsw[SellaVia.Measurement.Linear.mm], spaltzugStabDurchmesser);
+                double fSbCOY = Math.Max(Pos2Draw.ConstructiveSpec.Dsw[HDFrame.Measurement.Linear.mm], spaltzugStabDurchmesser);
                 fSbCOY = Math.Max(Pos2Draw.ResultsHSCB.VProofValues.SpaltzugZug_Dsw, fSbCOY);
                 double fSbRE = Pos2Draw.ResultsHSCB.VCALPAR.minDsLCol;
                 for (int i = 0; i < nZuggurt; i++)
@@ -187,7 +187,7 @@ namespace EVNODOR.Windows.Controls
                     if (Pos2Draw.HUC.CheckMaxHoleDist && i != 0 && i != (n - 1))
                     {
                         // The limit is 14 times TC, but never more than 200 mm.
-                        double dMaxBohrungsabstand = Math.Min(14 * Pos2Draw.Geometry.TC[SellaVia.Measurement.Linear.mm], 200);
+                        double dMaxBohrungsabstand = Math.Min(14 * Pos2Draw.Geometry.TC[HDFrame.Measurement.Linear.mm], 200);
                         double dAbst = druckgurtPtsL[i + 1].X - druckgurtPtsL[i - 1].X;
                         // For the bar beside the middle, the span is measured to the nearest
                         // occupied positions on each side. The loops skip slots whose DruckgurtPts
@@ -257,8 +257,8 @@ namespace EVNODOR.Windows.Controls
                 double hStir = B - 2 * dsw0;
                 double dStir = H - 2 * dsw0;
                 double hRandbewehr = dsw0;
-                spaltzugDorndurchmesser = Math.Max(Pos2Draw.ConstructiveSpec.ColReDs[SellaVia.Measurement.Linear.mm], fSbRE);
-                double coverY = Pos2Draw.ConstructiveSpec.Cnom[SellaVia.Measurement.Linear.mm];
+                spaltzugDorndurchmesser = Math.Max(Pos2Draw.ConstructiveSpec.ColReDs[HDFrame.Measurement.Linear.mm], fSbRE);
+                double coverY = Pos2Draw.ConstructiveSpec.Cnom[HDFrame.Measurement.Linear.mm];
                 // The stirrup bending diameter is taken as 4 bar diameters below 20 mm and 7
                 // diameters from 20 mm up.
                 double spaltzugStabDurchmesserM10 = fSbCOY < 20 ? 4 * fSbCOY : 7 * fSbCOY;

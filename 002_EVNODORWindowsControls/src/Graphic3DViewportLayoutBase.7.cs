@@ -1,6 +1,5 @@
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using SellaVia.DCAD.Spaltzugbewehrung;
 using EVNODOR.Windows.Commands;
 using System.Collections.Generic;
 using System;
@@ -8,11 +7,10 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Translators;
 using EVNODOR.Contracts;
 using System.Linq;
-using EVNODOR.Tools;
 using System.Drawing;
 using System.Windows.Media.TextFormatting;
 using devDept.Eyeshot.Trackball;
-using SellaVia.Measurement;
+using HDFrame.Measurement;
 using EVNODOR.Extended;
 
 namespace EVNODOR.Windows.Controls

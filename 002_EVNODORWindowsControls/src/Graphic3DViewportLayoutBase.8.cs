@@ -4,7 +4,6 @@ using devDept.Geometry;
 using HDFrame.Data;
 using HDFrame.Measurement;
 using EVNODOR.Contracts;
-using EVNODOR.Extended.Extensions;
 using EVNODOR.ViewModel;
 using System;
 using System.Collections.Generic;

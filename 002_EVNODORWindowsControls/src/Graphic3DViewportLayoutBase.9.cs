@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using EVNODOR.Contracts;
-using EVNODOR.Contracts.Extensions;
 using devDept.Geometry;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
@@ -11,8 +10,6 @@ using devDept.Eyeshot.Translators;
 using devDept.Eyeshot.Control;
 using HDFrame.Measurement;
 using EVNODOR.ViewModel;
-using EVNODOR.ViewModel.Models;
-using HDFrame.WPF.Controlls.Models.Drawings;
 
 namespace EVNODOR.Windows.Controls
 {
@@ -128,7 +125,7 @@ namespace EVNODOR.Windows.Controls
 
             // Projection beyond the corbel is capped at 250, or at max(300, hcol + 20) for a dwarf
             // support. A negative length also falls back to this cap.
-            double lhook = Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.СDwarfSup ? Math.Max(300, hcol + 20) : 250;
+            double lhook = Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.CDwarfSup ? Math.Max(300, hcol + 20) : 250;
             double L1 = l1;
             double L2 = l2;
             if (l1 < 0 || l1 > lhook)
@@ -244,7 +241,7 @@ namespace EVNODOR.Windows.Controls
                 }
             }
 
-            if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.СDwarfSup)
+            if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.CDwarfSup)
             {
                 // For a dwarf support, stirrups continue below and above the corbel at spacing Sw.
                 // They stop before leaving the concrete cover at either end.
@@ -279,7 +276,7 @@ namespace EVNODOR.Windows.Controls
 
             if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCW
                 || Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCS
-                || Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.СDwarfSup)
+                || Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.CDwarfSup)
                 return;
 
             // A negative left length means there is no column above, so no U-hangers are drawn.
@@ -330,7 +327,7 @@ namespace EVNODOR.Windows.Controls
 
             double lhook = l1;
             double rhook = l2;
-            double lhook0 = Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.СDwarfSup ? Math.Max(300, hcol + 20) : 250;
+            double lhook0 = Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.CDwarfSup ? Math.Max(300, hcol + 20) : 250;
             if (l1 < 0 || l1 > lhook0)
                 lhook = lhook0;
             if (l2 < 0 || l2 > lhook0)

@@ -4,7 +4,6 @@ using HDFrame.Measurement;
 using EVNODOR.Contracts;
 using EVNODOR.Extended;
 using EVNODOR.Windows.Commands;
-using EVNODOR.Windows.Controls.PositionGraphicClasses;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,7 +14,7 @@ using System.IO;
 
 namespace EVNODOR.Windows.Controls
 {
-    public class Graphic3DViewportLayoutBase:Model
+    public partial class Graphic3DViewportLayoutBase:Model
     {
         #region Constructors
 

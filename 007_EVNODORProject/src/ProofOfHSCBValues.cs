@@ -81,15 +81,17 @@ namespace EVNODOR.Project
         public string Comment { get; set; }
 
         /// <summary>
-        /// True when any of the four utilisation ratios exceeds 1.0; a ratio of exactly 1.0 still
-        /// passes. Beta, the other ratios and the forces are not considered. After Clear all four
-        /// ratios are 0, so a cleared object reports not failed.
+        /// True when Beta (set above 1 where a catalogue limit is exceeded) or any of the four
+        /// utilisation ratios exceeds 1.0; a ratio of exactly 1.0 still passes. The other ratios
+        /// and the forces are not considered. After Clear all ratios are 0, so a cleared object
+        /// reports not failed.
         /// </summary>
         public bool IsFailed
         {
             get
             {
-                if (LokalerBetonausbruch_Beta <= 1.0 &&
+                if (Beta <= 1.0 &&
+                    LokalerBetonausbruch_Beta <= 1.0 &&
                     Betonkantenbruch_Beta <= 1.0 &&
                     Durchstanz_Beta <= 1.0 &&
                     Lochleibung_Beta <= 1.0)

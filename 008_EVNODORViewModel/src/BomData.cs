@@ -513,7 +513,7 @@ namespace EVNODOR.ViewModel
                             children.Add(new BomData() { PosNo = posName, Net = 1, Product = string.Format("{0:#}x{1:#}x{2:#}", LengthP, WidthP, ThicknessP), Quantity = 1, Categorie = product4, OrderNo = orderNo2, Component = MenuResource.GrpNameFaceP }); ;
                         }
                     }
-                    else if (pos.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCc)
+                    else if (pos.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC)
                     {
                         string posName = "Pos " + pos.Name + " (" + GeneralResource.NumberShort + ": " + pos.Common.Count.ToString() + ")";
                         string product1 = pos.ResultsHSCC.HSCC.Name;

@@ -8,7 +8,7 @@ namespace EVNODOR.ViewModel
   /// <summary>
   /// One row of the position selection list; CheckState drives inclusion in the bill of materials.
   /// </summary>
-  public class BomPos : ViewModelBase
+  public class BomPos : Telerik.Windows.Controls.ViewModelBase
   {
     string _name;
     bool _inclusiv;

@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Xml.XPath;
 using System.Xml.Linq;
-using HDFrame.Foundation;
-using EVNODOR.Configuration;
 using EVNODOR.Contracts;
 using EVNODOR.Services;
 using EVNODOR.ViewModel.Resources;

@@ -95,7 +95,7 @@ namespace EVNODOR.ViewModel
             // attach to view controller service...if it exist.
             ViewController?.Attach(this);
             // attach to the view controller of the application service...if it exist.
-            var viewController = runtime.GetService<IViewController>();
+            var viewController = runtime.GetService<EVNODOR.Contracts.IViewController>();
             viewController?.Attach(this);
         }
 

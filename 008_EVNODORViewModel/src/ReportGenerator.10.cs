@@ -1,7 +1,4 @@
-using SellaVia;
-using SellaVia.Common;
-using SellaVia.Data;
-using SellaVia.Measurement;
+using HDFrame.Measurement;
 using EVNODOR.Contracts;
 using EVNODOR.ViewModel.Resources;
 using System;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using SellaVia.Measurement;
+using HDFrame.Measurement;
 using EVNODOR.Contracts;
 using EVNODOR.ViewModel.Resources;
 

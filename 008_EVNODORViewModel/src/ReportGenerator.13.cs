@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Xml.Linq;
 using HDFrame;
-using HDFrame.Library;
 
 namespace EVNODOR.ViewModel
 {

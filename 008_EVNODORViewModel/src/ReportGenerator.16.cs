@@ -4,14 +4,11 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Windows.Media;
-using SellaVia.Common;
-using SellaVia.Measurement;
+using HDFrame.Measurement;
 using EVNODOR.Contracts;
-using SellaVia.PdfViewer;
 using Telerik.Windows.Controls;
 using System.Windows;
 using EVNODOR.Services;
-using SellaVia;
 using EVNODOR.ViewModel.Resources;
 using System.Linq;
 

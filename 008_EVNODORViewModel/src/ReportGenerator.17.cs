@@ -1,14 +1,6 @@
-using CommonServiceLocator;
-using SellaVia.Common;
-using SellaVia.Controls;
-using SellaVia.Logging;
-using SellaVia.LT2;
-using SellaVia.Measurement;
-using SellaVia.UI;
+using HDFrame.Measurement;
 using EVNODOR.Contracts;
-using EVNODOR.DataSet.DST;
 using EVNODOR.Services;
-using EVNODOR.ViewModel.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

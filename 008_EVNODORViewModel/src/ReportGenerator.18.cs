@@ -1,11 +1,6 @@
 using HDFrame.Measurement;
-using HDFrame.Windows.Extensions;
-using HDFrame.Windows.ViewModel;
 using EVNODOR.Contracts;
-using EVNODOR.ViewModel.Objects;
-using EVNODOR.ViewModel.Results;
 using EVNODOR.ViewModel.Resources;
-using EVNODOR.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +14,6 @@ using System.Windows.Automation;
 using System.Xml.Linq;
 #region Framework WPF.Telerik
 using Telerik.Windows.Data;
-using HDFrame.InputEditors.NumericUpDown;
 #endregion
 
 namespace EVNODOR.ViewModel
@@ -522,7 +516,7 @@ namespace EVNODOR.ViewModel
             // other case uses DslEdge. minL is reused for the rod table and the reinforcement
             // proposal.
             float minL = results.HSCB.Durchmesser == 20 && results.HSCB.Type == EHSCBType.SH_Typ1 ? results.HSCB.Laengsbewehrung : results.HSCB.DslEdge;
-            WriteFTextBlock(GeneralResource.RSProofTitleOtherRe);
+            WriteFTextBlock(GeneralResource.RSProofTitleOtherRe, null);
             WriteFLine(GeneralResource.RSOtherReHint ?? "");
 
             List<string> tableHead3 = new List<string> { GeneralResource.RSRqd + " " + GeneralResource.RSReimforcement, GeneralResource.RSReArt, "min d" + Subscript("s", "", false) + " [mm]", "Anz."};
@@ -539,11 +533,11 @@ namespace EVNODOR.ViewModel
             tSL.Clear();
 
             if (results.HSCB.Type == EHSCBType.SH_Typ1 || results.HSCB.Type == EHSCBType.SA_Typ1)
-                WriteFTextBlock(GeneralResource.RSAnchorageHSCB);
+                WriteFTextBlock(GeneralResource.RSAnchorageHSCB, null);
             else if (results.HSCB.Type == EHSCBType.SD)
-                WriteFTextBlock(GeneralResource.RSAnchorageHSCB_SD);
+                WriteFTextBlock(GeneralResource.RSAnchorageHSCB_SD, null);
             else
-                WriteFTextBlock(GeneralResource.RSAnchorageHSCB);
+                WriteFTextBlock(GeneralResource.RSAnchorageHSCB, null);
 
             List<string> textBlock = new List<string>();
 

@@ -26,7 +26,7 @@ namespace EVNODOR.ViewModel
             // The installation section always starts on a new page.
             sb.Append("<Section BreakPageBefore=\"true\"/>");
 
-            this.WriteFLine(EVNODOR.ViewModel.Resources.GeneralResource.RSInstTitleHSCB, "Black", true, FSiz: "16");
+            this.WriteFLine(EVNODOR.ViewModel.Resources.GeneralResource.RSInstTitleHSCB, "Black", true, fontzize: "16");
 
             // The same row list is reused for every two-column table below. It is cleared after
             // each WriteTableBlock so rows do not carry over into the next table.
@@ -38,7 +38,7 @@ namespace EVNODOR.ViewModel
             // diameter, so the two must change together.
             string ihSize = results.HSCB.Durchmesser != 25 ? $"M{results.HSCB.Durchmesser}" : "M27";
             
-            this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSAnchor);
+            this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSAnchor, null);
 
             maxCols.Add(new List<string> { EVNODOR.ViewModel.Resources.GeneralResource.RSAnchorSys, EVNODOR.ViewModel.Resources.GeneralResource.RSAnchorSysName });
 
@@ -434,7 +434,7 @@ namespace EVNODOR.ViewModel
             this.WriteTableBlock(2, "", null, maxCols, "", "", "", "", false, colw, null, "Center", "Left", "Left", "Center");
             maxCols.Clear();
 
-            this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSBoltAndDisc);
+            this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSBoltAndDisc, null);
 
             // With "gv" both coating texts are empty. With an unknown code the sleeve text keeps
             // its "fv" default and the screw text stays empty.
@@ -549,7 +549,7 @@ namespace EVNODOR.ViewModel
 
             if (!hidePPInfo)
             {
-                this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSHSCBFP);
+                this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSHSCBFP, null);
 
                 maxCols.Add(new List<string> { EVNODOR.ViewModel.Resources.GeneralResource.RSOrder, EVNODOR.ViewModel.Resources.GeneralResource.RSOrderInfoFP});
                 maxCols.Add(new List<string> { EVNODOR.ViewModel.Resources.GeneralResource.RSFacePlateSize, $"b{Subscript("c")} = {Bc:F0} x h{Subscript("c")} = {Hc:F0} x t{Subscript("c")} = {Tc:F0} mm ({EVNODOR.ViewModel.Resources.GeneralResource.RSFacePlateTHint})" });
@@ -558,7 +558,7 @@ namespace EVNODOR.ViewModel
                 maxCols.Clear();
             }
 
-            this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSHSCBPP);
+            this.WriteFTextBlock(EVNODOR.ViewModel.Resources.GeneralResource.RSHSCBPP, null);
 
             // Any sleeve code starting with "A" gets the A4 order text.
             maxCols.Add(new List<string> { EVNODOR.ViewModel.Resources.GeneralResource.RSOrder, cpSleeve.StartsWith("A") ? EVNODOR.ViewModel.Resources.GeneralResource.RSOrderInfoPP_A4 : EVNODOR.ViewModel.Resources.GeneralResource.RSOrderInfoPP});

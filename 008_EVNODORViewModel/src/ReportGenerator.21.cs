@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using HDFrame.Measurement;
-using HDFrame.ViewModel;
 using EVNODOR.Contracts;
 using EVNODOR.ViewModel.Resources;
 

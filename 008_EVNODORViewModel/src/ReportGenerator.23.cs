@@ -15,7 +15,6 @@ using HDFrame.Data;
 using HDFrame;
 using HDFrame.Measurement;
 using EVNODOR.ViewModel.Resources;
-using MessageBox = HDFrame.HDFrameMsgBox;
 using System.Runtime.CompilerServices;
 
 namespace EVNODOR.ViewModel
@@ -23,7 +22,6 @@ namespace EVNODOR.ViewModel
     public partial class ReportGenerator : ResultViewModelBase
     {
         #region Variables
-        Pos2Report pos2report;
         #endregion
 
         #region Private methods
@@ -37,7 +35,7 @@ namespace EVNODOR.ViewModel
             sb.Append("<Section BreakPageBefore=\"true\">");
             sb.Append("</Section>");
             WriteFLine(GeneralResource.RSProofTitleMinRe, "black", true, "", "14");
-            WriteFTextBlock(GeneralResource.RSSplitRe1);
+            WriteFTextBlock(GeneralResource.RSSplitRe1, null);
             WriteFLine(GeneralResource.RSSplitReHint ?? "");
 
 
@@ -164,7 +162,7 @@ namespace EVNODOR.ViewModel
             //sections_other reinforcement_start
 
 
-            WriteFTextBlock(GeneralResource.RSProofTitleOtherRe);
+            WriteFTextBlock(GeneralResource.RSProofTitleOtherRe, null);
             WriteFLine(GeneralResource.RSOtherReHint ?? "");
 
             // These headers serve both the minimum reinforcement table and the anchorage table
@@ -194,9 +192,9 @@ namespace EVNODOR.ViewModel
 
             //anchorage reinforcement HSCB
             if (results.HSCB.Type == EHSCBType.Firefighter)
-                WriteFTextBlock(GeneralResource.RSAnchorageHSCB_SD);
+                WriteFTextBlock(GeneralResource.RSAnchorageHSCB_SD, null);
             else
-                WriteFTextBlock(GeneralResource.RSAnchorageHSCB);
+                WriteFTextBlock(GeneralResource.RSAnchorageHSCB, null);
 
             // The bar count of 4 and the stirrup diameter of 8 below are fixed in this method and
             // do not depend on the results.

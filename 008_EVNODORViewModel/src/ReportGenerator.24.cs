@@ -6,7 +6,6 @@ using System.Windows.Media;
 using HDFrame.Measurement;
 using EVNODOR.Contracts;
 using System.Windows.Documents;
-using EVNODOR.DataSet.Services;
 using EVNODOR.DataSet;
 using System.Windows.Media.Media3D;
 using HDFrame.Globalization;
@@ -44,7 +43,7 @@ namespace EVNODOR.ViewModel
 				results.SolutionName
 			};
 			WriteTableBlock(2, "", temp, null, "", "", "", "Black", false, colWidths, null, "Left");
-			WriteFTextBlock("Set 1 - " + Resources.GeneralResource.RSCorbel + " HSCC");
+			WriteFTextBlock("Set 1 - " + Resources.GeneralResource.RSCorbel + " HSCC", null);
 
             temp = new List<string>()
             {
@@ -83,7 +82,7 @@ namespace EVNODOR.ViewModel
             list.Clear();
             
 
-            WriteFTextBlock("Set 2 - EVNODOR-B " + Resources.GeneralResource.RSAnchor);
+            WriteFTextBlock("Set 2 - EVNODOR-B " + Resources.GeneralResource.RSAnchor, null);
 
 			temp = new List<string>()
 			{
@@ -404,7 +403,7 @@ namespace EVNODOR.ViewModel
 				temp1 = $"{HSCC_Dur:F0}.20 {Superscript("+0")}{Subscript("-0.20")}";
 			}
 
-			WriteFTextBlock(Resources.GeneralResource.RSHSCBPP);
+			WriteFTextBlock(Resources.GeneralResource.RSHSCBPP, null);
 			temp = new List<string>()
 			{
 				Resources.GeneralResource.RSOrder,

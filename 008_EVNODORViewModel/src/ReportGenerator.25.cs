@@ -153,20 +153,20 @@ namespace EVNODOR.ViewModel
                 // moves them into canvas coordinates, which start at the top-left corner.
                 var left = anchorPts[i].X + (Bp / 2);
                 var top = anchorPts[i].Y + (Hp / 2);
-                exportEllipse(graph: graph, strokeBrush: handleBrush1, strokeTk: "0.5", fillBrush: "", left: left, top: top, width: dLoch, height: dLoch);
+                exportEllipse(xParent: graph, strokeBrush: handleBrush1, strokeThick: "0.5", fillColor: "", ptX: left, ptY: top, xSize: dLoch, ySize: dLoch);
                 // Only the first hole is labelled, so the text isn't repeated on every anchor.
                 if (i == 0)
-                    ExportText(root: graph, pos: new Point(left, (top + (dLoch / 2) + 2)), txt: "ØdL", fontsize: fontsize, angle: 0, foregnd: handleBrush1, opacity: opacity);
+                    ExportText(xParent: graph, insPt: new Point(left, (top + (dLoch / 2) + 2)), text: "ØdL", dTextSize: fontsize, underline: false, rotate: 0, txtBrush: handleBrush1, dTextThick: opacity, typeface: null);
             }
             for (int i = 0; i < nailPts.Count; i++)
             {
                 var left = nailPts[i].X + (Bp / 2);
                 var top = nailPts[i].Y + (Hp / 2);
-                exportEllipse(graph: graph, strokeBrush: handleBrush1, strokeTk: "0.5", fillBrush: "", left: left, top: top, width: 3, height: 3);
+                exportEllipse(xParent: graph, strokeBrush: handleBrush1, strokeThick: "0.5", fillColor: "", ptX: left, ptY: top, xSize: 3, ySize: 3);
                 // The label gives the total nail count, which is read before the corners are
                 // appended.
                 if (i == 0)
-                    ExportText(root: graph, pos: new Point(left, (top + (5))), txt: string.Format("{0}x{1} Ø5", nailPts.Count, Resources.GeneralResource.RSNailHole), fontsize: fontsize, angle: 0, foregnd: handleBrush1, opacity: opacity);
+                    ExportText(xParent: graph, insPt: new Point(left, (top + (5))), text: string.Format("{0}x{1} Ø5", nailPts.Count, Resources.GeneralResource.RSNailHole), dTextSize: fontsize, underline: false, rotate: 0, txtBrush: handleBrush1, dTextThick: opacity, typeface: null);
             }
 
             var ptsP = new List<Point>
@@ -196,7 +196,7 @@ namespace EVNODOR.ViewModel
             // The overall plate height sits on the outermost line, at Bp + 3·margin. The anchor
             // chain uses Bp + margin and the nail chain uses Bp + 2·margin, so the three lines
             // never overlap.
-            ExportYDimension(root: graph, pos: new Point(Bp + margin, (y2 + y1) / 2), y1: y1, y2: y2, ly: Bp + (margin * 3), side: 1);
+            ExportYDimension(xParent: graph, dimPt: new Point(Bp + margin, (y2 + y1) / 2), dStart: y1, dEnd: y2, dLocate: Bp + (margin * 3), yDir: 1);
             for (int i = 0; i < pts4Ys.Count; i++)
             {
                 for (int j = i + 1; j < pts4Ys.Count; j++)
@@ -208,7 +208,7 @@ namespace EVNODOR.ViewModel
 
                     y1 = pts4Ys[i].Y + Hp / 2d;
                     y2 = pts4Ys[j].Y + Hp / 2d;
-                    ExportYDimension(root: graph, pos: new Point(Bp, (y2 + y1) / 2), y1: y1, y2: y2, ly: (Bp + margin), side: 1);
+                    ExportYDimension(xParent: graph, dimPt: new Point(Bp, (y2 + y1) / 2), dStart: y1, dEnd: y2, dLocate: (Bp + margin), yDir: 1);
                     // Resumes the outer loop at j, so each run of points with the same Y yields
                     // exactly one dimension, measured to the next distinct Y. With corners at
                     // -Hp/2 and Hp/2, the chain spans the full plate height.

@@ -1,16 +1,9 @@
 using devDept.Serialization;
 using HDFrame.Common;
-using HDFrame.Extensions;
 using HDFrame.Measurement;
 using HDFrame.SoftReg;
-using HDFrame.ViewModel;
 using EVNODOR.Contracts;
-using EVNODOR.Data;
-using EVNODOR.Data.Master;
 using EVNODOR.Services;
-using EVNODOR.Services.Events;
-using EVNODOR.ViewModel.Data;
-using EVNODOR.ViewModel.ResultViewModel;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,13 +18,8 @@ namespace EVNODOR.ViewModel
     /// column. Every value shown is read from pos2report's results, so the tables display results
     /// and compute nothing. The only exceptions are the few display-only conversions noted below.
     /// </summary>
-    public class ReportGenerator : ResultViewModelBase
+    public partial class ReportGenerator : ResultViewModelBase
     {
-        private IPosition pos2report;
-        private double Bc;
-        private double Hc;
-        private CultureInfo invC;
-
         /// <summary>
         /// Writes a section only for the Frei application type or when an elastomer bearing is
         /// used. For any other case it writes nothing.

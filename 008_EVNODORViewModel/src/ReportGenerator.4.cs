@@ -12,19 +12,8 @@ namespace EVNODOR.ViewModel
     /// Builds report rows as 4-column lists (symbol, formula, substituted values, result) and
     /// writes them in table blocks. Rows may contain inline Span markup for red highlighting.
     /// </summary>
-    public class ReportGenerator : ResultViewModelBase
+    public partial class ReportGenerator : ResultViewModelBase
     {
-        private IPosition pos2report;
-        private string sBc;
-        private string sHc;
-        private double Bc;
-        private double Hc;
-        /// <summary>
-        /// All numbers use this culture, so decimal separators do not depend on the user's locale.
-        /// The ToString("F1") call in the n_EVNODOR,rqd row is the only one that omits it.
-        /// </summary>
-        private CultureInfo invC;
-
         /// <summary>
         /// Writes the tie-force and reinforcement proof, but only for the normal application type.
         /// Other types add nothing. Stored values are in N and mm, so the rows divide by 1000 for
@@ -35,7 +24,7 @@ namespace EVNODOR.ViewModel
             List<List<string>> eqlines = new List<List<string>>();
             List<int> columnWidth = new List<int>() { 65, 310, 260, 115 };
 
-            if (this.pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.normal)
+            if (this.pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Normal)
             {
                 WriteFLine(GeneralResource.RSProofTitle44, "Black", true, "", "14", false);
 

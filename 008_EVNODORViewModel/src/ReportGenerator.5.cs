@@ -4,14 +4,12 @@ using HDFrame.Measurement;
 using HDFrame.Update;
 using HDFrame.Update.WpfDialog;
 using EVNODOR.Contracts;
-using EVNODOR.Report;
 using EVNODOR.Services;
 using EVNODOR.ViewModel.Resources;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Threading;
-using Tools;
 
 namespace EVNODOR.ViewModel
 {

@@ -1,8 +1,5 @@
 using HDFrame.Contact;
-using HDFrame.GeneralDialogs;
 using HDFrame.Measurement;
-using HDFrame.Printing;
-using EVNODOR.BusinessLogic;
 using EVNODOR.Contracts;
 using EVNODOR.DataSet;
 using EVNODOR.ViewModel.Resources;
@@ -17,7 +14,6 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Xps;
 using Telerik.Windows.Controls;
-using HDSec = HDFrame.Secure;
 
 namespace EVNODOR.ViewModel {
     /// <summary>

@@ -6,11 +6,8 @@ using System.Windows.Threading;
 using Telerik.Windows.Automation.Peers;
 using EVNODOR.Contracts;
 using HDFrame.Measurement;
-using DE = EVNODOR.ViewModel.ExportExtensions;
-using DM = HDFrame.Data.DataModel;
 using Res = EVNODOR.ViewModel.Resources.GeneralResource;
 using RPT = EVNODOR.ViewModel.ReportGenerator;
-using VSR = HDFrame.Contracts.VisualStrings.ResultReportStringTable;
 using System.Printing;
 
 namespace EVNODOR.ViewModel

@@ -1,13 +1,8 @@
-using HDFrame.Common.Helpers;
 using HDFrame.Measurement;
 using HDFrame.Update;
-using EVNODOR.Common;
 using EVNODOR.Contracts;
-using EVNODOR.Data;
 using EVNODOR.DataSet;
 using EVNODOR.Services;
-using EVNODOR.ViewModel.Models.Designer.Wizzard;
-using EVNODOR.Windows.Messages;
 using PdfSharp.Xps;
 using System.IO.Packaging;
 using System.Printing;

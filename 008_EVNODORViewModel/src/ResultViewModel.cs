@@ -477,7 +477,7 @@ namespace EVNODOR.ViewModel
 			Position.Results.MessageList = new List<IValidationMessage>();
 
 			if (Position.Results.IsFailed && ResultsListe != null && ResultsListe.Count < 1)
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.NoButterfly, GeneralResource.RSNoResult);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.NoButterfly, GeneralResource.RSNoResult);
 
 			if (Position.USE_HSCBG)
 			{
@@ -485,11 +485,11 @@ namespace EVNODOR.ViewModel
 				// relies on the two pointing at the same result.
 				if (Position.Results.VHSCCS.EVNODORType != null && results.VHSCCS.EVNODORType != "" && results.VHSCCS.EVNODORType != "EVNODOR-H-G" && results.VHSCCS.EVNODORType != "HBS-05-SG")
 				{
-					Position.Results.AddMsg(EValidationMessageType.error, EValidationMessageID.invalid_col_size_HSCBG, GeneralResource.RSInvalidL1ColHcol);
+					Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.invalid_col_size_HSCBG, GeneralResource.RSInvalidL1ColHcol);
 					if ((Position.Results.VHSCCS.YHSCBG + Position.Results.VCALPAR.CvEVNODOR_o > hcMM + Position.Geometry.L2col[Linear.mm])
 						&& Position.Geometry.L2col[Linear.mm] > 0)
 					{
-						Position.Results.AddMsg(EValidationMessageType.error, EValidationMessageID.invalid_col_size_HSCBGT, GeneralResource.RSInvalidL2Col);
+						Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.invalid_col_size_HSCBGT, GeneralResource.RSInvalidL2Col);
 					}
 				}
 
@@ -507,7 +507,7 @@ namespace EVNODOR.ViewModel
 				//nur für die Fähnchen bei der Prüfungsliste => Validation Messages soll Subscript("col") nicht enthalten
 				string minTxtMinColSizeHint = string.Format(GeneralResource.HintColMinSize, "col", minBcolDict, minHcolDict);
 
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintColMinSize, minTxtMinColSizeHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintColMinSize, minTxtMinColSizeHint);
 			}
 			else if (!Position.USE_HSCBG && (Position.Geometry.Hcol[Linear.mm] < minHcolDict || Position.Geometry.Bcol[Linear.mm] < minBcolDict)
 				&& (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint))
@@ -515,7 +515,7 @@ namespace EVNODOR.ViewModel
 				txtMinColSizeHint = string.Format(GeneralResource.HintColMinSize, Subscript("col"), minBcolDict, minHcolDict);
 				//nur für die Fähnchen bei der Prüfungsliste => Validation Messages soll Subscript("col") nicht enthalten
 				string minTxtMinColSizeHint = string.Format(GeneralResource.HintColMinSize, "col", minBcolDict, minHcolDict);
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintColMinSize, minTxtMinColSizeHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintColMinSize, minTxtMinColSizeHint);
 			}
 
 			if (bcMM > Position.Geometry.Bcol[Linear.mm]
@@ -527,14 +527,14 @@ namespace EVNODOR.ViewModel
 					txtMinColSizeHint = GeneralResource.HintColSize;
 				else
 					txtMinColSizeHint += " " + GeneralResource.HintColSize;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintColSize, GeneralResource.HintColSize);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintColSize, GeneralResource.HintColSize);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint
 				&& hcMM / Position.Geometry.Hcol[Linear.mm] > 2.0)
 			{
 				txtMinBearingHeightHint = GeneralResource.HintBeamHeight;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintBeamHeight, txtMinBearingHeightHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintBeamHeight, txtMinBearingHeightHint);
 			}
 			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console &&
 				(bcMM < minBcDict
@@ -543,7 +543,7 @@ namespace EVNODOR.ViewModel
 				txtMinBearingHeightHint = string.Format(GeneralResource.HintCorbelMinSize, Subscript("c,min"), minBcDict, minLcDict);
 				//nur für die Fähnchen bei der Prüfungsliste => Validation Messages soll Subscript("c") nicht enthalten
 				string minTxtMinBearingHeightHint = string.Format(GeneralResource.HintCorbelMinSize, "c,min", minBcDict, minLcDict);
-				Position.Results.AddMsg(EValidationMessageType.warning, EValidationMessageID.NoComponent, minTxtMinBearingHeightHint);
+				Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.NoComponent, minTxtMinBearingHeightHint);
 			}
 
 
@@ -567,11 +567,11 @@ namespace EVNODOR.ViewModel
 					txtJointUjWarning = string.Format(GeneralResource.HintJointUjSize, minUj, maxUj);
 
 				if(txtJointRjWarning != "OK")
-					Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.JointRjHint, txtJointRjWarning);
+					Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.JointRjHint, txtJointRjWarning);
 				if (txtJointTjWarning != "OK")
-					Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.JointTjHint, txtJointTjWarning);
+					Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.JointTjHint, txtJointTjWarning);
 				if (txtJointUjWarning != "OK")
-					Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.JointUjHint, txtJointUjWarning);
+					Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.JointUjHint, txtJointUjWarning);
 			}
 
 
@@ -585,7 +585,7 @@ namespace EVNODOR.ViewModel
 					txtJointTjWarning = string.Format(GeneralResource.HintJointTjSize, minTj, maxTj);
 
 				if (txtJointTjWarning != "OK")
-					Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.JointTjHint, txtJointTjWarning);
+					Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.JointTjHint, txtJointTjWarning);
 			}
 
 		
@@ -593,7 +593,7 @@ namespace EVNODOR.ViewModel
 				(Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint))
 			{
 				txtMinLColReDHint = string.Format(GeneralResource.HintColRelMinD, Position.ConstructiveSpec.DAnker[Linear.mm].ToString("#"), minORTnoA_128different_LcolD_mm);
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintColRelMinD_CheckL1, txtMinLColReDHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintColRelMinD_CheckL1, txtMinLColReDHint);
 			}
 
 			if (Position.ConstructiveSpec.Dsw[Linear.mm] < minORTnoA_160different_BcolD_mm &&
@@ -601,20 +601,20 @@ namespace EVNODOR.ViewModel
 				 Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint))
 			{
 				txtMinDSwHint = string.Format(GeneralResource.HintCorbelMinDsw, minORTnoA_160different_BcolD_mm);
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintCorbelMinDsw_CheckBarExtra, txtMinDSwHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintCorbelMinDsw_CheckBarExtra, txtMinDSwHint);
 			}
 
 			if (Position.ConstructiveSpec.Cnom[Linear.mm] < CVBStminORnoA_130bRow7_equal10_mm)
 			{
 				txtMinCnomHint = string.Format(GeneralResource.HintMinCnom, CVBStminORnoA_130bRow7_equal10_mm);
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.NoBttrfly, txtMinCnomHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.NoBttrfly, txtMinCnomHint);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console &&
 				(lcc < 40.0 || ld < 40.0 || lb < 40.0))
 			{
 				txtMinPLateC1Hint = GeneralResource.HintPlateMinC1;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateMinC1, txtMinPLateC1Hint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateMinC1, txtMinPLateC1Hint);
 			}
 
 			if ((Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WallCorbel 
@@ -622,36 +622,36 @@ namespace EVNODOR.ViewModel
 				&& (Position.ConstructiveSpec.UseElastomerlager && (lcc < 40.0 || ld < 40.0)))
 			{
 				txtMinPLateC1Hint = GeneralResource.HintPlateMinC1_BS;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateMinC1, txtMinPLateC1Hint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateMinC1, txtMinPLateC1Hint);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console
 				&& la < 60.0)
 			{
 				txtMinPlateC2Hint = GeneralResource.HintPlateMinC2;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateMinC2, txtMinPlateC2Hint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateMinC2, txtMinPlateC2Hint);
 			}
 
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console && acmm > hcMM)
 			{
 				txtMinPlateACHint = GeneralResource.HintPlateACHC;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateACHC, txtMinPlateACHint);
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateAC, GeneralResource.HintPlateAC);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateACHC, txtMinPlateACHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateAC, GeneralResource.HintPlateAC);
 			}
 
 			// Together with the check above, this keeps a console's ac within 0.2·hc to hc.
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console && acmm < 0.2 * hcMM)
 			{
 				txtMinPlateACHint = GeneralResource.HintPlateACHC;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateACHC, txtMinPlateACHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateACHC, txtMinPlateACHint);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console
 				&& lcMM > 2.2 * acmm)
 			{
 				txtMinBearingHeightHint = GeneralResource.HintACLC;
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintACLC, GeneralResource.HintACLC);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintACLC, GeneralResource.HintACLC);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.BeamBeamJoint && tue < tue_min)
@@ -662,7 +662,7 @@ namespace EVNODOR.ViewModel
 				//Hinweis ohne "&lt;"... für den Fähnchenbutton
 				string minTxtMinPlateUeHint = string.Format(GeneralResource.HintPlateMinUe, tue.ToString("F0"), tue_min.ToString("F0"), "<") ;
 
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateMinUe, minTxtMinPlateUeHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateMinUe, minTxtMinPlateUeHint);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console
@@ -670,14 +670,14 @@ namespace EVNODOR.ViewModel
 				&& Position.DesignLoad.Hed[Pointload.kN] < 0.2 * Position.DesignLoad.Fed[Pointload.kN])
 			{
 				string txt = string.Format(GeneralResource.RSMinHedHint, Subscript("Ed"));
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.MIN_Hed, txt);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.MIN_Hed, txt);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console
 				&& Position.Results.VCD.IsFailed)
 			{
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.MUST_BE_VERIFIED, GeneralResource.HintStructDetail);
-				Position.Results.AddMsg(EValidationMessageType.warning, EValidationMessageID.MUST_BE_VERIFIED, GeneralResource.RSVCDBcHint);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.MUST_BE_VERIFIED, GeneralResource.HintStructDetail);
+				Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.MUST_BE_VERIFIED, GeneralResource.RSVCDBcHint);
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WallCorbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WallCorbel_DPRS)
@@ -685,13 +685,13 @@ namespace EVNODOR.ViewModel
 				if (Position.Geometry.Hc[Linear.mm] < minHcbeamDict || Position.Geometry.Bc[Linear.mm] < minBcbeamDict)
 				{
 					txtMinPlateHCDetailHint = string.Format(GeneralResource.HintBeamMinSize, "min", minBcbeamDict, minHcbeamDict);
-					Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateMinC1, txtMinPlateHCDetailHint);
+					Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateMinC1, txtMinPlateHCDetailHint);
 				}
 
 				if (Position.ConstructiveSpec.Dsw[Linear.mm] < Position.EVNODORAnchor.Dswv)
 				{
 					txtMinBeamDSwHint = string.Format(GeneralResource.HintBeamMinDsw, Position.EVNODORAnchor.Thread.ToString("#"), Position.EVNODORAnchor.Dswv.ToString("#"));
-					Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintCorbelMinDsw_CheckBarExtra, txtMinBeamDSwHint);
+					Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintCorbelMinDsw_CheckBarExtra, txtMinBeamDSwHint);
 				}
 
 				if (Position.ConstructiveSpec.EVNODORLayer > 1)
@@ -714,7 +714,7 @@ namespace EVNODOR.ViewModel
 						minHcbeamDict = Math.Max(minHcbeamDict, 2.0 * erlBefehlMoreEVNODORSchich + n * FererlBefehlMoreEVNODORSchichten2);
 						txtMinPlateHCDetailHint = string.Format(GeneralResource.HintBeamMinSize, "min", minBcbeamDict, minHcbeamDict);
 
-						Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.HintPlateMinC1, txtMinPlateHCDetailHint);
+						Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateMinC1, txtMinPlateHCDetailHint);
 					}
 				}
 			}
@@ -724,7 +724,7 @@ namespace EVNODOR.ViewModel
 			{
 				txtCorbelLscEvnodorHint = string.Format(GeneralResource.HintCorbelLscEvnodor, Subscript("c"));
 				string txtF = string.Format(GeneralResource.HintCorbelLscEvnodor, "c");
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.CORBEL_LSC_EVNODOR, txtF);
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.CORBEL_LSC_EVNODOR, txtF);
 			}
 
 			string strRowColor = "Black";
@@ -913,7 +913,7 @@ namespace EVNODOR.ViewModel
 					// result has no valid ratio.
 					if (Position.Results.SolutionName != "")
 					{
-						Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.acz_wrong, GeneralResource.HintAcZ0);
+						Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.acz_wrong, GeneralResource.HintAcZ0);
 
 						List<string> Row17 = new List<string>();
 						Row17.Add("0.4 ≤ a" + Subscript("c") + " / z" + Subscript("0") + " ≤ 2.0:");
@@ -925,7 +925,7 @@ namespace EVNODOR.ViewModel
 
 			if (Position.Results.VHSCCS.BL_min > Position.Geometry.B_L[Linear.mm] && Position.Results.SolutionName != "")
 			{
-				Position.Results.AddMsg(EValidationMessageType.hint, EValidationMessageID.WrongBl, string.Format(GeneralResource.RSMinBLHint2, Position.Results.VHSCCS.BL_min.ToString("F0")));
+				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.WrongBl, string.Format(GeneralResource.RSMinBLHint2, Position.Results.VHSCCS.BL_min.ToString("F0")));
 			}
 
 			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WallCorbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WallCorbel_DPRS)
@@ -1964,7 +1964,7 @@ namespace EVNODOR.ViewModel
 				}
 
 				if (Position.USE_HSCBG && Position.Results.VHSCCS.EVNODORType != null && results.VHSCCS.EVNODORType != "" && results.VHSCCS.EVNODORType != "EVNODOR-H-G" && results.VHSCCS.EVNODORType != "HBS-05-SG")
-					Position.Results.AddMsg(EValidationMessageType.error, EValidationMessageID.invalid_col_size_HSCBG, GeneralResource.RSInvalidL1ColHcol);
+					Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.invalid_col_size_HSCBG, GeneralResource.RSInvalidL1ColHcol);
 			}
 
 			((PositionApplyCommand)CommandProvider.cmdApply).SetSilence(true);

@@ -49,7 +49,7 @@ namespace EVNODOR.ViewModel
 
                     // The count limits depend on head orientation, so they are refreshed whenever
                     // they are visible.
-                    if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam || IsVerifyOnly))
+                    if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam || IsVerifyOnly))
                     {
                         firePropertyChangedEvent("MaxEVNODORNum");
                         firePropertyChangedEvent("MinEVNODORNum");
@@ -247,7 +247,7 @@ namespace EVNODOR.ViewModel
 
                 // The count limits are only re-read when they are shown. This matches
                 // IsEVNODORConutVisible: beams show the count only in verify-only mode.
-                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam || IsVerifyOnly))
+                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam || IsVerifyOnly))
                 {
                     firePropertyChangedEvent("MaxEVNODORNum");
                     firePropertyChangedEvent("MinEVNODORNum");
@@ -449,7 +449,7 @@ namespace EVNODOR.ViewModel
                     Position.ConstructiveSpec.Cnom[Linear.mm] = MinCVBst;
                     firePropertyChangedEvent("Cover");
                 }
-                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam || IsVerifyOnly))
+                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam || IsVerifyOnly))
                 {
                     firePropertyChangedEvent("MaxEVNODORNum");
                     firePropertyChangedEvent("MinEVNODORNum");
@@ -492,8 +492,8 @@ namespace EVNODOR.ViewModel
                 // The condition is true for beam, wall, SL_head, head and SL_wall. For these types
                 // the list has no 6 mm entry, so the stored index is shifted down by one: 8 mm
                 // shows as index 0 instead of 1. A stored 6 mm would read as -1 here.
-                if (!(Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam 
-                    && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.wall 
+                if (!(Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam 
+                    && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Wall 
                     && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.SL_head 
                     && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.head) ||
                     Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.SL_wall)
@@ -508,8 +508,8 @@ namespace EVNODOR.ViewModel
                 // Mirror of the getter shift. For beam, wall, SL_head, head and SL_wall, list
                 // index 0 becomes case 1, so 8 mm, and the last index 4 becomes case 5, so 16 mm.
                 // Getter and setter must use the same type test or the selection drifts by one.
-                if (!(Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam 
-                    && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.wall 
+                if (!(Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam 
+                    && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Wall 
                     && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.SL_head 
                     && Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.head) ||
                     Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.SL_wall)
@@ -547,7 +547,7 @@ namespace EVNODOR.ViewModel
                     Position.ConstructiveSpec.Cnom[Linear.mm] = MinCVBst;
                     firePropertyChangedEvent("Cover");
                 }
-                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam || IsVerifyOnly))
+                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam || IsVerifyOnly))
                 {
                     firePropertyChangedEvent("MaxEVNODORNum");
                     firePropertyChangedEvent("MinEVNODORNum");
@@ -696,7 +696,7 @@ namespace EVNODOR.ViewModel
                 }
                 // The layer count changes the allowed anchor numbers, so the limits are refreshed
                 // when shown.
-                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam || IsVerifyOnly))
+                if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam || IsVerifyOnly))
                 {
                     firePropertyChangedEvent("MaxEVNODORNum");
                     firePropertyChangedEvent("MinEVNODORNum");
@@ -722,7 +722,7 @@ namespace EVNODOR.ViewModel
                         Position.ConstructiveSpec.Cnom[Linear.mm] = MinCVBst;
                         firePropertyChangedEvent("Cover");
                     }
-                    if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.beam || IsVerifyOnly))
+                    if ((Position.ConstructiveSpec.ApplicationTyp != EApplicationTyp.Beam || IsVerifyOnly))
                     {
                         firePropertyChangedEvent("MaxEVNODORNum");
                         firePropertyChangedEvent("MinEVNODORNum");
@@ -1052,7 +1052,7 @@ namespace EVNODOR.ViewModel
             {
                 // Beams show the anchor count only in verify-only mode; all other application
                 // types always show it.
-                if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.beam)
+                if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Beam)
                     return IsVerifyOnly;
                 else
                     return true;

@@ -18,27 +18,18 @@ namespace EVNODOR.ViewModel
 	using HDFrame.Data;
 	using HDFrame.Common;
 	using HDFrame.Contact;
-	using HDFrame.DataSet;
 	using HDFrame.Measurement;
 	using HDFrame.SoftReg;
 	using HDFrame.Update.WpfDialog;
 	using EVNODOR.Contracts;
 	using EVNODOR.DataSet;
-	using EVNODOR.Measurement;
-	using EVNODOR.Reports;
 	using EVNODOR.Services;
-	using EVNODOR.Ships.Contracts;
-	using EVNODOR.Steel;
-	using EVNODOR.ViewFactory;
-	using EVNODOR.WPFControl;
 	using Microsoft.Win32;
 	using EVNODOR.Windows.Commands;
 	using HDFrame.PdfViewer;
-	using EVNODOR.Exchange;
 	using HDFrame.Globalization;
 	using System.Printing;
 
-	using System.Deployment;
 	using System.Collections;
 	using PdfSharp.Xps;
 	using PdfSharp.Xps.Printing;

@@ -14,10 +14,8 @@ using EVNODOR.Windows.Commands;
 
 using Telerik.Windows.Controls;
 
-using Enums = HDFrame.Common.Enums;
 using HDFrame.Data;
 using HDFrame.Measurement;
-using Constants = HDFrame.Common.Constants;
 using System.Windows.Xps;
 using System.Windows.Xps.Packaging;
 using System.Collections.Generic;
@@ -91,9 +89,9 @@ namespace EVNODOR.ViewModel
                     // together, because each edge check reads the other values through HC - E1 -
                     // E2. Removing a message here also drops any earlier message with that ID,
                     // whichever column added it.
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error25, "");
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error26, "");
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error27, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error25, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error26, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error27, "");
                     if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_SteelToConcrete)
                     {
                         double HminEo = 0.3 * HC;
@@ -107,7 +105,7 @@ namespace EVNODOR.ViewModel
                         {
                             msg = string.Format(Resources.GeneralResource.E1Hint, 15.6, Math.Min(HC / 2.0, EoMax));
                             resultMessage = msg;
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error25, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error25, msg);
                         }
                         // The && binds tighter than ||, so CheckMaxHoleDist gates both sides of
                         // this test. Example: TC = 10 gives EoMax = 80 mm.
@@ -115,7 +113,7 @@ namespace EVNODOR.ViewModel
                         {
                             msg = string.Format(ViewModel.Resources.GeneralResource.E1Hint, EoMin, Math.Min(4.0 * TC + 40.0, EoMax));
                             resultMessage = msg;
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error25, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error25, msg);
                         }
                         // HminEo is 0.3 * HC, a tighter bound than HC/2. Example: HC 200 makes the
                         // limit 60 mm. Each later failure overwrites resultMessage, so the last
@@ -125,7 +123,7 @@ namespace EVNODOR.ViewModel
                         {
                             msg = string.Format(ViewModel.Resources.GeneralResource.EoHint, HminEo);
                             resultMessage = msg;
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error25, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error25, msg);
                         }
 
                         double HminEu = 0.3 * HC;
@@ -138,19 +136,19 @@ namespace EVNODOR.ViewModel
                         {
                             msg = string.Format(Resources.GeneralResource.E2Hint, 21, Math.Min(HC / 2.0, HC - E1 - 28.6));
                             resultMessage = msg;
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error26, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error26, msg);
                         }
                         if (Position.HUC.U0[Linear.mm] < EuMin && Position.HUC.CheckMaxHoleDist || Position.HUC.U0[Linear.mm] > EuMax && Position.HUC.CheckMaxHoleDist)
                         {
                             msg = string.Format(ViewModel.Resources.GeneralResource.E2Hint, EuMin, Math.Min(4.0 * TC + 40.0, EuMax));
                             resultMessage = msg;
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error26, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error26, msg);
                         }
                         if (Position.HUC.U0[Linear.mm] > HminEu)
                         {
                             msg = string.Format(ViewModel.Resources.GeneralResource.EuHint, HminEu);
                             resultMessage = msg;
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error26, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error26, msg);
                         }
 
                         // The hole spacing is HC - E1 - E2, capped at min(14 * TC, 200). Example:
@@ -164,16 +162,16 @@ namespace EVNODOR.ViewModel
                         {
                             resultMessage = msg;
 
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error27, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error27, msg);
                         }
                     }
                 }
                 else if (columnName == "HC")
                 {
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error27, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error27, "");
                     // HC validation repeats the spacing test so that changing HC alone refreshes
                     // Error27. Error28 is removed here only with the InvalidFPSize text.
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
                     if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_SteelToConcrete)
                     {
                         double DPmax = Math.Min(14 * TC, 200);
@@ -183,7 +181,7 @@ namespace EVNODOR.ViewModel
                         {
                             resultMessage = msg;
 
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error27, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error27, msg);
                         }
 
                         // This range error is evaluated after the spacing error, so its text
@@ -191,13 +189,13 @@ namespace EVNODOR.ViewModel
                         if (HC < 0 || HC > 1200)
                         {
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "0", "1200");
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
                         }
                     }
                 }
                 else if (columnName == "BC")
                 {
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error28, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error28, "");
                     if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_SteelToConcrete)
                     {
                         // The faceplate width must leave at least 10 mm to BCol. Example: BCol 300
@@ -205,7 +203,7 @@ namespace EVNODOR.ViewModel
                         if (BC > BCol - 10 || BC < 32)
                         {
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, 32, BCol - 10);
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error28, $"{Resources.GeneralResource.RSFaceplateB}: {resultMessage}");
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, $"{Resources.GeneralResource.RSFaceplateB}: {resultMessage}");
                         }
 
                         // The hint text shows "32" as the lower bound while the test itself uses
@@ -213,13 +211,13 @@ namespace EVNODOR.ViewModel
                         if (BC < 0 || BC > 900)
                         {
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "32", "900");
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
                         }
                     }
                 }
                 else if (columnName == "BP")
                 {
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error32, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error32, "");
                     // The position plate width may equal BCol, with no 10 mm margin, and must be
                     // at least 42.
                     if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_SteelToConcrete &&
@@ -227,32 +225,32 @@ namespace EVNODOR.ViewModel
                         )
                     {
                         resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, 42, BCol);
-                        Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error32, $"{Resources.GeneralResource.RSPosPlateSize}: {resultMessage}");
+                        Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error32, $"{Resources.GeneralResource.RSPosPlateSize}: {resultMessage}");
                     }
                 }
                 else if (columnName == "MED")
                 {
                     // MED and NED share Error29 with the same text, so validating either one
                     // removes a load error the other may have added.
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                     if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_SteelToConcrete)
                     {
                         if (MED < 0 || MED > 1500)
                         {
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "0", "1500");
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                         }
                     }
                 }
                 else if (columnName == "NED")
                 {
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                     if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_SteelToConcrete)
                     {
                         if (NED < 0 || NED > 4000)
                         {
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "0", "4000");
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                         }
                     }
                 }
@@ -261,10 +259,10 @@ namespace EVNODOR.ViewModel
                     // Both result sets are cleared on every L1Col check because the target set
                     // depends on the current application type, which may have changed since the
                     // last check.
-                    Position.ResultsHSCC.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error31, "");
-                    Position.ResultsHSCC.RemoveMsg(EValidationMessageType.WARNING, EValidationMessageID.Warning31, "");
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error31, "");
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.WARNING, EValidationMessageID.Warning31, "");
+                    Position.ResultsHSCC.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error31, "");
+                    Position.ResultsHSCC.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.Warning31, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error31, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.Warning31, "");
 
                     double L1ColMin = 0;
                     switch (Position.ConstructiveSpec.ApplicationTyp)
@@ -297,15 +295,15 @@ namespace EVNODOR.ViewModel
                         string msg = string.Format(Resources.GeneralResource.L1ColMin, L1ColMin);
                         resultMessage = msg;
                         if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_PrecastPlanks)
-                            Position.ResultsHSCC.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error31, msg);
+                            Position.ResultsHSCC.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error31, msg);
                         else
-                            Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error31, msg);
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error31, msg);
                     }
                 }
                 else if (columnName == "L2Col")
                 {
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.ERROR, EValidationMessageID.Error18, "");
-                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.WARNING, EValidationMessageID.Warning18, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error18, "");
+                    Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.Warning18, "");
                     if (Position.Geometry.L2col[Linear.mm] >= 0)
                     {
                         string msg = ViewModel.Resources.GeneralResource.L2ColHint;
@@ -317,7 +315,7 @@ namespace EVNODOR.ViewModel
                                 if (Position.Geometry.L2col[Linear.mm] < 200)
                                 {
                                     resultMessage = Resources.GeneralResource.L2ColMin;
-                                    Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error18, Resources.GeneralResource.L2ColMin);
+                                    Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error18, Resources.GeneralResource.L2ColMin);
                                 }
 
                                 // A negative L1col skips the end plate bottom edge check, matching
@@ -337,7 +335,7 @@ namespace EVNODOR.ViewModel
                                     {
                                         msg = string.Format("min. bottom edge distance of end plate is: {0} mm", L1ColMin1);
                                         resultMessage = msg;
-                                        Position.ResultsHSCB.AddMsg(EValidationMessageType.ERROR, EValidationMessageID.Error18, msg);
+                                        Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error18, msg);
                                     }
                                 }
                                 // Only the three HUC application types reach this check, and both

@@ -333,7 +333,7 @@ namespace EVNODOR.ViewModel
         /// report a different number, and a later set with the same value would fire the change
         /// event again.
         /// </summary>
-        public int Designcode { get => (int)Position.Common.DesignCode-1; set { if (Designcode != value) { Position.Common.DesignCode = value == 0 ? EDesignCode.EC2 : EDesignCode.MC10; firePropertyChangedEvent("Designcode");} } }
+        public int Designcode { get => (int)Position.Common.DesignCode-1; set { if (Designcode != value) { Position.Common.DesignCode = value == 0 ? EDesignCode.EC_2 : EDesignCode.MC10; firePropertyChangedEvent("Designcode");} } }
         public string PositionName { get => Position.Name; set { Position.Name = value; firePropertyChangedEvent("PositionName");} }
         public string Remark { get => Position.Common.Remark; set { Position.Common.Remark = value; firePropertyChangedEvent("Remark"); } }
         /// <summary>

@@ -1,11 +1,13 @@
+using System.Globalization;
+using System.Threading;
 using System.Windows;
 using EVNODOR.Services;
 
 namespace EVNODOR.Windows
 {
     /// <summary>
-    /// The program's start: registers the service factories, lets the services finish loading and
-    /// shows the main window.
+    /// The program's start: registers the service factories, lets the services finish loading, shows
+    /// the splash window (language choice, registration) and then the main window.
     /// </summary>
     public partial class App : Application
     {
@@ -19,7 +21,23 @@ namespace EVNODOR.Windows
             ApplicationServices.Register(new EVNODOR.Calculation.CalculationServiceFactory());
             ApplicationServices.Load();
 
+            // The splash window would otherwise become the main window and end the program on closing.
+            ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            if (new SplashWindow().ShowDialog() != true)
+            {
+                Shutdown();
+                return;
+            }
+            // The splash window stored the chosen culture; it applies before any window text is read.
+            string culture = HDFrame.Setting.GetValue<string>("Culture", "CurrentCulture", "");
+            if (culture.Length > 0)
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
+            }
+
             MainWindow = new MainWindow();
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
             MainWindow.Show();
         }
 

@@ -275,6 +275,9 @@ namespace EVNODOR.Windows
 
         private void PrintButton_Click(object sender, RoutedEventArgs e)
         {
+            System.Windows.Controls.PrintDialog printDialog = new System.Windows.Controls.PrintDialog();
+            if (printDialog.ShowDialog() == true)
+                printDialog.PrintVisual(PivotGrid_BOM, bomviewModel.BOMTitle);
         }
 
         bool GetColor(Brush brush, out Color color)
@@ -336,7 +339,7 @@ namespace EVNODOR.Windows
     /// Root of the position tree; its CheckState is bound two-way to the tree item and cascades
     /// down to the positions.
     /// </summary>
-    public class ProjectToReport : ViewModelBase
+    public class ProjectToReport : Telerik.Windows.Controls.ViewModelBase
     {
         private bool _isChecked = true;
         /// <summary>

@@ -117,7 +117,7 @@ namespace EVNODOR.Windows
         // Resetting the file name before SetWindowText makes the title fall back to "new.evnodor".
         m_loadSave.FileName = "";
         SetWindowText();
-        ApplicationServices.getService<IViewController>().Clear();
+        ApplicationServices.getService<EVNODOR.Contracts.IViewController>().Clear();
       }
     }
 
@@ -191,21 +191,21 @@ namespace EVNODOR.Windows
       Hyperlink link = new Hyperlink(run);
       // The text taken back out of the hyperlink is the same string passed in, so this starts the
       // URL with the system's default handler.
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void TenderText_Executed(object sender, ExecutedRoutedEventArgs e)
     {
       Run run = new Run("www.ausschreiben.de/katalog/vendor/position/1166");
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void TenderTextHUC_Executed(object sender, ExecutedRoutedEventArgs e)
     {
       Run run = new Run("www.ausschreiben.de/katalog/vendor/position/1235");
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     /// <summary>
@@ -238,21 +238,21 @@ namespace EVNODOR.Windows
       string evnodorCADSource = HSCCADSource;
       Run run = new Run(evnodorCADSource);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void cmdPartcommunityEVNODOR_Executed(object sender, ExecutedRoutedEventArgs e)
     {
       Run run = new Run("https://vendor.partcommunity.example/3d-cad-models/konsolanschluss-vendor?info=vendor%2Fbewehrungssysteme%2Fkonsolanschluss_stud_connector&cwid=3282");
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void cmdPartcommunityHUC_Executed(object sender, ExecutedRoutedEventArgs e)
     {
       Run run = new Run("https://vendor.partcommunity.example/3d-cad-models/stahlbauanschluss-vendor?info=vendor%2Fbewehrungssysteme%2Fstahlbauanschluss&cwid=3282");
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     public string EVNODORPdfSource
@@ -308,7 +308,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void ApprovalHSCB_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -330,7 +330,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void ApprovalHSCC_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -352,7 +352,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void KatalogHUC_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -374,7 +374,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void Katalog_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -396,7 +396,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void cmdApprovalETA_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -418,7 +418,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void cmdHSCDOP_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -440,7 +440,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void Installation_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -462,7 +462,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
     private void InstallationHUC_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -484,7 +484,7 @@ namespace EVNODOR.Windows
       }
       Run run = new Run(resultText);
       Hyperlink link = new Hyperlink(run);
-      Process.Start(((Run)(link.Inlines.FirstInline)).Text);
+      Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
 
 
@@ -511,7 +511,7 @@ namespace EVNODOR.Windows
 
       try
       {
-        IViewController viewController = ApplicationServices.getService<IViewController>();
+        EVNODOR.Contracts.IViewController viewController = ApplicationServices.getService<EVNODOR.Contracts.IViewController>();
         // The view is disabled and detached from its model while the root is reloaded, so it does
         // not render half-loaded data.
         viewController.Enabled = false;

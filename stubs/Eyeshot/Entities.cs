@@ -11,6 +11,8 @@ using devDept.Geometry;
 
 namespace devDept.Eyeshot.Entities
 {
+    public enum colorMethodType { byLayer, byEntity, byParent }
+
     /// <summary>Base of all drawable entities.</summary>
     [Serializable]
     public abstract class Entity : ICloneable
@@ -282,6 +284,8 @@ namespace devDept.Eyeshot.Entities
         public LinearPath(params Point3D[] points) { Vertices = Copy(points).ToArray(); }
         public LinearPath(IList<Point3D> points) { Vertices = Copy(points).ToArray(); }
         public LinearPath(IList<Point2D> points) { Vertices = points.Select(p => new Point3D(p.X, p.Y, 0)).ToArray(); }
+        /// <summary>Points given in the plane's own 2D coordinates.</summary>
+        public LinearPath(Plane plane, params Point2D[] points) { Vertices = points.Select(p => plane.PointAt(p)).ToArray(); }
         public LinearPath(double width, double height) : this(new Point3D(0, 0, 0), new Point3D(width, 0, 0), new Point3D(width, height, 0), new Point3D(0, height, 0), new Point3D(0, 0, 0)) { }
         public LinearPath(LinearPath another) : base(another) { Vertices = Copy(another.Vertices).ToArray(); }
 
@@ -870,6 +874,11 @@ namespace devDept.Eyeshot.Entities
 
         public bool ExtrudeRemove(Region profile, Vector3D amount) { return ExtrudeRemove(profile, amount.Length); }
 
+        public Mesh ConvertToMesh(double tol, double angularTol, Mesh.natureType meshNature)
+        {
+            return ConvertToMesh(tol, meshNature);
+        }
+
         public Mesh ConvertToMesh(double tol = 0, Mesh.natureType meshNature = Mesh.natureType.Smooth)
         {
             var m = (Mesh)Mesh.Clone();
@@ -962,7 +971,7 @@ namespace devDept.Eyeshot.Entities
         public string TextOverride { get; set; }
         public string TextPrefix { get; set; } = "";
         public string TextSuffix { get; set; } = "";
-        public Point3D TextLocation { get; set; }
+        public elementPositionType TextLocation { get; set; } = elementPositionType.Inside;
         public double ArrowheadSize { get; set; } = 3;
         public arrowheadType LeftArrowhead { get; set; } = arrowheadType.ArrowFilled;
         public arrowheadType RightArrowhead { get; set; } = arrowheadType.ArrowFilled;
@@ -977,7 +986,7 @@ namespace devDept.Eyeshot.Entities
         protected Dimension(Dimension another) : base(another)
         {
             TextOverride = another.TextOverride; TextPrefix = another.TextPrefix; TextSuffix = another.TextSuffix;
-            TextLocation = another.TextLocation == null ? null : (Point3D)another.TextLocation.Clone();
+            TextLocation = another.TextLocation;
             ArrowheadSize = another.ArrowheadSize; LeftArrowhead = another.LeftArrowhead; RightArrowhead = another.RightArrowhead;
             Precision = another.Precision; Simplify = another.Simplify; ExtLineOffset = another.ExtLineOffset; ExtLineExt = another.ExtLineExt;
             ArrowsLocation = another.ArrowsLocation; TextPosition = another.TextPosition;
@@ -1002,7 +1011,6 @@ namespace devDept.Eyeshot.Entities
             get
             {
                 yield return InsertionPoint;
-                if (TextLocation != null) yield return TextLocation;
             }
         }
     }
@@ -1120,6 +1128,16 @@ namespace devDept.Eyeshot.Entities
         }
 
         public override object Clone() { return new BlockReference(this); }
+    }
+
+    /// <summary>An instance of a block (assembly component); behaves as a <see cref="BlockReference"/>.</summary>
+    [Serializable]
+    public class Component : BlockReference
+    {
+        public Component(Transformation t, string blockName) : base(t, blockName) { }
+        public Component(Point3D insPoint, string blockName, double rotationInRadians) : base(insPoint, blockName, rotationInRadians) { }
+        protected Component(Component another) : base(another) { }
+        public override object Clone() { return new Component(this); }
     }
 
     /// <summary>A block attribute value. Converts from a string so <c>Attributes.Add("Nr", "1")</c> works.</summary>

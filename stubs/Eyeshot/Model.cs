@@ -24,7 +24,6 @@ using DSize = System.Drawing.Size;
 
 namespace devDept.Eyeshot
 {
-    public enum colorMethodType { byLayer, byEntity, byParent }
     public enum backfaceColorMethodType { Cull, EntityColor, SingleColor }
     public enum elementPositionType { Inside, Outside }
     public enum arrowheadType { None, ArrowFilled, ArrowEmpty, ArrowOpen, ArrowClosed, ArrowTick, Tick, Dot, Circle }

@@ -95,5 +95,19 @@ namespace EVNODOR.Tests
             position.DesignLoad.Med[PointMoment.kNm] = 2;
             Assert.Equal(2000, position.DesignLoad.Med[PointMoment.kNmm], 6);
         }
+
+        [Fact]
+        public void EveryCatalogueFileHoldsTheEntriesItsReaderParses()
+        {
+            Runtime.Load();
+            Assert.NotEmpty(Catalogue.Anchors());
+            Assert.All(Catalogue.Anchors(), a => Assert.True(a.MinBcDict.ContainsKey("C70/85")));
+            Assert.NotEmpty(Catalogue.Hscb());
+            Assert.Contains(Catalogue.Hscc(), c => c.SchraubeKlasse == "8.8");
+            foreach (var (file, element) in new[] { ("Bolt.dat", "Schraubenparameter"), ("Muffen.dat", "Muffenparameter"), ("DSTV.dat", "IH1.1") })
+                Assert.NotEmpty(System.Xml.Linq.XElement.Load(EVNODOR.DataSet.DataSet.GetStream(file)).Elements(element));
+            Assert.NotNull(System.Xml.XPath.Extensions.XPathSelectElement(System.Xml.Linq.XElement.Load(EVNODOR.DataSet.DataSet.GetStream("Profil.dat")), "./IPE/IPE500"));
+            Assert.Null(EVNODOR.DataSet.DataSet.GetStream("bolt.dat"));
+        }
     }
 }

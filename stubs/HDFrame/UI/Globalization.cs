@@ -28,7 +28,7 @@ namespace HDFrame.Globalization
     public class LanguageCollector
     {
         /// <summary>The program's own languages; they are offered even where no satellite folder is found.</summary>
-        private static readonly string[] ProgramLanguages = { "de", "en" };
+        private static readonly string[] ProgramLanguages = { "de-DE", "en-GB" };
 
         public enum LanguageNameDisplay
         {
@@ -37,7 +37,7 @@ namespace HDFrame.Globalization
         }
 
         /// <summary>
-        /// The languages as specific cultures (e.g. de-DE, en-US): the program's own languages first, then the
+        /// The languages as specific cultures (e.g. de-DE, en-GB): the program's own languages first, then the
         /// cultures of the satellite-resource folders beside the program. <paramref name="selectedIndex"/> is the item
         /// of the current UI culture (same name, else same language), else 0.
         /// </summary>
