@@ -226,7 +226,7 @@ namespace EVNODOR.Windows.Controls
         }
         void InternetHyperlink_Click(object sender, RoutedEventArgs e)
         {
-            Process.Start(((Run)((Hyperlink)sender).Inlines.FirstInline).Text);
+            Process.Start(new ProcessStartInfo(((Run)((Hyperlink)sender).Inlines.FirstInline).Text) { UseShellExecute = true });
         }
 
         private void EVNODOR_HelpRequested(object sender, RadRoutedEventArgs e)

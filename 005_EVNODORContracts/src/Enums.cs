@@ -42,17 +42,17 @@ namespace EVNODOR.Contracts
         Undefined,
         NA,
         None,
+        XC5_Structurs_exposed_to_industrial_atmosphere,
+        X0XC1,
+        XF1,
+        Others,
         XForCalculation = Userdef,
         X0_For_Concrete_Structures_Without_Reinforcement = X0,
         X1_Structure_indoor_with_low_humidity = XC1,
         XC2_Structure_in_humid_conditions = XC2,
         XC3_Structure_outdoor_protected_from_rain = XC3,
         XC4_Structure_outdoor_unprotected_exposure_to_dryingwetting = XC4,
-        XC5_Structurs_exposed_to_industrial_atmosphere,
         UserDefined = Userdef,
-        X0XC1,
-        XF1,
-        Others,
     }
     /// <summary>
     /// Enum to select formwork accessories [none|plastic nailing plate|Magnetic plate|Metal nailing plate]
@@ -63,7 +63,6 @@ namespace EVNODOR.Contracts
         PlasticNailingPlate,
         MagneticPlate,
         MetalNailingPlate,
-        NoFormworkAccessories = None,
         ZBBG16,
         ZBBG20,
         ZBBG22,
@@ -83,6 +82,7 @@ namespace EVNODOR.Contracts
         Dome3_8,
         formwork_default,
         gap_20_element_sleeve_D33_20_element_sleeve_standard_casing_optimized_D33_16,
+        NoFormworkAccessories = None,
     }
     /// <summary>
     /// Enum to select application type [Corbel|FrameCorner|BeamSupport|SlabSupport|BoltConnect|SteelCorbel|DSTV]
@@ -363,10 +363,6 @@ namespace EVNODOR.Contracts
         ShearCorbel,
         ShearDoubleCorbel,
         TypSD,
-        HSCB_SH,
-        HSCB_SD,
-        HSCB_S,
-        HSCB_SB,
         SHSK,
         SBSB,
         SH_Typ1,
@@ -375,9 +371,6 @@ namespace EVNODOR.Contracts
         Biegung,
         SchubTragkraft,
         TragkraftSzugstab,
-        HSCB_H,
-        HSCB_D,
-        HSCB_B,
         Parallelanordnung,
         Firescue,
         Firefighter,
@@ -388,6 +381,13 @@ namespace EVNODOR.Contracts
         T,
         M16,
         Doppelkopfbolzen,
+        HSCB_SH = SH,
+        HSCB_SD = SD,
+        HSCB_S = S,
+        HSCB_SB = SB,
+        HSCB_H = SH,
+        HSCB_D = SD,
+        HSCB_B = SB,
     }
     /// <summary>
     /// Enum to select the EVNODOR anchor type

@@ -325,7 +325,7 @@ namespace EVNODOR.ViewModel
                 }
             }
 
-            this.WriteFTextBlock(GeneralResource.RSConsBC);
+            this.WriteFTextBlock(GeneralResource.RSConsBC, null);
             List<List<string>> details = new List<List<string>>();
 
             // A socket hint is appended only when L2col lies in the range from 200 mm up to 15

@@ -85,11 +85,6 @@ namespace EVNODOR.ViewModel
 			sb.Append("</Paragraph>");
 		}
 
-		protected void WriteFTextBlock(string header)
-		{
-			WriteFTextBlock(header, null);
-		}
-
 		protected void WriteFTextBlock(string header, List<string> lines, bool keeptogether = false)
 		{
 			// If header is null and no non-null lines follow, no break is written. The EndsWith
