@@ -36,6 +36,8 @@ namespace EVNODOR.Windows
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
             }
 
+            // Help registers the F1 command binding for every window in its type initializer.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EVNODOR.Windows.Controls.Help).TypeHandle);
             MainWindow = new MainWindow();
             ShutdownMode = ShutdownMode.OnMainWindowClose;
             MainWindow.Show();

@@ -88,6 +88,22 @@ namespace EVNODOR.Tests
             Assert.True(results.VRd >= 200);
         }
 
+        [Fact]
+        public void DstvEndPlateIsDesignedFromTheStandardConnectionTable()
+        {
+            var (calc, position) = Start(EApplicationTyp.DSTV);
+            position.DesignLoad.Ved[Pointload.kN] = 100;
+            var core = Calculate(calc);
+
+            Assert.Equal("CalculationHSCB", core.GetType().Name);
+            var results = position.ResultsHSCB;
+            Assert.False(results.IsFailed);
+            // The default end plate (IH 3.1) is laid out from the bolt size, around the profile.
+            Assert.Equal(position.HUC.DstvBez, results.DSTV.ConnectionName);
+            Assert.True(results.DSTV.Hc > results.DSTV.ht);
+            Assert.NotEmpty(results.DSTV.hscbPts);
+        }
+
         [Theory]
         [InlineData(EApplicationTyp.HSCC, "CalculationHSCC")]
         [InlineData(EApplicationTyp.HSCB, "CalculationHSCB")]
