@@ -1,8 +1,6 @@
 using devDept.Eyeshot;
 using devDept.Graphics;
 using EVNODOR.Contracts;
-using EVNODOR.Models;
-using EVNODOR.Models.ViewModels;
 using EVNODOR.Windows.Controls;
 using System;
 using System.IO;

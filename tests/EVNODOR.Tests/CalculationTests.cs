@@ -98,9 +98,11 @@ namespace EVNODOR.Tests
             Assert.Equal("CalculationHSCB", core.GetType().Name);
             var results = position.ResultsHSCB;
             Assert.False(results.IsFailed);
-            // The default end plate (IH 3.1) is laid out from the bolt size, around the profile.
+            // The default end plate (IH 3.1, M16) is laid out from the bolt size: 50 mm end
+            // distances and 100 mm pitch for an H designation.
             Assert.Equal(position.HUC.DstvBez, results.DSTV.ConnectionName);
-            Assert.True(results.DSTV.Hc > results.DSTV.ht);
+            Assert.Equal(16, results.DSTV.M);
+            Assert.Equal(50 + (position.HUC.ScrewRow - 1) * 100 + 50, results.DSTV.Hc);
             Assert.NotEmpty(results.DSTV.hscbPts);
         }
 
