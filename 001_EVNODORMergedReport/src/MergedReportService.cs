@@ -130,7 +130,7 @@ namespace EVNODOR.MergedReport
                 MergedReportWindow mrw = new MergedReportWindow();
                 MergedReportViewModel mrwm = mrw.DataContext as MergedReportViewModel;
 
-                IViewController vcCalculating = backroundruntime.GetService<IViewController>();
+                EVNODOR.Contracts.IViewController vcCalculating = backroundruntime.GetService<EVNODOR.Contracts.IViewController>();
                 ICalculationService confirmedCalculationService = backroundruntime.GetService<ICalculationService>();
 
                 // The new runtime gets the same available anchor lists as the main calculation
@@ -169,12 +169,12 @@ namespace EVNODOR.MergedReport
                         // results, and every other type uses the general results.
                         switch (rpos.Pos.ConstructiveSpec.ApplicationTyp)
                         {
-                            case EApplicationTyp.UnstiffenedEC6:
-                            case EApplicationTyp.Flanged:
+                            case EApplicationTyp.HSCB:
+                            case EApplicationTyp.DSTV:
                                 rpos.ValidInput = rpos.Pos.ResultsHSCB.IsInputValid;
                                 rpos.Calculated = rpos.Pos.ResultsHSCB.IsFailed;
                                 break;
-                            case EApplicationTyp.Flattened:
+                            case EApplicationTyp.HSCC:
                                 rpos.ValidInput = rpos.Pos.ResultsHSCC.IsInputValid;
                                 rpos.Calculated = rpos.Pos.ResultsHSCC.IsFailed;
                                 break;

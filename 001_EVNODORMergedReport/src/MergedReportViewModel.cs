@@ -140,14 +140,14 @@ namespace EVNODOR.MergedReport
                 String solution;
                 switch (pos.ConstructiveSpec.ApplicationTyp)
                 {
-                    case EApplicationTyp.UnstiffenedEC6:
-                    case EApplicationTyp.Flanged:
+                    case EApplicationTyp.HSCB:
+                    case EApplicationTyp.DSTV:
                         vlist = pos.ResultsHSCB.MessageList;
                         invalid = pos.ResultsHSCB.IsInputValid;
                         fail = pos.ResultsHSCB.IsFailed;
                         solution = pos.ResultsHSCB.SolutionName;
                         break;
-                    case EApplicationTyp.Flattened:
+                    case EApplicationTyp.HSCC:
                         vlist = pos.ResultsHSCC.MessageList;
                         invalid = pos.ResultsHSCC.IsInputValid;
                         fail = pos.ResultsHSCC.IsFailed;

@@ -218,6 +218,10 @@ namespace EVNODOR.Contracts
         HUC_SteelToConcrete,
         HUC_WideBeam,
         HUC_PrecastPlanks,
+        HSCRR,
+        HSCRRin,
+        Pumpe,
+        WarenwasserKomplettPumpe,
         Normal = Corbel,
         OutRigger = Corbel,
         HSCi = Corbel,
@@ -244,6 +248,8 @@ namespace EVNODOR.Contracts
         FrameWithoutSoffit = DSTV,
         Verwahrkasten = DSTV,
         HSCiB_Slab = DSTV,
+        HSCT = SteelCorbel,
+        HSCBDSTV = DSTV,
     }
     /// <summary>
     /// Profile types used when the application type is DSTV.
@@ -301,6 +307,8 @@ namespace EVNODOR.Contracts
         ISAnschluss_flg,
         IT,
         IH,
+        D03a_Zug_De_Ro_und_ZO_Dr,
+        D04a_Zug_De_mit_FE_und_ZO_Dr,
         IH_4 = IH1,
         IH_5 = IH2,
         IH_3 = IH3,

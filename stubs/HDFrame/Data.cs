@@ -70,7 +70,7 @@ namespace HDFrame.Data
     {
     }
 
-    public class StructureComponent
+    public class StructureComponent : StructureElement
     {
         public StructureCollection List { get; } = new StructureCollection();
     }

@@ -14,7 +14,7 @@ namespace EVNODOR.Tests
         /// The running services with the catalogue lists handed to the calculation service, as the
         /// ribbon does, and the model of the view controller as the position.
         /// </summary>
-        static (ICalculationService calc, IPosition position) Start(EApplicationTyp type)
+        internal static (ICalculationService calc, IPosition position) Start(EApplicationTyp type)
         {
             Runtime.Load();
             var calc = ApplicationServices.getService<ICalculationService>();
@@ -32,7 +32,7 @@ namespace EVNODOR.Tests
         /// What Start does, without its dispatcher loop: the core for the position's type, then
         /// the core's own calculation as the worker runs it.
         /// </summary>
-        static ICalculationBase Calculate(ICalculationService calc)
+        internal static ICalculationBase Calculate(ICalculationService calc)
         {
             calc.GetType().GetMethod("SetCalculationCore", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(calc, null);
             var core = calc.SelectedCalculationCore;
