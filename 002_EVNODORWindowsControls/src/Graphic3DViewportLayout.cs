@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Environment;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using devDept.Graphics;

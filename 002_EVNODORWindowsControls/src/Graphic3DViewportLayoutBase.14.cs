@@ -4,7 +4,6 @@ using HDFrame.Measurement;
 using EVNODOR.ViewModel;
 using System;
 using System.Windows.Media;
-using Telerik.Windows.Controls.RibbonView;
 using devDept.Eyeshot;
 using EVNODOR.Contracts;
 using System.Linq;

@@ -12,11 +12,9 @@ using System.Resources;
 using HDFrame.Measurement;
 using devDept.Eyeshot.Translators;
 using System.Drawing.Imaging;
-using devDept.Eyeshot.Rendering;
 using System.Data;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
-using devDept.Serialization;
 
 
 namespace EVNODOR.Windows.Controls

@@ -10,10 +10,8 @@ using System.Drawing;
 using Label = devDept.Eyeshot.Labels.Label;
 using Region = devDept.Eyeshot.Entities.Region;
 using devDept.Graphics;
-using devDept.Eyeshot.Heal;
 using System.ComponentModel;
 using Component = devDept.Eyeshot.Entities.Component;
-using devDept.Eyeshot.Collections;
 
 
 namespace EVNODOR.Windows.Controls

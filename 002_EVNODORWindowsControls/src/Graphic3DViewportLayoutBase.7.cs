@@ -9,7 +9,6 @@ using EVNODOR.Contracts;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Media.TextFormatting;
-using devDept.Eyeshot.Trackball;
 using HDFrame.Measurement;
 using EVNODOR.Extended;
 

@@ -7,7 +7,6 @@ using devDept.Geometry;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
-using devDept.Eyeshot.Control;
 using HDFrame.Measurement;
 using EVNODOR.ViewModel;
 

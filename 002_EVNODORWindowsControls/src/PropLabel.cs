@@ -3,7 +3,6 @@ using System.Drawing;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using devDept.Graphics;
-using devDept.Serialization;
 
 
 namespace EVNODOR.Windows.Controls

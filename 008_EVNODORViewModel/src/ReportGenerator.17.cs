@@ -7,7 +7,6 @@ using System.Linq;
 using System.Printing;
 using System.Windows;
 using System.Windows.Documents;
-using Telerik.Windows.Data;
 
 namespace EVNODOR.ViewModel
 {

@@ -13,7 +13,6 @@ using System.Windows.Documents;
 using System.Windows.Automation;
 using System.Xml.Linq;
 #region Framework WPF.Telerik
-using Telerik.Windows.Data;
 #endregion
 
 namespace EVNODOR.ViewModel

@@ -454,9 +454,9 @@ namespace EVNODOR.ViewModel
 				String report;
                 // A4B and B4A use the HSCB report and C2D uses the HSCC report. Everything else
                 // here uses DetailReportETA, whereas the background variant uses DetailReport.
-                if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.A4B || pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.B4A)
+                if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                     report = DetailReportHSCBETA();
-                else if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.C2D)
+                else if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC)
                     report = DetailReportHSCCETA();
                 else
                     report = DetailReportETA();
@@ -510,9 +510,9 @@ namespace EVNODOR.ViewModel
 
                 String report;
 
-                if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.A4B || pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.B4A)
+                if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                     report = DetailReportHSCBETA();
-                else if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.C2D)
+                else if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC)
                     report = DetailReportHSCCETA();
                 else
                     report = DetailReport();

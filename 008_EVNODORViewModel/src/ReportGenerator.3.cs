@@ -1,4 +1,3 @@
-using devDept.Serialization;
 using HDFrame.Common;
 using HDFrame.Measurement;
 using HDFrame.SoftReg;

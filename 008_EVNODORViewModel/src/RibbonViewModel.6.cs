@@ -32,11 +32,8 @@ namespace EVNODOR.ViewModel
 
 	using System.Collections;
 	using PdfSharp.Xps;
-	using PdfSharp.Xps.Printing;
-	using PdfSharp.Xps.Rendering;
 	using PdfSharp.Pdf;
 	using System.Windows.Controls;
-	using devDept.Geometry.X3D;
 
 	public sealed partial class RibbonViewModel : ViewModelBase, IView, ICalculationCalculatedListener, ICalculationServiceListener, IServiceListener, ICalculationClearedListener, ICalculationStartedListener, IDataErrorInfo {
 		#region ICommands & Methods
@@ -48,12 +45,12 @@ namespace EVNODOR.ViewModel
 		/// Results. A zero CvBst counts as having no results.
 		/// </summary>
 		private bool canPreviewReport(object parameter) {
-			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccb_b || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hscccf_cf) {
+			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV) {
 				IResultsHSCB hscbResults = Position.ResultsHSCB;
 				if (hscbResults == null || String.IsNullOrEmpty(hscbResults.SolutionName) || Math.Abs(hscbResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
 			} 
-			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccc_c) {
+			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC) {
 				IResultsHSCC hsccResults = Position.ResultsHSCC;
 				if (hsccResults == null || String.IsNullOrEmpty(hsccResults.SolutionName) || Math.Abs(hsccResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
@@ -78,12 +75,12 @@ namespace EVNODOR.ViewModel
 		/// or one output format could be enabled while the others are not.
 		/// </summary>
 		private bool canPDFReport(object parameter) {
-			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccb_b || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hscccf_cf) {
+			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV) {
 				IResultsHSCB hscbResults = Position.ResultsHSCB;
 				if (hscbResults == null || String.IsNullOrEmpty(hscbResults.SolutionName) || Math.Abs(hscbResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
 			} 
-			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccc_c) {
+			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC) {
 				IResultsHSCC hsccResults = Position.ResultsHSCC;
 				if (hsccResults == null || String.IsNullOrEmpty(hsccResults.SolutionName) || Math.Abs(hsccResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
@@ -106,12 +103,12 @@ namespace EVNODOR.ViewModel
 		/// This is the same rule as canPreviewReport; keep it in step with the other three guards.
 		/// </summary>
 		private bool canXPSReport(object parameter) {
-			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccb_b || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hscccf_cf) {
+			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV) {
 				IResultsHSCB hscbResults = Position.ResultsHSCB;
 				if (hscbResults == null || String.IsNullOrEmpty(hscbResults.SolutionName) || Math.Abs(hscbResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
 			} 
-			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccc_c) {
+			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC) {
 				IResultsHSCC hsccResults = Position.ResultsHSCC;
 				if (hsccResults == null || String.IsNullOrEmpty(hsccResults.SolutionName) || Math.Abs(hsccResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
@@ -134,12 +131,12 @@ namespace EVNODOR.ViewModel
 		/// This is the same rule as canPreviewReport; keep it in step with the other three guards.
 		/// </summary>
 		private bool canPrintReport(object parameter) {
-			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccb_b || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hscccf_cf) {
+			if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV) {
 				IResultsHSCB hscbResults = Position.ResultsHSCB;
 				if (hscbResults == null || String.IsNullOrEmpty(hscbResults.SolutionName) || Math.Abs(hscbResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
 			} 
-			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccc_c) {
+			else if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC) {
 				IResultsHSCC hsccResults = Position.ResultsHSCC;
 				if (hsccResults == null || String.IsNullOrEmpty(hsccResults.SolutionName) || Math.Abs(hsccResults.VCALPAR.CvBst) < TOLERANCE)
 					return false;
@@ -197,7 +194,7 @@ namespace EVNODOR.ViewModel
 				Paths.Add(rg.XpsReport.Uri.LocalPath);
 				// Drawings are added only for these two application types, so only they ever reach
 				// the merge below.
-				if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hsccb_b || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.hscccf_cf) {
+				if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV) {
 					rg.FrameMode = 1;
 					rg.XpsReport = rg.CreateXpsDrawings();
 					XpsDocuments.Add(rg.XpsReport);

@@ -15,8 +15,6 @@ using System.Windows.Forms;
 using EVNODOR.ViewModel;
 using System.Windows.Automation;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Pivot.Core;
 
 

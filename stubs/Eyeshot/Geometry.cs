@@ -528,9 +528,3 @@ namespace devDept.Geometry
         public Scaling(double sx, double sy, double sz) { Scaling(sx, sy, sz); }
     }
 }
-
-namespace devDept.Geometry.X3D
-{
-    /// <summary>Placeholder so that <c>using devDept.Geometry.X3D</c> resolves; the callers use nothing from it.</summary>
-    public static class X3DNamespace { }
-}

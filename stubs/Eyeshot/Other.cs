@@ -129,22 +129,3 @@ namespace devDept.Eyeshot.Translators
         public void DoWork() { DoWork(Parameters?.Model); }
     }
 }
-
-namespace devDept.Serialization
-{
-    /// <summary>Placeholder so that <c>using devDept.Serialization</c> resolves; the callers use nothing from it.</summary>
-    public static class SerializationNamespace { }
-}
-
-namespace devDept.Eyeshot.Collections { /// <summary>Placeholder so the namespace exists.</summary>
-    public static class CollectionsNamespace { } }
-namespace devDept.Eyeshot.Control { /// <summary>Placeholder so the namespace exists.</summary>
-    public static class ControlNamespace { } }
-namespace devDept.Eyeshot.Environment { /// <summary>Placeholder so the namespace exists.</summary>
-    public static class EnvironmentNamespace { } }
-namespace devDept.Eyeshot.Heal { /// <summary>Placeholder so the namespace exists.</summary>
-    public static class HealNamespace { } }
-namespace devDept.Eyeshot.Rendering { /// <summary>Placeholder so the namespace exists.</summary>
-    public static class RenderingNamespace { } }
-namespace devDept.Eyeshot.Trackball { /// <summary>Placeholder so the namespace exists.</summary>
-    public static class TrackballNamespace { } }
