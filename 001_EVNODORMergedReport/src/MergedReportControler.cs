@@ -234,7 +234,7 @@ namespace EVNODOR.MergedReport
                     tempnamelist.Add(rg.ReportFileName);
                 }
 
-                if (pos.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Pumpe || pos.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WarenwasserKomplettPumpe)
+                if (pos.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || pos.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                 {
                     rg.FrameMode = 1; // Zeichnung
 

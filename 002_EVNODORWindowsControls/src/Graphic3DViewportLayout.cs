@@ -300,9 +300,9 @@ namespace EVNODOR.Windows.Controls
             try
             {
 
-                if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.RCCOL ||
+                if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB ||
                     Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC ||
-                    Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTVFile)
+                    Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                 {
                     // ZoomFit runs at 300x300. The viewports are then enlarged to 400x350 before
                     // writing, so the fitted model gets some margin.
@@ -378,15 +378,15 @@ namespace EVNODOR.Windows.Controls
                 if (lsc < 0 || lsc > minlscval) focuslcval = minlscval;
                 if (lc < 0 || lc > minlscval) focuslscval = minlscval;
 
-                if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.RCCOL ||
+                if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB ||
                     Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC ||
-                    Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTVFile)
+                    Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                 {
                     double hc = Pos2Draw.Geometry.Hc[Linear.mm];
 
                     if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC)
                         hc = Pos2Draw.ResultsHSCC.HSCC.KonsolHoehe;
-                    else if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTVFile)
+                    else if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                         hc = Pos2Draw.ResultsHSCB.DSTV.Hc;
 
                     var bc = Pos2Draw.Geometry.Bcol[Linear.mm];
@@ -395,7 +395,7 @@ namespace EVNODOR.Windows.Controls
 
                     if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC)
                         e1 = Pos2Draw.ResultsHSCC.HSCC.LochRandAbstandZugY0;
-                    else if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTVFile)
+                    else if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                         e1 = Pos2Draw.HUC.DstvTyp == EDSTVTyp.HC_S || Pos2Draw.HUC.DstvTyp == EDSTVTyp.HC_S_EVNODOR
                             ? Pos2Draw.ResultsHSCB.DSTV.e4
                             : Pos2Draw.ResultsHSCB.DSTV.e3;
@@ -451,8 +451,8 @@ namespace EVNODOR.Windows.Controls
                     // ZoomFit resets the view before WorldToScreen so the following zoom window is
                     // built from a known camera.
                     Viewports[2].ZoomFit();
-                    if ((Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.RCCOL ||
-                        Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTVFile ) &&
+                    if ((Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB ||
+                        Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV ) &&
                         Pos2Draw.ResultsHSCB.HSCB.Type == EHSCBType.EVNODOR_Typ_SB)
                     {
                         // For SB bars the window reaches down by the actual bar length plus 50 mm,
@@ -482,8 +482,8 @@ namespace EVNODOR.Windows.Controls
                     Viewports[2].WriteToFileRaster(1, eingd_dzg_image_path, System.Drawing.Imaging.ImageFormat.Png, false);
 
                     // The compression-bar image is written only when SB bars are used.
-                    if (((Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.RCCOL ||
-                        Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTVFile ) &&
+                    if (((Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB ||
+                        Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV ) &&
                         Pos2Draw.ResultsHSCB.HSCB.Type == EHSCBType.EVNODOR_Typ_SB) || 
                         (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC && Pos2Draw.ResultsHSCC.HSCC.BarSB))
                     {
@@ -491,7 +491,7 @@ namespace EVNODOR.Windows.Controls
                         var e4 = Pos2Draw.HUC.U0[Linear.mm];
                         if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCC)
                             e4 = Pos2Draw.ResultsHSCC.HSCC.LochRandAbstandDruckU;
-                        else if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTVFile)
+                        else if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                             e4 = Pos2Draw.ResultsHSCB.DSTV.e1;
 
                         ps_1 = Viewports[2].WorldToScreen(new Point3D(0, hcol + 10, focuslcval + e4 - 50));

@@ -220,8 +220,6 @@ namespace EVNODOR.Contracts
         HUC_PrecastPlanks,
         HSCRR,
         HSCRRin,
-        Pumpe,
-        WarenwasserKomplettPumpe,
         Normal = Corbel,
         OutRigger = Corbel,
         HSCi = Corbel,

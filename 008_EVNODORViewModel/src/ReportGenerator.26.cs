@@ -162,7 +162,7 @@ namespace EVNODOR.ViewModel
                             }
                             else
                             {
-                                Process.Start(pdfFileName);
+                                Process.Start(new ProcessStartInfo(pdfFileName) { UseShellExecute = true });
                             }
                         }
                         else throw new Exception("file(" + pdfFileName + ") not found.");

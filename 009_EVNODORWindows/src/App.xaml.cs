@@ -19,6 +19,7 @@ namespace EVNODOR.Windows
             ApplicationServices.Register(new EVNODOR.Project.DataElementServiceFactory());
             ApplicationServices.Register(new EVNODOR.Project.PlusServiceFactory());
             ApplicationServices.Register(new EVNODOR.Calculation.CalculationServiceFactory());
+            ApplicationServices.Register(new EVNODOR.MergedReport.MergedReportServiceFactory());
             ApplicationServices.Load();
 
             // The splash window would otherwise become the main window and end the program on closing.

@@ -1,10 +1,13 @@
 // Stand-in for the vendor's HDFrame framework (project data tree and its XML file), written from its callers.
 // The file holds the project and one element per position with the position's own GetXMLValues.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Security;
 using System.Text;
 using System.Xml;
@@ -56,13 +59,51 @@ namespace HDFrame.Data
         public abstract string GetXMLValues();
         public abstract void SetXMLValues(XmlNode xmlNode);
 
-        /// <summary>A new position of the same type with the same text and XML values.</summary>
+        /// <summary>A deep copy: the position and everything it holds, passed through the classes' own
+        /// serialization members (GetObjectData and the serialization constructor) where they have them.</summary>
         public object Clone()
         {
-            var clone = (StructurePosition)Activator.CreateInstance(GetType(), true);
-            clone.Text = Text;
-            clone.SetXMLValues(StructureData.ToNode(this));
-            return clone;
+            return Copy(this, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
+        }
+
+        private static object Copy(object value, Dictionary<object, object> copies)
+        {
+            if (value == null) return null;
+            var type = value.GetType();
+            if (type.IsPrimitive || type.IsEnum || value is string || value is decimal || value is DateTime || type.IsPointer) return value;
+            if (copies.TryGetValue(value, out var done)) return done;
+            if (value is Array array)
+            {
+                var arrayCopy = (Array)array.Clone();
+                copies[value] = arrayCopy;
+                if (!type.GetElementType().IsPrimitive)
+                    for (int i = 0; i < array.Length; i++) arrayCopy.SetValue(Copy(array.GetValue(i), copies), i);
+                return arrayCopy;
+            }
+            if (!type.IsSerializable) return value;
+            var context = new StreamingContext(StreamingContextStates.Clone);
+            var getObjectData = type.GetMethod("GetObjectData", new[] { typeof(SerializationInfo), typeof(StreamingContext) });
+            var constructor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(SerializationInfo), typeof(StreamingContext) }, null);
+            object copy;
+            if (getObjectData != null && constructor != null)
+            {
+                var info = new SerializationInfo(type, new FormatterConverter());
+                getObjectData.Invoke(value, new object[] { info, context });
+                var infoCopy = new SerializationInfo(type, new FormatterConverter());
+                foreach (var entry in info) infoCopy.AddValue(entry.Name, Copy(entry.Value, copies), entry.ObjectType);
+                copy = constructor.Invoke(new object[] { infoCopy, context });
+                (copy as IDeserializationCallback)?.OnDeserialization(null);
+            }
+            else
+            {
+                copy = RuntimeHelpers.GetUninitializedObject(type);
+                copies[value] = copy;
+                for (var t = type; t != null; t = t.BaseType)
+                    foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!field.IsNotSerialized) field.SetValue(copy, Copy(field.GetValue(value), copies));
+            }
+            copies[value] = copy;
+            return copy;
         }
     }
 
@@ -177,13 +218,6 @@ namespace HDFrame.Data
             if (values == null) return string.Empty;
             var text = (model as StructureElement)?.Text ?? string.Empty;
             return "<" + PositionTag + " type=\"" + model.GetType().FullName + "\" Text=\"" + SecurityElement.Escape(text) + "\">" + values.GetXMLValues() + "</" + PositionTag + ">";
-        }
-
-        internal static XmlNode ToNode(IDataXMLValues values)
-        {
-            var doc = new XmlDocument();
-            doc.LoadXml("<" + PositionTag + ">" + values.GetXMLValues() + "</" + PositionTag + ">");
-            return doc.DocumentElement;
         }
 
         private string RootName => string.IsNullOrEmpty(DefaultFileExtension) ? "Project" : DefaultFileExtension;

@@ -68,6 +68,25 @@ namespace EVNODOR.Tests
         }
 
         [Fact]
+        public void AppliedPositionIsAnIndependentCopyWithItsResults()
+        {
+            var (calc, position) = CalculationTests.Start(EApplicationTyp.HSCC);
+            position.Name = "C1";
+            position.DesignLoad.Fed[Pointload.kN] = 200;
+            CalculationTests.Calculate(calc);
+            var data = ApplicationServices.getService<IDataElementService>();
+
+            data.Add((StructureElement)position);
+            position.Geometry.Bc[Linear.mm] += 100;
+
+            var stored = (IPosition)data.Root.RootComponent.List.Single();
+            Assert.NotSame(position, stored);
+            Assert.Equal(position.ResultsHSCC.HSCC.Name, stored.ResultsHSCC.HSCC.Name);
+            Assert.Equal(position.Geometry.Bc[Linear.mm] - 100, stored.Geometry.Bc[Linear.mm]);
+            Assert.Equal(2, EVNODOR.ViewModel.BomData.GetBillOfMaterialData(stored).Count);
+        }
+
+        [Fact]
         public void BondStrengthFollowsTheConcreteClass()
         {
             Runtime.Load();

@@ -22,6 +22,7 @@ namespace EVNODOR.Tests
                 ApplicationServices.Register(new EVNODOR.Project.DataElementServiceFactory());
                 ApplicationServices.Register(new EVNODOR.Project.PlusServiceFactory());
                 ApplicationServices.Register(new EVNODOR.Calculation.CalculationServiceFactory());
+                ApplicationServices.Register(new EVNODOR.MergedReport.MergedReportServiceFactory());
                 registered = true;
             }
             ApplicationServices.Load();
