@@ -47,6 +47,18 @@ namespace EVNODOR.Tests
         }
 
         [Fact]
+        public void ResultViewListsTheAnchorsOfTheChosenSolution()
+        {
+            var (calc, position) = CalculationTests.Start(EApplicationTyp.Corbel);
+            position.DesignLoad.Fed[Pointload.kN] = 200;
+            CalculationTests.Calculate(calc);
+
+            var text = System.Text.RegularExpressions.Regex.Replace(new ResultViewModel().Text, "<[^>]*>", " ");
+
+            Assert.Matches(@"layer\s+2\s+EVNODOR-HD-20", text);
+        }
+
+        [Fact]
         public void BillOfMaterialsIsEmptyWithoutACalculation()
         {
             var (_, position) = CalculationTests.Start(EApplicationTyp.Corbel);
