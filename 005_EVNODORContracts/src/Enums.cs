@@ -128,7 +128,6 @@ namespace EVNODOR.Contracts
         Concrete,
         ConcreteBeam,
         DHCP,
-        DSTVFile,
         Fertigteilstütze,
         Flansch,
         FromBasisplatteMoment,
@@ -145,7 +144,6 @@ namespace EVNODOR.Contracts
         Kragkopf_MaxProv,
         Kragkopf_min,
         Precast,
-        RCCOL,
         SOL,
         Schraegstab,
         SlupBeton,
@@ -248,6 +246,8 @@ namespace EVNODOR.Contracts
         HSCiB_Slab = DSTV,
         HSCT = SteelCorbel,
         HSCBDSTV = DSTV,
+        RCCOL = BoltConnect,
+        DSTVFile = DSTV,
     }
     /// <summary>
     /// Profile types used when the application type is DSTV.

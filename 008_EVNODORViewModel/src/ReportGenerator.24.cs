@@ -452,7 +452,7 @@ namespace EVNODOR.ViewModel
 				XpsDocumentWriter writer = XpsDocument.CreateXpsDocumentWriter(xpsd);
 				
 				String report;
-                // A4B and B4A use the HSCB report and C2D uses the HSCC report. Everything else
+                // HSCB and DSTV use the HSCB report and HSCC uses the HSCC report. Everything else
                 // here uses DetailReportETA, whereas the background variant uses DetailReport.
                 if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.DSTV)
                     report = DetailReportHSCBETA();

@@ -40,8 +40,8 @@ namespace EVNODOR.ViewModel
 
 		/// <summary>
 		/// A report may be produced only once the result set for the current application type
-		/// exists, has a solution name and a CvBst whose magnitude reaches TOLERANCE. hsccb_b and
-		/// hscccf_cf read ResultsHSCB, hsccc_c reads ResultsHSCC, and every other type reads
+		/// exists, has a solution name and a CvBst whose magnitude reaches TOLERANCE. HSCB and
+		/// DSTV read ResultsHSCB, HSCC reads ResultsHSCC, and every other type reads
 		/// Results. A zero CvBst counts as having no results.
 		/// </summary>
 		private bool canPreviewReport(object parameter) {
@@ -171,7 +171,7 @@ namespace EVNODOR.ViewModel
 		#region Report
 
 		/// <summary>
-		/// This builds the main report and, for hsccb_b and hscccf_cf, a second drawings document.
+		/// This builds the main report and, for HSCB and DSTV, a second drawings document.
 		/// When there are two documents it merges them into one temporary file before handing the
 		/// result to rg for output.
 		/// </summary>
