@@ -23,14 +23,13 @@ namespace HDFrame
             var type = typeof(T);
             if (type.IsEnum) return ParseEnum(node, attributeName, defaultValue);
             if (type == typeof(string)) return (T)(object)text;
-            // Numbers are written in the culture of the writer: try the current culture, then the invariant one.
-            foreach (var culture in new[] { CultureInfo.CurrentCulture, CultureInfo.InvariantCulture })
-            {
-                try { return (T)Convert.ChangeType(text, type, culture); }
-                catch (FormatException) { }
-                catch (InvalidCastException) { }
-                catch (OverflowException) { }
-            }
+            // Numbers are written without grouping in the writer's culture, so a comma can only be
+            // the decimal separator.
+            if (type == typeof(double) || type == typeof(float) || type == typeof(decimal)) text = text.Replace(',', '.');
+            try { return (T)Convert.ChangeType(text, type, CultureInfo.InvariantCulture); }
+            catch (FormatException) { }
+            catch (InvalidCastException) { }
+            catch (OverflowException) { }
             return defaultValue;
         }
 

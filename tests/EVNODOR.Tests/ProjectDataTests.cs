@@ -19,7 +19,7 @@ namespace EVNODOR.Tests
             position.Name = "Pos 1";
             position.Geometry.Bc[Linear.mm] = 350;
             position.Geometry.Hcol[Linear.mm] = 450;
-            position.DesignLoad.Fed[Pointload.kN] = 250;
+            position.DesignLoad.Fed[Pointload.kN] = 250.5;
             position.DesignLoad.Hed[Pointload.kN] = 40;
             position.ConstructiveSpec.Concrete = "C35/45";
             position.ConstructiveSpec.DAnker[Linear.mm] = 16;
@@ -28,18 +28,23 @@ namespace EVNODOR.Tests
             data.Add((StructureElement)position);
             Assert.True(data.Root.Changed);
             var file = Path.GetTempFileName();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            // Numbers are written in the language of the program: saved in German, opened in English.
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             data.Root.Save(file);
             Assert.False(data.Root.Changed);
             data.Root.Clear();
             Assert.Empty(data.Root.RootComponent.List);
 
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
             data.Root.Load(file);
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             File.Delete(file);
             var loaded = (IPosition)data.Root.RootComponent.List.Single();
             Assert.Equal("Pos 1", loaded.Name);
             Assert.Equal(350, loaded.Geometry.Bc[Linear.mm]);
             Assert.Equal(450, loaded.Geometry.Hcol[Linear.mm]);
-            Assert.Equal(250, loaded.DesignLoad.Fed[Pointload.kN], 6);
+            Assert.Equal(250.5, loaded.DesignLoad.Fed[Pointload.kN], 6);
             Assert.Equal(40, loaded.DesignLoad.Hed[Pointload.kN], 6);
             Assert.Equal("C35/45", loaded.ConstructiveSpec.Concrete);
             Assert.Equal(16, loaded.ConstructiveSpec.DAnker[Linear.mm]);
