@@ -444,7 +444,7 @@ namespace EVNODOR.Calculation
       {
         ned = 0;
         var hscbType = Position.HUC.DstvTyp;
-        if (hscbType == EDSTVTyp.IH1 || hscbType == EDSTVTyp.IH2)
+        if (hscbType == EDSTVTyp.IH3 || hscbType == EDSTVTyp.IH4)
         {
           var Z12 = results.DSTV.Hc - results.DSTV.u1 - results.DSTV.tf / 2.0 - results.DSTV.e4;
           var Z13 = results.DSTV.Hc - results.DSTV.u1 - results.DSTV.tf / 2.0 - results.DSTV.e4 - results.DSTV.e3;
@@ -456,8 +456,8 @@ namespace EVNODOR.Calculation
           results.VProofValues.StatischeHoehe_Z = Z1x;
         }
 
-        // End-plate types after IH2 carry no moment in this calculation.
-        if (Position.HUC.DstvTyp > EDSTVTyp.IH2) med = 0;
+        // End-plate types after IH4 carry no moment in this calculation.
+        if (Position.HUC.DstvTyp > EDSTVTyp.IH4) med = 0;
       }
 
       if (Math.Abs(Position.DesignLoad.Med[PointMoment.kNmm]) > 0)
@@ -1193,11 +1193,12 @@ namespace EVNODOR.Calculation
       }
 
       //falls fertige DSTV-Bezeichnung
-      if (Position.HUC.DstvTyp <= EDSTVTyp.IH2)
+      if (Position.HUC.DstvTyp <= EDSTVTyp.IH4)
       {
         // Ready-made designations are looked up by type section and name, with spaces replaced
         // because XML element names cannot hold them.
-        var conDesignString = $"./{Position.HUC.DstvTyp}.1/{Position.HUC.DstvBez.Replace(' ', '_')}";
+        var dstvName = Position.HUC.DstvBez.Replace(' ', '_');
+        var conDesignString = $"./{dstvName.Substring(0, 6).Remove(2, 1)}/{dstvName}";
         results.DSTV.row = Position.HUC.ScrewRow;
         results.DSTV.col = Position.HUC.ScrewCol;
         // DSTV.dat is read from the Data folder beside the executable, unlike the other tables
@@ -1349,7 +1350,7 @@ namespace EVNODOR.Calculation
           new Point3D(results.DSTV.w3 + results.DSTV.w2 + results.DSTV.w1 + results.DSTV.w2, results.DSTV.e1, 0)
         };
       }
-      else if (Position.HUC.DstvTyp == EDSTVTyp.IH1)
+      else if (Position.HUC.DstvTyp == EDSTVTyp.IH3)
       {
         results.DSTV.hscbPts = new List<Point3D>() {
           new Point3D(results.DSTV.w2, results.DSTV.Hc - results.DSTV.e4, 0),
@@ -1360,7 +1361,7 @@ namespace EVNODOR.Calculation
           new Point3D(results.DSTV.w2 + results.DSTV.w1, results.DSTV.Hc - results.DSTV.e4 - results.DSTV.e3 - results.DSTV.e2, 0)
         };
       }
-      else if (Position.HUC.DstvTyp == EDSTVTyp.IH2)
+      else if (Position.HUC.DstvTyp == EDSTVTyp.IH4)
       {
         results.DSTV.hscbPts = new List<Point3D>() {
           new Point3D(results.DSTV.w3, results.DSTV.Hc - results.DSTV.e4, 0),
@@ -1436,6 +1437,7 @@ namespace EVNODOR.Calculation
       results.HSCB.Nachweis = true;
 
       CalculateDSTVDimension(results);
+      if (!results.HSCB.Nachweis) return;
 
       //SS-Stütze
       var l1 = Position.Geometry.L1col[Linear.mm];
@@ -1473,7 +1475,7 @@ namespace EVNODOR.Calculation
       }
 
       results.VProofValues.AnzahlReihen = 1;
-      if (Position.HUC.DstvTyp == EDSTVTyp.IH1 || Position.HUC.DstvTyp == EDSTVTyp.IH2)
+      if (Position.HUC.DstvTyp == EDSTVTyp.IH3 || Position.HUC.DstvTyp == EDSTVTyp.IH4)
       {
         results.VProofValues.AnzahlReihen = 2;
       }

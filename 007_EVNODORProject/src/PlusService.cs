@@ -22,7 +22,7 @@ namespace EVNODOR.Project
             {
                 if (enabled == value) return;
                 enabled = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Enabled)));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsActive"));
             }
         }
 

@@ -81,8 +81,8 @@ namespace EVNODOR.Project
 
         public override bool IsInputValid
         {
-            // Input counts as valid when no error message is present. An error with ID 1 is the
-            // one exception and does not invalidate input.
+            // Input counts as valid when no error message is present. An error with the VARIANTE
+            // id is the one exception and does not invalidate input, as in the other results.
             get { return MessageList.All(message =>
             {
                 return message.Type != EValidationMessageType.Error || message.ID == EValidationMessageID.VARIANTE;

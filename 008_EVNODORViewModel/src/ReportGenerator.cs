@@ -38,6 +38,10 @@ namespace EVNODOR.ViewModel {
         /// generator is constructed.
         /// </summary>
         double pixelperdip = VisualTreeHelper.GetDpi(new Button()).PixelsPerDip;
+        /// <summary>
+        /// All numbers use this culture, so decimal separators do not depend on the user's locale.
+        /// The ToString("F1") call in the n_EVNODOR,rqd row is the only one that omits it.
+        /// </summary>
         System.Globalization.CultureInfo invC = new System.Globalization.CultureInfo("");
         double TOLERANCE = 0.001;
         readonly SolidColorBrush handleBrush1 = new SolidColorBrush(Color.FromArgb(255, 0, 0, 0));

@@ -531,6 +531,18 @@ namespace EVNODOR.Windows
         viewController.Enabled = true;
         viewController.Refresh();
 
+        // The file holds no results that rebuild IsFailed: every loaded position is recalculated
+        // as the merged report does, then the selected one is shown again.
+        IModel shown = viewController.Model;
+        ICalculationService calculator = ApplicationServices.getService<ICalculationService>();
+        foreach (IPosition pos in ApplicationServices.getService<IDataElementService>().Root.RootComponent.List.OfType<IPosition>())
+        {
+          viewController.Model = pos;
+          pos.EVNODORAnchor = calculator.AvailableEVNODORAnchor.FirstOrDefault(obj => Math.Abs(obj.Thread - pos.ConstructiveSpec.DAnker[HDFrame.Measurement.Linear.mm]) < 0.01);
+          calculator.Start();
+        }
+        viewController.Model = shown;
+
         // A calculation is started only when the loaded selection is a position and a calculation
         // core is chosen.
         if (ApplicationServices.getService<IDataElementService>().Root.SelectedElement is IPosition)

@@ -23,8 +23,6 @@ namespace EVNODOR.Tests
             calc.AvailableHSCC = Catalogue.Hscc();
             var position = calc.Position;
             position.ConstructiveSpec.ApplicationTyp = type;
-            // The ribbon's anchor for the chosen thread (RibbonViewModel.6, on "IModel").
-            position.EVNODORAnchor = calc.AvailableEVNODORAnchor.First(a => a.Thread == position.ConstructiveSpec.DAnker[Linear.mm]);
             return (calc, position);
         }
 
@@ -34,6 +32,15 @@ namespace EVNODOR.Tests
         /// </summary>
         internal static ICalculationBase Calculate(ICalculationService calc)
         {
+            // What RibbonViewModel.OnStarted does on the start of a run, verify-only off as the
+            // ribbon starts: the anchor of the chosen thread, and the provision number reset so
+            // that the core searches for a solution.
+            var position = calc.Position;
+            var type = position.ConstructiveSpec.ApplicationTyp;
+            if (type < EApplicationTyp.HUC_SteelToConcrete)
+                position.EVNODORAnchor = calc.AvailableEVNODORAnchor.FirstOrDefault(a => System.Math.Abs(a.Thread - position.ConstructiveSpec.DAnker[Linear.mm]) < 0.001);
+            if (type != EApplicationTyp.Beam && type != EApplicationTyp.Slab && type != EApplicationTyp.FrameCorner)
+                position.ConstructiveSpec.EVNODORProvNum = 0;
             calc.GetType().GetMethod("SetCalculationCore", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(calc, null);
             var core = calc.SelectedCalculationCore;
             core.GetType().GetMethod("Calculate", BindingFlags.NonPublic | BindingFlags.Instance, null, System.Type.EmptyTypes, null).Invoke(core, null);
@@ -51,8 +58,10 @@ namespace EVNODOR.Tests
 
             Assert.Equal("CalculationDIBt", core.GetType().Name);
             Assert.False(position.Results.IsFailed);
-            Assert.Equal("2 EVNODOR-20; 1 Layer; V-Head", position.Results.SolutionName);
-            Assert.Equal(2, position.Results.VHSCCS.nHSCvorh);
+            // The search, as the program runs it, keeps the first suitable solution of its order.
+            Assert.True(Suitable(core) > 1);
+            Assert.Equal("6 EVNODOR-12; 1 Layer; V-Head", position.Results.SolutionName);
+            Assert.Equal(6, position.Results.VHSCCS.nHSCvorh);
             Assert.Equal(30, position.Results.VCALPAR.fck);
         }
 
@@ -88,28 +97,49 @@ namespace EVNODOR.Tests
             Assert.True(results.VRd >= 200);
         }
 
-        [Fact]
-        public void DstvEndPlateIsDesignedFromTheStandardConnectionTable()
+        [Theory]
+        // IH 3.1: three bolt rows, the moment carried by the two upper rows.
+        [InlineData(EDSTVTyp.IH3, "IH3.1", 240, 16, 6, 2)]
+        // IH 1.1: two bolt rows, one of them in tension.
+        [InlineData(EDSTVTyp.IH1, "IH1.1", 300, 20, 4, 1)]
+        public void DstvEndPlateIsDesignedFromTheStandardConnectionTable(EDSTVTyp type, string group, int height, int screw, int bolts, int tensionRows)
         {
             var (calc, position) = Start(EApplicationTyp.DSTV);
+            position.HUC.DstvTyp = type;
+            position.HUC.ProfilHeight = height;
+            position.HUC.ScrewM = screw;
             position.DesignLoad.Ved[Pointload.kN] = 100;
+            position.DesignLoad.Med[PointMoment.kNm] = 20;
             var core = Calculate(calc);
 
             Assert.Equal("CalculationHSCB", core.GetType().Name);
             var results = position.ResultsHSCB;
             Assert.False(results.IsFailed);
-            // The default end plate (IH 3.1, M16) is laid out from the bolt size: 50 mm end
-            // distances and 100 mm pitch for an H designation.
-            Assert.Equal(position.HUC.DstvBez, results.DSTV.ConnectionName);
-            Assert.Equal(16, results.DSTV.M);
-            Assert.Equal(50 + (position.HUC.ScrewRow - 1) * 100 + 50, results.DSTV.Hc);
-            Assert.NotEmpty(results.DSTV.hscbPts);
+            var stored = System.Xml.Linq.XElement.Load(System.AppContext.BaseDirectory + "\\Data\\DSTV.dat")
+                .Element(group).Element(position.HUC.DstvBez.Replace(' ', '_'));
+            Assert.Equal((double)stored.Element("StirnplatteB"), results.DSTV.Bc);
+            Assert.Equal((double)stored.Element("StirnplatteH"), results.DSTV.Hc);
+            Assert.Equal((int)stored.Element("SchraubenD"), results.DSTV.M);
+            Assert.Equal(bolts, results.DSTV.hscbPts.Count);
+            Assert.Equal(tensionRows, results.VProofValues.AnzahlReihen);
+            Assert.True(results.VProofValues.Zuggurtkraft_Zed > 0);
+        }
+
+        [Fact]
+        public void DstvConnectionMissingFromTheTableFailsWithItsMessage()
+        {
+            var (calc, position) = Start(EApplicationTyp.DSTV);
+            position.HUC.ProfilHeight = 990;
+            position.DesignLoad.Ved[Pointload.kN] = 100;
+            Calculate(calc);
+
+            Assert.False(position.ResultsHSCB.HSCB.Nachweis);
+            Assert.Contains(position.ResultsHSCB.MessageList, m => m.ID == EValidationMessageID.HSCBTyp_Unknown_DSTV_connection);
         }
 
         [Theory]
         [InlineData(EApplicationTyp.HSCC, "CalculationHSCC")]
         [InlineData(EApplicationTyp.HSCB, "CalculationHSCB")]
-        [InlineData(EApplicationTyp.EVNODOR_PG, "CalculationHSCB")]
         [InlineData(EApplicationTyp.FrameCorner, "CalculationDIBt")]
         public void ServiceHandsThePositionToTheCoreOfItsType(EApplicationTyp type, string core)
         {

@@ -71,24 +71,47 @@ namespace EVNODOR.Tests
             return list;
         }
 
+        /// <summary>
+        /// As initAvailableHSCC: the first strength variant fills the entry itself, each further
+        /// one is a clone named with its pattern; the splitting lists go to the entry only, after
+        /// the clones; an element without variants takes its limits from itself with class 10.9.
+        /// </summary>
         public static List<IHSCC_Data> Hscc()
         {
             var list = new List<IHSCC_Data>();
             foreach (var element in Load("HSCC.dat").Elements("HSCC"))
             {
-                var baseEntry = Factory.createHSCC();
-                Map(baseEntry, element, HsccMap);
-                foreach (var variant in element.Elements("Schrauben_Festigkeit").Elements("Anzahl_Schrauben_Druck"))
+                var entry = Factory.createHSCC();
+                Map(entry, element, HsccMap);
+                var variants = element.Elements("Schrauben_Festigkeit").Elements("Anzahl_Schrauben_Druck").ToList();
+                if (variants.Count == 0)
                 {
-                    var entry = baseEntry.Clone();
-                    if (variant.Attribute("pattern") != null) entry.Name += " (" + (string)variant.Attribute("pattern") + ")";
-                    foreach (var strength in Strengths.Split(';')) Set(entry, "MaxZugkraft" + strength, variant.Element("Max_Zugkraft_" + strength)?.Value ?? "0");
-                    entry.SchraubeKlasse = (string)variant.Parent.Attribute("class");
-                    entry.AnzahlDruckgurt = (int)variant.Attribute("anzD");
+                    Limits(entry, element);
+                    entry.SchraubeKlasse = "10.9";
+                    entry.AnzahlDruckgurt = entry.AnzahlSchraubenZug;
                     list.Add(entry);
+                    continue;
                 }
+                for (var i = 0; i < variants.Count; i++)
+                {
+                    var variant = variants[i];
+                    var target = i == 0 ? entry : entry.Clone();
+                    if (i > 0 && variant.Attribute("pattern") != null) target.Name += " (" + (string)variant.Attribute("pattern") + ")";
+                    Limits(target, variant);
+                    target.SchraubeKlasse = (string)variant.Parent.Attribute("class");
+                    target.AnzahlDruckgurt = (int)variant.Attribute("anzD");
+                    list.Add(target);
+                }
+                foreach (var value in element.Elements("SpaltzugBew_Bcol").Elements("Bcol")) entry.SpaltzugBew_Bcol.Add(Convert.ToSingle(value.Value, EnGb));
+                foreach (var value in element.Elements("SpaltzugBew_Zug").Elements("Asw2_Zug")) entry.SpaltzugBew_Zug.Add(Convert.ToSingle(value.Value, EnGb));
+                foreach (var value in element.Elements("SpaltzugBew_Druck").Elements("Asw2_Druck")) entry.SpaltzugBew_Druck.Add(Convert.ToSingle(value.Value, EnGb));
             }
             return list;
+        }
+
+        static void Limits(IHSCC_Data entry, XElement source)
+        {
+            foreach (var strength in Strengths.Split(';')) Set(entry, "MaxZugkraft" + strength, source.Element("Max_Zugkraft_" + strength)?.Value ?? "0");
         }
     }
 }

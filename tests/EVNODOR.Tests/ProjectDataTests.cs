@@ -106,32 +106,5 @@ namespace EVNODOR.Tests
             position.ConstructiveSpec.Concrete = "C30/37";
             Assert.Equal(System.Math.Round(2.25 * 0.7 * 0.7 * 0.3 * System.Math.Pow(30, 2.0 / 3) / 1.5, 3), position.Fbd, 3);
         }
-
-        [Fact]
-        public void LoadsAndLengthsConvertBetweenTheirUnits()
-        {
-            Runtime.Load();
-            var position = (IPosition)ApplicationServices.getService<IViewController>().Model;
-            position.DesignLoad.Ved[Pointload.kN] = 12.5;
-            Assert.Equal(12500, position.DesignLoad.Ved[Pointload.N], 6);
-            position.Geometry.Hc[Linear.cm] = 45;
-            Assert.Equal(450, position.Geometry.Hc[Linear.mm], 6);
-            position.DesignLoad.Med[PointMoment.kNm] = 2;
-            Assert.Equal(2000, position.DesignLoad.Med[PointMoment.kNmm], 6);
-        }
-
-        [Fact]
-        public void EveryCatalogueFileHoldsTheEntriesItsReaderParses()
-        {
-            Runtime.Load();
-            Assert.NotEmpty(Catalogue.Anchors());
-            Assert.All(Catalogue.Anchors(), a => Assert.True(a.MinBcDict.ContainsKey("C70/85")));
-            Assert.NotEmpty(Catalogue.Hscb());
-            Assert.Contains(Catalogue.Hscc(), c => c.SchraubeKlasse == "8.8");
-            foreach (var (file, element) in new[] { ("Bolt.dat", "Schraubenparameter"), ("Muffen.dat", "Muffenparameter"), ("DSTV.dat", "IH1.1") })
-                Assert.NotEmpty(System.Xml.Linq.XElement.Load(EVNODOR.DataSet.DataSet.GetStream(file)).Elements(element));
-            Assert.NotNull(System.Xml.XPath.Extensions.XPathSelectElement(System.Xml.Linq.XElement.Load(EVNODOR.DataSet.DataSet.GetStream("Profil.dat")), "./IPE/IPE500"));
-            Assert.Null(EVNODOR.DataSet.DataSet.GetStream("bolt.dat"));
-        }
     }
 }

@@ -47,15 +47,19 @@ namespace EVNODOR.Tests
         }
 
         [Fact]
-        public void ResultViewListsTheAnchorsOfTheChosenSolution()
+        public void ResultViewListsTheAnchorsOfTheChosenSolutionWithTheCorbelHints()
         {
             var (calc, position) = CalculationTests.Start(EApplicationTyp.Corbel);
             position.DesignLoad.Fed[Pointload.kN] = 200;
+            position.Geometry.Lc[Linear.mm] = 2.3 * position.Geometry.Ac[Linear.mm];
             CalculationTests.Calculate(calc);
 
+            // OnCalculated, which fills the list of other solutions for a corbel, ends in the
+            // apply command (WPF); the text and its hints run here.
             var text = System.Text.RegularExpressions.Regex.Replace(new ResultViewModel().Text, "<[^>]*>", " ");
 
-            Assert.Matches(@"layer\s+2\s+EVNODOR-HD-20", text);
+            Assert.Matches(@"layer\s+6\s+EVNODOR-HD-12", text);
+            Assert.Contains(position.Results.MessageList, m => m.ID == EValidationMessageID.HintACLC);
         }
 
         [Fact]
