@@ -119,7 +119,9 @@ namespace EVNODOR.Windows.Controls
         public void LayOutLoadAtLoad(object sender, System.Windows.RoutedEventArgs e)
         {
             LoadLayoutFromString(data.Xmllayout);
-
+            // The ribbon's reset button is not inside this page: its command is bound on the window that holds both.
+            Window window = Window.GetWindow(this);
+            if (window != null && !window.CommandBindings.Contains(this.CommandBindings[0])) window.CommandBindings.Add(this.CommandBindings[0]);
         }
         // 重设布局
         private void ResetLayout_Executed(object sender, ExecutedRoutedEventArgs e)

@@ -119,7 +119,7 @@ namespace EVNODOR.Windows.Controls
             RadGallery selector = sender as RadGallery;
             if (selector.SelectedItem != null)
             {
-                // The gallery item's Tag holds the culture name, "de" or "en" in the XAML.
+                // The gallery item's Tag holds the culture name, "de-DE" or "en-GB" in the XAML.
                 CultureInfo newCulture = new CultureInfo(((RadGalleryItem)selector.SelectedItem).Tag.ToString());
                 if (CommandProvider.cmdCultureChange.CanExecute(newCulture))
                     CommandProvider.cmdCultureChange.Execute(newCulture);

@@ -72,7 +72,7 @@ namespace EVNODOR.Windows.Commands
 
         /// <summary>
         ///     Will be inovked in case the
-        ///     <c>PositionName</c> or <c>Position</c> has been changed inside the model.
+        ///     <c>Name</c> or <c>Position</c> has been changed inside the model.
         /// </summary>
         /// <param name="sender">the calling instance</param>
         /// <param name="e">arguments includes name of model property, that has been changed</param>
@@ -82,7 +82,7 @@ namespace EVNODOR.Windows.Commands
             // are ignored.
             switch (e.PropertyName)
             {
-                case "PositionName":
+                case "Name":
                 case "Position":
                     if (this.CanExecuteChanged != null) this.CanExecuteChanged(this, EventArgs.Empty);
                     break;

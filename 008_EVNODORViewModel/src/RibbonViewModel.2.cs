@@ -159,7 +159,7 @@ namespace EVNODOR.ViewModel
           model.HUC.Y0[Linear.mm] = 40.0;
           model.HUC.Y1[Linear.mm] = 135.0;
           model.HUC.U0[Linear.mm] = 105.0;
-          model.HUC.DstvTyp = EDSTVTyp.MuxAnschlus;
+          model.HUC.DstvTyp = EDSTVTyp.IH3;
           model.HUC.ProfilReihe = "IPE";
           model.HUC.ProfilHeight = 500;
           model.HUC.ScrewRow = 3;
@@ -278,21 +278,21 @@ namespace EVNODOR.ViewModel
         // accept exactly the same numbers, and an unknown type is shown as 1.
         switch (this.Position.HUC.DstvTyp)
         {
-          case EDSTVTyp.IWAnschluss:
+          case EDSTVTyp.IH1:
             return 1;
-          case EDSTVTyp.ISAnschluss:
+          case EDSTVTyp.IH2:
             return 2;
-          case EDSTVTyp.MuxAnschlus:
+          case EDSTVTyp.IH3:
             return 3;
-          case EDSTVTyp.SchweiverIWAnschluss:
+          case EDSTVTyp.IH4:
             return 4;
-          case EDSTVTyp.SchweiverISAnschluss:
+          case EDSTVTyp.IS1:
             return 6;
-          case EDSTVTyp.SchweiverMuxAnschlus:
+          case EDSTVTyp.IS2:
             return 7;
-          case EDSTVTyp.Dserie:
+          case EDSTVTyp.IW:
             return 9;
-          case EDSTVTyp.DserieVorgewalzt:
+          case EDSTVTyp.IG:
             return 11;
           default:
             return 1;
@@ -307,60 +307,60 @@ namespace EVNODOR.ViewModel
         switch (value)
         {
           case 1:
-            model.HUC.DstvTyp = EDSTVTyp.IWAnschluss;
+            model.HUC.DstvTyp = EDSTVTyp.IH1;
             model.HUC.ScrewRow = 2;
             model.HUC.ScrewCol = 2;
             break;
           case 2:
-            model.HUC.DstvTyp = EDSTVTyp.ISAnschluss;
+            model.HUC.DstvTyp = EDSTVTyp.IH2;
             model.HUC.ScrewRow = 2;
             model.HUC.ScrewCol = 4;
             break;
           case 3:
-            model.HUC.DstvTyp = EDSTVTyp.MuxAnschlus;
+            model.HUC.DstvTyp = EDSTVTyp.IH3;
             model.HUC.ScrewRow = 3;
             model.HUC.ScrewCol = 2;
             break;
           case 4:
-            model.HUC.DstvTyp = EDSTVTyp.SchweiverIWAnschluss;
+            model.HUC.DstvTyp = EDSTVTyp.IH4;
             model.HUC.ScrewRow = 3;
             model.HUC.ScrewCol = 4;
             break;
           case 6:
           case 7:
-            // Relies on the enum layout: value 6 maps to SchweiverISAnschluss and 7 to
-            // SchweiverMuxAnschlus, so the enum values must sit exactly two below their combo
+            // Relies on the enum layout: value 6 maps to IS1 and 7 to
+            // IS2, so the enum values must sit exactly two below their combo
             // indices. Reordering EDSTVTyp breaks this case.
             model.HUC.DstvTyp = (EDSTVTyp)(value - 2);
             model.HUC.ScrewRow = 3;
             model.HUC.ScrewCol = 2;
             break;
           case 9:
-            model.HUC.DstvTyp = EDSTVTyp.Dserie;
+            model.HUC.DstvTyp = EDSTVTyp.IW;
             model.HUC.ScrewRow = 3;
             model.HUC.ScrewCol = 1;
             break;
-          // DserieVorgewalzt keeps the current bolt rows and columns, unlike every other case. An
+          // IG keeps the current bolt rows and columns, unlike every other case. An
           // index not listed leaves the type unchanged but still runs the steps below.
           case 11:
-            model.HUC.DstvTyp = EDSTVTyp.DserieVorgewalzt;
+            model.HUC.DstvTyp = EDSTVTyp.IG;
             break;
         }
-        // This ordering comparison depends on IWAnschluss, ISAnschluss, MuxAnschlus and
-        // SchweiverIWAnschluss being the lowest enum values. ProfilList and ProfilHightList rely
+        // This ordering comparison depends on IH1, IH2, IH3 and
+        // IH4 being the lowest enum values. ProfilList and ProfilHightList rely
         // on the same split.
-        if (model.HUC.DstvTyp <= EDSTVTyp.SchweiverIWAnschluss)
+        if (model.HUC.DstvTyp <= EDSTVTyp.IH4)
         {
-          model.HUC.ProfilReihe = model.HUC.DstvTyp == EDSTVTyp.SchweiverIWAnschluss ? "HEA" : "IPE";
+          model.HUC.ProfilReihe = model.HUC.DstvTyp == EDSTVTyp.IH4 ? "HEA" : "IPE";
           model.HUC.ProfilHeight = 500;
           model.DesignLoad.Ned[Pointload.kN] = 0.0;
         }
-        else if (model.HUC.DstvTyp == EDSTVTyp.SchweiverISAnschluss || model.HUC.DstvTyp == EDSTVTyp.SchweiverMuxAnschlus)
+        else if (model.HUC.DstvTyp == EDSTVTyp.IS1 || model.HUC.DstvTyp == EDSTVTyp.IS2)
         {
           model.DesignLoad.Med[PointMoment.kNm] = 0.0;
           model.DesignLoad.Ned[Pointload.kN] = 0.0;
         }
-        else if (model.HUC.DstvTyp == EDSTVTyp.Dserie)
+        else if (model.HUC.DstvTyp == EDSTVTyp.IW)
         {
           model.DesignLoad.Med[PointMoment.kNm] = 0.0;
           model.DesignLoad.Ned[Pointload.kN] = 0.0;
@@ -402,7 +402,7 @@ namespace EVNODOR.ViewModel
     }
 		/// <summary>
 		/// A fresh list is built on every call, so bound selectors always get a new instance after
-		/// a change notification. Welded, D-series and unknown types drop IPEa and HEAA.
+		/// a change notification. The IS, IW and unknown types drop IPEa and HEAA.
 		/// </summary>
 		public List<string> ProfilList                    
 		{
@@ -410,10 +410,10 @@ namespace EVNODOR.ViewModel
 			{
 				switch (Position.HUC.DstvTyp)
 				{
-					case EDSTVTyp.IWAnschluss:
-					case EDSTVTyp.ISAnschluss:
-					case EDSTVTyp.MuxAnschlus:
-					case EDSTVTyp.SchweiverIWAnschluss:
+					case EDSTVTyp.IH1:
+					case EDSTVTyp.IH2:
+					case EDSTVTyp.IH3:
+					case EDSTVTyp.IH4:
 						return new List<string>() { "IPE", "IPEa", "IPEo", "IPEv", "HEA", "HEB", "HEM", "HEAA" };
 					default:
 						return new List<string>() { "IPE", "IPEo", "IPEv", "HEA", "HEB", "HEM"};
@@ -450,10 +450,10 @@ namespace EVNODOR.ViewModel
 				switch (Position.HUC.ProfilReihe)
 				{
 					case "IPE":
-						// The welded and D-series types, which come after SchweiverIWAnschluss,
+						// The IS and IW types, which come after IH4,
 						// also allow IPE 100. HEM works the other way: the bolted types start at
 						// 160.
-						return Position.HUC.DstvTyp > EDSTVTyp.SchweiverIWAnschluss ? 
+						return Position.HUC.DstvTyp > EDSTVTyp.IH4 ? 
 							new List<int> { 100, 120, 140, 160, 180, 200, 220, 240, 270, 300, 330, 360, 400, 450, 500, 550, 600 } :
 							new List<int> { 120, 140, 160, 180, 200, 220, 240, 270, 300, 330, 360, 400, 450, 500, 550, 600 };
 					case "IPEa":
@@ -467,7 +467,7 @@ namespace EVNODOR.ViewModel
 					case "HEAA":
 						return new List<int> { 120, 140, 160, 180, 200, 220, 240, 280, 300, 320, 340, 360, 400, 450, 500, 550, 600, 650, 700, 800, 900, 1000 };
 					case "HEM":
-						return Position.HUC.DstvTyp > EDSTVTyp.SchweiverIWAnschluss ?
+						return Position.HUC.DstvTyp > EDSTVTyp.IH4 ?
 							new List<int> { 120, 140, 160, 180, 200, 220, 240, 280, 300, 320, 340, 360, 400, 450, 500, 550, 600, 650, 700, 800, 900, 1000 } :
 							new List<int> { 160, 180, 200, 220, 240, 280, 300, 320, 340, 360, 400, 450, 500, 550, 600, 650, 700, 800, 900, 1000 };
 					// An unknown series falls back to the IPE heights for bolted types.

@@ -5,6 +5,8 @@ using System;
 using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
 
@@ -12,10 +14,41 @@ namespace Telerik.Windows.Controls
 {
     /// <summary>
     /// The ribbon: a tab control whose items are RadRibbonTab. It holds a QuickAccessToolBar and a
-    /// Backstage as logical children and raises HelpRequested on F1.
+    /// Backstage as logical children and raises HelpRequested on F1. Its template shows, above the
+    /// tab strip, a toggle that lays the backstage over the selected tab and the quick access
+    /// toolbar; neither is one of the Items, so the tab indexes stay as in the XAML.
     /// </summary>
     public class RadRibbonView : TabControl
     {
+        public RadRibbonView()
+        {
+            FrameworkElementFactory backstageToggle = new FrameworkElementFactory(typeof(ToggleButton), "BackstageToggle");
+            backstageToggle.SetValue(ContentControl.ContentProperty, "\u2261");
+            FrameworkElementFactory toolBar = new FrameworkElementFactory(typeof(ContentPresenter));
+            toolBar.SetBinding(ContentPresenter.ContentProperty, new Binding("QuickAccessToolBar") { RelativeSource = RelativeSource.TemplatedParent });
+            FrameworkElementFactory top = new FrameworkElementFactory(typeof(StackPanel));
+            top.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            top.SetValue(DockPanel.DockProperty, Dock.Top);
+            top.AppendChild(backstageToggle);
+            top.AppendChild(toolBar);
+            FrameworkElementFactory tabs = new FrameworkElementFactory(typeof(TabPanel));
+            tabs.SetValue(Panel.IsItemsHostProperty, true);
+            tabs.SetValue(DockPanel.DockProperty, Dock.Top);
+            FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter), "PART_SelectedContentHost");
+            content.SetValue(ContentPresenter.ContentSourceProperty, "SelectedContent");
+            FrameworkElementFactory backstage = new FrameworkElementFactory(typeof(ContentPresenter));
+            backstage.SetBinding(ContentPresenter.ContentProperty, new Binding("Backstage") { RelativeSource = RelativeSource.TemplatedParent });
+            backstage.SetBinding(VisibilityProperty, new Binding("IsChecked") { ElementName = "BackstageToggle", Converter = new BooleanToVisibilityConverter() });
+            FrameworkElementFactory body = new FrameworkElementFactory(typeof(Grid));
+            body.AppendChild(content);
+            body.AppendChild(backstage);
+            FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+            root.AppendChild(top);
+            root.AppendChild(tabs);
+            root.AppendChild(body);
+            this.Template = new ControlTemplate(typeof(RadRibbonView)) { VisualTree = root };
+        }
+
         public static readonly DependencyProperty QuickAccessToolBarProperty = DependencyProperty.Register(
             "QuickAccessToolBar", typeof(QuickAccessToolBar), typeof(RadRibbonView),
             new FrameworkPropertyMetadata(null, OnLogicalChildPropertyChanged));
@@ -104,9 +137,17 @@ namespace Telerik.Windows.Controls
     {
     }
 
-    /// <summary>A ribbon split button whose drop-down shows DropDownContent.</summary>
+    /// <summary>A ribbon split button: a click opens a drop-down that shows DropDownContent.</summary>
     public class RadRibbonSplitButton : RadButton
     {
+        private readonly Popup dropDown = new Popup { StaysOpen = false };
+
+        public RadRibbonSplitButton()
+        {
+            this.dropDown.PlacementTarget = this;
+            this.AddLogicalChild(this.dropDown);
+        }
+
         public static readonly DependencyProperty DropDownContentProperty = DependencyProperty.Register(
             "DropDownContent", typeof(object), typeof(RadRibbonSplitButton),
             new FrameworkPropertyMetadata(null, OnDropDownContentChanged));
@@ -117,16 +158,21 @@ namespace Telerik.Windows.Controls
             set { this.SetValue(DropDownContentProperty, value); }
         }
 
-        protected override IEnumerator LogicalChildren
+        protected override void OnClick()
         {
-            get { return LogicalChildrenHelper.Append(base.LogicalChildren, this.DropDownContent as DependencyObject); }
+            base.OnClick();
+            this.dropDown.IsOpen = true;
         }
 
+        protected override IEnumerator LogicalChildren
+        {
+            get { return LogicalChildrenHelper.Append(base.LogicalChildren, this.dropDown); }
+        }
+
+        /// <summary>The content is the drop-down's child, so it stays in this button's logical tree.</summary>
         private static void OnDropDownContentChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            RadRibbonSplitButton sb = (RadRibbonSplitButton)d;
-            if (e.OldValue is DependencyObject) sb.RemoveLogicalChild(e.OldValue);
-            if (e.NewValue is DependencyObject) sb.AddLogicalChild(e.NewValue);
+            ((RadRibbonSplitButton)d).dropDown.Child = e.NewValue as UIElement;
         }
     }
 
