@@ -44,7 +44,7 @@ namespace EVNODOR.ViewModel
     public string BOMHint
     {
       get { return m_sHint; }
-      set{ m_sHint=value; }
+      set{ m_sHint=value; firePropertyChangedEvent("BOMHint"); }
     }
 
     public string ProjectLabel
