@@ -940,8 +940,17 @@ namespace EVNODOR.ViewModel
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message);
+                ShowError(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Shows a save error. Kept out of SaveConfig and AddConfig so that they name no WPF type
+        /// themselves and run where WPF is not loaded.
+        /// </summary>
+        static void ShowError(string message)
+        {
+            MessageBox.Show(message);
         }
 
         /// <summary>
@@ -1076,7 +1085,7 @@ namespace EVNODOR.ViewModel
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message);
+                ShowError(ex.Message);
             }
         }
 

@@ -1,0 +1,77 @@
+using System.IO;
+using System.Xml.Linq;
+using EVNODOR.Contracts;
+using EVNODOR.ViewModel;
+using Xunit;
+
+namespace EVNODOR.Tests
+{
+    /// <summary>
+    /// The DSTV editor's save path: what the window's Save and Add buttons call. Both rewrite the
+    /// shared Data\DSTV.dat beside the program, so each test puts the file back as it found it.
+    /// </summary>
+    public class DSTVEditorTests
+    {
+        static readonly string DstvFile = System.AppContext.BaseDirectory + "\\Data\\DSTV.dat";
+
+        static void KeepingTheFile(System.Action test)
+        {
+            byte[] original = File.ReadAllBytes(DstvFile);
+            try
+            {
+                test();
+            }
+            finally
+            {
+                File.WriteAllBytes(DstvFile, original);
+            }
+        }
+
+        [Fact]
+        public void SavedPlateIsReadBackAsAUserDefinedConnection()
+        {
+            KeepingTheFile(() =>
+            {
+                var (_, position) = CalculationTests.Start(EApplicationTyp.DSTV);
+                position.HUC.ScrewM = 24;
+                var editor = new DSTVWindowViewModel();
+                Assert.False(editor.IsUserDef);
+                double bc = editor.BC + 20;
+
+                editor.BC = bc;
+                editor.SaveConfig();
+
+                var reopened = new DSTVWindowViewModel();
+                Assert.Equal(position.HUC.DstvBez, reopened.DSTVCode);
+                Assert.Equal(bc, reopened.BC);
+                Assert.True(reopened.IsUserDef);
+            });
+        }
+
+        [Fact]
+        public void AddedConnectionIsStoredUnderItsIdWithTheProfileFromItsName()
+        {
+            KeepingTheFile(() =>
+            {
+                var (_, position) = CalculationTests.Start(EApplicationTyp.DSTV);
+                position.HUC.ScrewM = 24;
+                var editor = new DSTVWindowViewModel();
+                double hc = editor.HC;
+
+                editor.Id = 105;
+                editor.NewName = "IH 3.1 B 30 24";
+                editor.AddConfig();
+
+                Assert.Equal(106, editor.Id);
+                var added = XElement.Load(DstvFile).Element("IH3.1").Element("IH_3.1_B_30_24");
+                Assert.Equal("HEB 300", (string)added.Element("I-Profil"));
+                Assert.Equal(24, (int)added.Element("SchraubenD"));
+                Assert.Equal(3, (int)added.Element("Row"));
+                editor.Id = 105;
+                Assert.Equal("IH 3.1 B 30 24", editor.DSTVCode);
+                Assert.Equal(hc, editor.HC);
+                Assert.True(editor.IsUserDef);
+            });
+        }
+    }
+}
