@@ -72,7 +72,6 @@ namespace EVNODOR.Tests
         [Fact]
         public void DstvEditorShowsTheStoredConnectionOfThePosition()
         {
-            // Saving shows its errors in a MessageBox, so SaveConfig needs WPF and is not run here.
             var (_, position) = CalculationTests.Start(EApplicationTyp.DSTV);
             position.HUC.ScrewM = 24;
             var stored = System.Xml.Linq.XElement.Load(System.AppContext.BaseDirectory + "\\Data\\DSTV.dat")
