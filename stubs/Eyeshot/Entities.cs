@@ -11,7 +11,7 @@ using devDept.Geometry;
 
 namespace devDept.Eyeshot.Entities
 {
-    public enum colorMethodType { byLayer, byEntity, byParent }
+    public enum colorMethodType { byLayer, byEntity }
 
     /// <summary>Base of all drawable entities.</summary>
     [Serializable]
@@ -25,7 +25,6 @@ namespace devDept.Eyeshot.Entities
             ColorMethod = another.ColorMethod;
             LayerName = another.LayerName;
             LineWeight = another.LineWeight;
-            LineWeightMethod = another.LineWeightMethod;
             MaterialName = another.MaterialName;
             EntityData = another.EntityData;
             Selectable = another.Selectable;
@@ -38,7 +37,6 @@ namespace devDept.Eyeshot.Entities
         public colorMethodType ColorMethod { get; set; } = colorMethodType.byLayer;
         public string LayerName { get; set; } = "Default";
         public float LineWeight { get; set; } = 1f;
-        public colorMethodType LineWeightMethod { get; set; } = colorMethodType.byLayer;
         public string MaterialName { get; set; }
         public object EntityData { get; set; }
         public bool Selectable { get; set; } = true;
@@ -77,8 +75,6 @@ namespace devDept.Eyeshot.Entities
         public void Translate(Vector3D v) { TransformBy(new Translation(v.X, v.Y, v.Z)); }
         public void Rotate(double angleInRadians, Vector3D axis) { TransformBy(new Rotation(angleInRadians, axis)); }
         public void Rotate(double angleInRadians, Vector3D axis, Point3D center) { TransformBy(new Rotation(angleInRadians, axis, center)); }
-        public void Scale(double factor) { TransformBy(new Scaling(factor)); }
-        public void Scale(double sx, double sy, double sz) { TransformBy(new Scaling(sx, sy, sz)); }
 
         /// <summary>Nothing to regenerate in the stand-in (no tessellation for a renderer).</summary>
         public virtual void Regen(double chordalErr) { }
@@ -102,9 +98,6 @@ namespace devDept.Eyeshot.Entities
         Point3D StartPoint { get; }
         Point3D EndPoint { get; }
         double Length();
-        /// <summary>Points along the curve, start to end.</summary>
-        Point3D[] GetPointsByLengthPerSegment(double segmentLength);
-        bool IsClosed { get; }
     }
 
     /// <summary>Shared helpers for the curve entities.</summary>
@@ -112,7 +105,6 @@ namespace devDept.Eyeshot.Entities
     {
         protected CurveEntity() { }
         protected CurveEntity(CurveEntity another) : base(another) { }
-        protected CurveEntity(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
         /// <summary>A polyline approximation (at least the end points).</summary>
         public abstract Point3D[] Tessellate(int segments);
@@ -126,17 +118,6 @@ namespace devDept.Eyeshot.Entities
             double l = 0;
             for (int i = 1; i < t.Length; i++) l += Point3D.Distance(t[i - 1], t[i]);
             return l;
-        }
-
-        public Point3D[] GetPointsByLengthPerSegment(double segmentLength)
-        {
-            int n = segmentLength > 0 ? Math.Max(1, (int)Math.Ceiling(Length() / segmentLength)) : 16;
-            return Tessellate(Math.Min(n, 4096));
-        }
-
-        public virtual bool IsClosed
-        {
-            get { return Point3D.Distance(StartPoint, EndPoint) < 1e-9; }
         }
 
         /// <summary>Sweeps a closed profile (this curve) along a rail; see <see cref="Region.SweepAsMesh(ICurve,double,sweepMethodType,Mesh.natureType)"/>.</summary>
@@ -160,17 +141,13 @@ namespace devDept.Eyeshot.Entities
         public Point3D EndPt { get; set; }
 
         public Line(Point3D start, Point3D end) { StartPt = (Point3D)start.Clone(); EndPt = (Point3D)end.Clone(); }
-        public Line(Point2D start, Point2D end) : this(new Point3D(start.X, start.Y, 0), new Point3D(end.X, end.Y, 0)) { }
-        public Line(double x1, double y1, double x2, double y2) : this(new Point3D(x1, y1, 0), new Point3D(x2, y2, 0)) { }
         public Line(double x1, double y1, double z1, double x2, double y2, double z2) : this(new Point3D(x1, y1, z1), new Point3D(x2, y2, z2)) { }
-        public Line(Plane plane, double x1, double y1, double x2, double y2) : this(plane.PointAt(x1, y1), plane.PointAt(x2, y2)) { }
         public Line(Line another) : base(another) { StartPt = (Point3D)another.StartPt.Clone(); EndPt = (Point3D)another.EndPt.Clone(); }
 
         protected internal override IEnumerable<Point3D> ControlPoints { get { yield return StartPt; yield return EndPt; } }
         public override Point3D StartPoint { get { return (Point3D)StartPt.Clone(); } }
         public override Point3D EndPoint { get { return (Point3D)EndPt.Clone(); } }
         public override double Length() { return Point3D.Distance(StartPt, EndPt); }
-        public Point3D MidPoint { get { return Point3D.MidPoint(StartPt, EndPt); } }
 
         public override Point3D[] Tessellate(int segments)
         {
@@ -206,9 +183,6 @@ namespace devDept.Eyeshot.Entities
             if (a <= 0) a += 2 * Math.PI;
             EndAngle = a;
         }
-
-        public Arc(Point3D center, double radius, double startAngleInRadians, double endAngleInRadians)
-            : this(Plane.XY, center, radius, startAngleInRadians, endAngleInRadians) { }
 
         public Arc(Plane plane, Point3D center, double radius, double startAngleInRadians, double endAngleInRadians)
         {
@@ -263,15 +237,10 @@ namespace devDept.Eyeshot.Entities
     [Serializable]
     public class Circle : Arc
     {
-        public Circle(Point3D center, double radius) : this(Plane.XY, center, radius) { }
-        public Circle(double x, double y, double z, double radius) : this(Plane.XY, new Point3D(x, y, z), radius) { }
         public Circle(Plane plane, double radius) : this(plane, plane.Origin, radius) { }
         public Circle(Plane plane, Point3D center, double radius) : base(plane, center, radius, 0, 2 * Math.PI) { }
-        public Circle(Plane plane, Point2D center, double radius) : this(plane, plane.PointAt(center), radius) { }
         public Circle(Circle another) : base(another) { }
 
-        public double Diameter { get { return 2 * Radius; } }
-        public override bool IsClosed { get { return true; } }
         public override object Clone() { return new Circle(this); }
     }
 
@@ -281,12 +250,9 @@ namespace devDept.Eyeshot.Entities
     {
         public Point3D[] Vertices { get; set; }
 
-        public LinearPath(params Point3D[] points) { Vertices = Copy(points).ToArray(); }
         public LinearPath(IList<Point3D> points) { Vertices = Copy(points).ToArray(); }
-        public LinearPath(IList<Point2D> points) { Vertices = points.Select(p => new Point3D(p.X, p.Y, 0)).ToArray(); }
         /// <summary>Points given in the plane's own 2D coordinates.</summary>
         public LinearPath(Plane plane, params Point2D[] points) { Vertices = points.Select(p => plane.PointAt(p)).ToArray(); }
-        public LinearPath(double width, double height) : this(new Point3D(0, 0, 0), new Point3D(width, 0, 0), new Point3D(width, height, 0), new Point3D(0, height, 0), new Point3D(0, 0, 0)) { }
         public LinearPath(LinearPath another) : base(another) { Vertices = Copy(another.Vertices).ToArray(); }
 
         protected internal override IEnumerable<Point3D> ControlPoints { get { return Vertices; } }
@@ -300,7 +266,6 @@ namespace devDept.Eyeshot.Entities
     {
         public List<ICurve> CurveList { get; private set; }
 
-        public CompositeCurve() { CurveList = new List<ICurve>(); }
         public CompositeCurve(params ICurve[] curves) : this((IEnumerable<ICurve>)curves) { }
         public CompositeCurve(IEnumerable<ICurve> curves)
         {
@@ -309,7 +274,6 @@ namespace devDept.Eyeshot.Entities
                 foreach (var c in curves)
                     CurveList.Add(c is Entity e ? (ICurve)e.Clone() : c);
         }
-        public CompositeCurve(IList<ICurve> curves, double tol, bool sort) : this(curves) { }
         public CompositeCurve(CompositeCurve another) : base(another) { CurveList = another.CurveList.Select(c => c is Entity e ? (ICurve)e.Clone() : c).ToList(); }
 
         protected internal override IEnumerable<Point3D> ControlPoints
@@ -336,12 +300,6 @@ namespace devDept.Eyeshot.Entities
 
         public override double Length() { return CurveList.Sum(c => c.Length()); }
 
-        /// <summary>Converts the closed chain to a planar mesh.</summary>
-        public Mesh ConvertToMesh(double tol, Mesh.natureType meshNature = Mesh.natureType.Smooth)
-        {
-            return new Region(this).ConvertToMesh(tol, meshNature);
-        }
-
         public override object Clone() { return new CompositeCurve(this); }
     }
 
@@ -364,8 +322,8 @@ namespace devDept.Eyeshot.Entities
     [Serializable]
     public class Mesh : Entity
     {
-        public enum natureType { Plain, Smooth, RichPlain, RichSmooth, MulticolorPlain, MulticolorSmooth, PlanarPack, NonUniform, ColorPlain, ColorSmooth }
-        public enum edgeStyleType { None, Free, Sharp, Boundaries }
+        public enum natureType { Plain, Smooth, PlanarPack, NonUniform }
+        public enum edgeStyleType { Sharp }
 
         public Point3D[] Vertices { get; set; }
         public IndexTriangle[] Triangles { get; set; }
@@ -454,29 +412,6 @@ namespace devDept.Eyeshot.Entities
             return shaft;
         }
 
-        public static Mesh CreateArrow(Point3D start, Vector3D dir, double cylRadius, double cylLength, double coneRadius, double coneLength, int slices, natureType meshNature = natureType.Smooth)
-        {
-            var m = CreateArrow(cylRadius, cylLength, coneRadius, coneLength, slices, meshNature);
-            var d = (Vector3D)dir.Clone(); d.Normalize();
-            var axis = Vector3D.Cross(Vector3D.AxisX, d);
-            double ang = Math.Acos(Math.Max(-1, Math.Min(1, Vector3D.Dot(Vector3D.AxisX, d))));
-            if (axis.Length > 1e-12) m.Rotate(ang, axis);
-            else if (ang > 1) m.Rotate(Math.PI, Vector3D.AxisZ);
-            m.Translate(start.X, start.Y, start.Z);
-            return m;
-        }
-
-        public static Mesh CreateSphere(double radius, int slices, int stacks, natureType meshNature = natureType.Smooth)
-        {
-            var prof = new List<Point3D>();
-            for (int i = 0; i <= stacks; i++)
-            {
-                double a = -Math.PI / 2 + Math.PI * i / stacks;
-                prof.Add(new Point3D(radius * Math.Cos(a), 0, radius * Math.Sin(a)));
-            }
-            return Revolve(prof.ToArray(), 0, 2 * Math.PI, Vector3D.AxisZ, Point3D.Origin, slices, meshNature);
-        }
-
         /// <summary>A flat polygon mesh (triangle fan).</summary>
         public static Mesh CreatePlanar(IList<Point3D> outerContour, natureType meshNature = natureType.Smooth)
         {
@@ -487,13 +422,6 @@ namespace devDept.Eyeshot.Entities
             var m = new Mesh(pts, tris, meshNature);
             // Outline edges only.
             m.Edges = Enumerable.Range(0, pts.Count).Select(i => new IndexLine(i, (i + 1) % pts.Count)).ToArray();
-            return m;
-        }
-
-        public static Mesh CreatePlanar(IList<Point3D> outerContour, IList<IList<Point3D>> innerContours, natureType meshNature = natureType.Smooth)
-        {
-            var m = CreatePlanar(outerContour, meshNature);
-            if (innerContours != null) foreach (var c in innerContours) m.MergeWith(CreatePlanar(c, meshNature));
             return m;
         }
 
@@ -679,19 +607,10 @@ namespace devDept.Eyeshot.Entities
             Plane = GuessPlane();
         }
 
-        public Region(IList<ICurve> contours, Plane plane) : this(contours.ToArray()) { if (plane != null) Plane = (Plane)plane.Clone(); }
-        public Region(ICurve contour, Plane plane) : this(contour) { if (plane != null) Plane = (Plane)plane.Clone(); }
-
         public Region(Region another) : base(another)
         {
             ContourList = another.ContourList.Select(c => Copy(c)).ToList();
             Plane = (Plane)another.Plane.Clone();
-        }
-
-        private Region(IEnumerable<List<Point3D>> contours, Plane plane)
-        {
-            ContourList = contours.Select(c => Copy(c)).ToList();
-            Plane = (Plane)plane.Clone();
         }
 
         private Plane GuessPlane()
@@ -717,7 +636,6 @@ namespace devDept.Eyeshot.Entities
 
         public static Region CreateCircle(double radius) { return CreateCircle(Plane.XY, 0, 0, radius); }
         public static Region CreateCircle(Plane plane, double radius) { return CreateCircle(plane, 0, 0, radius); }
-        public static Region CreateCircle(Plane plane, Point2D center, double radius) { return CreateCircle(plane, center.X, center.Y, radius); }
 
         /// <summary>A circle of radius r centred at (x, y) of the plane.</summary>
         public static Region CreateCircle(Plane plane, double x, double y, double radius)
@@ -728,28 +646,12 @@ namespace devDept.Eyeshot.Entities
             return r;
         }
 
-        public static Region CreateRectangle(double width, double height) { return new Region(new LinearPath(width, height)); }
-        public static Region CreateRectangle(Plane plane, double width, double height)
-        {
-            return new Region(new LinearPath(plane.PointAt(0, 0), plane.PointAt(width, 0), plane.PointAt(width, height), plane.PointAt(0, height), plane.PointAt(0, 0)), plane);
-        }
-
-        public static Region CreatePolygon(params Point2D[] points) { return new Region(new LinearPath(points.Select(p => new Point3D(p.X, p.Y, 0)).ToList())); }
-        public static Region CreatePolygon(Plane plane, params Point2D[] points) { return new Region(new LinearPath(points.Select(p => plane.PointAt(p)).ToList()), plane); }
-
         /// <summary>A regular hexagon in XY centred at the origin; radius is the circumradius, or the inradius (across flats / 2) when <paramref name="inscribed"/> is true.</summary>
         public static Region CreateHexagon(double radius, bool inscribed = false)
         {
             double r = inscribed ? radius / Math.Cos(Math.PI / 6) : radius;
             var pts = Enumerable.Range(0, 7).Select(i => new Point3D(r * Math.Cos(Math.PI / 3 * i), r * Math.Sin(Math.PI / 3 * i), 0)).ToList();
             return new Region(new LinearPath(pts));
-        }
-
-        public static Region CreateHexagon(Plane plane, double radius, bool inscribed = false)
-        {
-            var r = CreateHexagon(radius, inscribed);
-            r.TransformBy(new Transformation(plane.Origin, plane.AxisX, plane.AxisY, plane.AxisZ));
-            return r;
         }
 
         /// <summary>Plain stand-in: the first region with the second's outer contour added as a hole.</summary>
@@ -768,11 +670,6 @@ namespace devDept.Eyeshot.Entities
                 foreach (var b in others)
                     if (b != null && b.ContourList.Count > 0) r.ContourList.Add(Copy(b.ContourList[0]));
             return r;
-        }
-
-        public static Region[] Union(Region a, Region b)
-        {
-            return new[] { new Region(a), new Region(b) };
         }
 
         /// <summary>A flat mesh of the outer contour (holes kept as their own outline edges, not cut out).</summary>
@@ -812,38 +709,12 @@ namespace devDept.Eyeshot.Entities
             return new Brep(ExtrudeAsMesh(amount, tol));
         }
 
-        public Brep ExtrudeAsBrep(Vector3D amount, double tol = 0.001)
-        {
-            return new Brep(ExtrudeAsMesh(amount, tol));
-        }
-
-        public Mesh RevolveAsMesh(double startAngle, double revolveAngle, Vector3D axis, Point3D center, int slices, double tol, Mesh.natureType meshNature = Mesh.natureType.Smooth)
-        {
-            return Mesh.Revolve(ContourList.FirstOrDefault() ?? new List<Point3D>(), startAngle, revolveAngle, axis, center, slices, meshNature);
-        }
-
         /// <summary>Sweep of the outer contour along the rail; see <see cref="Mesh"/> Sweep remarks.</summary>
         public Mesh SweepAsMesh(ICurve rail, double tol, sweepMethodType sweepMethod = sweepMethodType.FrenetSerretFrame, Mesh.natureType meshNature = Mesh.natureType.Smooth)
         {
             var m = Mesh.Sweep(ContourList.FirstOrDefault() ?? new List<Point3D>(), rail, meshNature);
             CopyLook(m);
             return m;
-        }
-
-        public double Area
-        {
-            get
-            {
-                double a = 0;
-                for (int k = 0; k < ContourList.Count; k++)
-                {
-                    var c = ContourList[k].Select(p => Plane.Project(p)).ToList();
-                    double s = 0;
-                    for (int i = 0; i < c.Count; i++) { var p = c[i]; var q = c[(i + 1) % c.Count]; s += p.X * q.Y - q.X * p.Y; }
-                    a += (k == 0 ? 1 : -1) * Math.Abs(s) / 2;
-                }
-                return a;
-            }
         }
     }
 
@@ -872,8 +743,6 @@ namespace devDept.Eyeshot.Entities
             return true;
         }
 
-        public bool ExtrudeRemove(Region profile, Vector3D amount) { return ExtrudeRemove(profile, amount.Length); }
-
         public Mesh ConvertToMesh(double tol, double angularTol, Mesh.natureType meshNature)
         {
             return ConvertToMesh(tol, meshNature);
@@ -893,7 +762,7 @@ namespace devDept.Eyeshot.Entities
     [Serializable]
     public class Text : Entity
     {
-        public enum alignmentType { TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BaselineLeft, BaselineCenter, BaselineRight, BottomLeft, BottomCenter, BottomRight }
+        public enum alignmentType { TopLeft, MiddleCenter, BaselineLeft, BaselineCenter }
 
         public Plane Plane { get; set; }
         public Point3D InsertionPoint { get; set; }
@@ -901,11 +770,6 @@ namespace devDept.Eyeshot.Entities
         public double Height { get; set; }
         public alignmentType Alignment { get; set; } = alignmentType.BaselineLeft;
         public string StyleName { get; set; } = "Default";
-        public double WidthFactor { get; set; } = 1;
-
-        public Text(Point3D insPoint, string textString, double height) : this(Plane.XY, insPoint, textString, height) { }
-        public Text(Point3D insPoint, string textString, double height, alignmentType alignment) : this(Plane.XY, insPoint, textString, height, alignment) { }
-        public Text(double x, double y, double z, string textString, double height) : this(new Point3D(x, y, z), textString, height) { }
 
         public Text(Plane plane, Point3D insPoint, string textString, double height, alignmentType alignment = alignmentType.BaselineLeft)
         {
@@ -916,13 +780,10 @@ namespace devDept.Eyeshot.Entities
             Alignment = alignment;
         }
 
-        public Text(Plane plane, Point2D insPoint, string textString, double height, alignmentType alignment = alignmentType.BaselineLeft)
-            : this(plane, plane.PointAt(insPoint), textString, height, alignment) { }
-
         protected Text(Text another) : base(another)
         {
             Plane = (Plane)another.Plane.Clone(); InsertionPoint = (Point3D)another.InsertionPoint.Clone();
-            TextString = another.TextString; Height = another.Height; Alignment = another.Alignment; StyleName = another.StyleName; WidthFactor = another.WidthFactor;
+            TextString = another.TextString; Height = another.Height; Alignment = another.Alignment; StyleName = another.StyleName;
         }
 
         protected Text(SerializationInfo info, StreamingContext context) : base(info, context)
@@ -949,9 +810,6 @@ namespace devDept.Eyeshot.Entities
         public double Width { get; set; }
         public double LineSpacing { get; set; }
 
-        public MultilineText(Point3D insPoint, string textString, double width, double height, double lineSpacing)
-            : this(Plane.XY, insPoint, textString, width, height, lineSpacing) { }
-
         public MultilineText(Plane plane, Point3D insPoint, string textString, double width, double height, double lineSpacing, alignmentType alignment = alignmentType.TopLeft)
             : base(plane, insPoint, textString, height, alignment)
         {
@@ -977,10 +835,6 @@ namespace devDept.Eyeshot.Entities
         public arrowheadType RightArrowhead { get; set; } = arrowheadType.ArrowFilled;
         public int Precision { get; set; } = 0;
         public bool Simplify { get; set; }
-        public double ExtLineOffset { get; set; }
-        public double ExtLineExt { get; set; }
-        public elementPositionType ArrowsLocation { get; set; }
-        public elementPositionType TextPosition { get; set; }
 
         protected Dimension(Plane plane, Point3D insPoint, double textHeight) : base(plane, insPoint, "", textHeight, alignmentType.MiddleCenter) { }
         protected Dimension(Dimension another) : base(another)
@@ -988,23 +842,12 @@ namespace devDept.Eyeshot.Entities
             TextOverride = another.TextOverride; TextPrefix = another.TextPrefix; TextSuffix = another.TextSuffix;
             TextLocation = another.TextLocation;
             ArrowheadSize = another.ArrowheadSize; LeftArrowhead = another.LeftArrowhead; RightArrowhead = another.RightArrowhead;
-            Precision = another.Precision; Simplify = another.Simplify; ExtLineOffset = another.ExtLineOffset; ExtLineExt = another.ExtLineExt;
-            ArrowsLocation = another.ArrowsLocation; TextPosition = another.TextPosition;
+            Precision = another.Precision; Simplify = another.Simplify;
         }
         protected Dimension(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
         /// <summary>The measured value.</summary>
         public abstract double Distance { get; }
-
-        /// <summary>The text the dimension shows: the override, or prefix + value + suffix.</summary>
-        public string DisplayedText
-        {
-            get
-            {
-                if (!string.IsNullOrEmpty(TextOverride)) return TextOverride;
-                return TextPrefix + Math.Round(Distance, Math.Max(0, Precision)).ToString("F" + Math.Max(0, Precision), System.Globalization.CultureInfo.CurrentCulture) + TextSuffix;
-            }
-        }
 
         protected internal override IEnumerable<Point3D> ControlPoints
         {
@@ -1066,11 +909,9 @@ namespace devDept.Eyeshot.Entities
     public class Block
     {
         public string Name { get; set; }
-        public Point3D BasePoint { get; set; } = new Point3D();
         public EntityList Entities { get; } = new EntityList();
 
         public Block(string name) { Name = name; }
-        public Block(string name, Point3D basePoint) : this(name) { BasePoint = (Point3D)basePoint.Clone(); }
 
         public override string ToString() { return "Block " + Name + " (" + Entities.Count + " entities)"; }
     }
@@ -1091,9 +932,6 @@ namespace devDept.Eyeshot.Entities
         public BlockReference(double x, double y, double z, string blockName, double scaleX, double scaleY, double scaleZ, double rotationInRadians)
             : this(new Point3D(x, y, z), blockName, scaleX, scaleY, scaleZ, rotationInRadians) { }
 
-        public BlockReference(Point3D insPoint, string blockName, double rotationInRadians)
-            : this(insPoint, blockName, 1, 1, 1, rotationInRadians) { }
-
         public BlockReference(Point3D insPoint, string blockName, double scaleX, double scaleY, double scaleZ, double rotationInRadians)
         {
             InsertionPoint = (Point3D)insPoint.Clone();
@@ -1101,13 +939,6 @@ namespace devDept.Eyeshot.Entities
             ScaleX = scaleX; ScaleY = scaleY; ScaleZ = scaleZ;
             Rotation = rotationInRadians;
             Transformation = new Translation(insPoint.X, insPoint.Y, insPoint.Z) * new Rotation(rotationInRadians, Vector3D.AxisZ) * new Scaling(scaleX, scaleY, scaleZ);
-        }
-
-        public BlockReference(Transformation t, string blockName)
-        {
-            BlockName = blockName;
-            Transformation = (Transformation)t.Clone();
-            InsertionPoint = t.Apply(new Point3D());
         }
 
         protected BlockReference(BlockReference another) : base(another)
@@ -1134,8 +965,6 @@ namespace devDept.Eyeshot.Entities
     [Serializable]
     public class Component : BlockReference
     {
-        public Component(Transformation t, string blockName) : base(t, blockName) { }
-        public Component(Point3D insPoint, string blockName, double rotationInRadians) : base(insPoint, blockName, rotationInRadians) { }
         protected Component(Component another) : base(another) { }
         public override object Clone() { return new Component(this); }
     }

@@ -10,7 +10,6 @@ namespace devDept.Geometry
     public static class Utility
     {
         public static double DegToRad(double deg) { return deg * Math.PI / 180.0; }
-        public static double RadToDeg(double rad) { return rad * 180.0 / Math.PI; }
     }
 
     /// <summary>A 2D point. Base class of <see cref="Point3D"/>.</summary>
@@ -22,23 +21,13 @@ namespace devDept.Geometry
         public Point2D() { }
         public Point2D(double x, double y) { X = x; Y = y; }
 
-        public static Point2D Origin { get { return new Point2D(0, 0); } }
-
         public static double Distance(Point2D p1, Point2D p2)
         {
             double dx = p2.X - p1.X, dy = p2.Y - p1.Y;
             return Math.Sqrt(dx * dx + dy * dy);
         }
 
-        public double DistanceTo(Point2D other) { return Distance(this, other); }
-
         public virtual object Clone() { return new Point2D(X, Y); }
-
-        public static Point2D operator +(Point2D a, Point2D b) { return new Point2D(a.X + b.X, a.Y + b.Y); }
-        public static Point2D operator +(Point2D a, Vector2D v) { return new Point2D(a.X + v.X, a.Y + v.Y); }
-        public static Point2D operator -(Point2D a, Point2D b) { return new Point2D(a.X - b.X, a.Y - b.Y); }
-        public static Point2D operator *(Point2D a, double s) { return new Point2D(a.X * s, a.Y * s); }
-        public static Point2D operator /(Point2D a, double s) { return new Point2D(a.X / s, a.Y / s); }
 
         public override string ToString()
         {
@@ -54,10 +43,9 @@ namespace devDept.Geometry
         public Point3D() { }
         public Point3D(double x, double y) : base(x, y) { }
         public Point3D(double x, double y, double z) : base(x, y) { Z = z; }
-        public Point3D(double[] xyz) : base(xyz[0], xyz[1]) { Z = xyz.Length > 2 ? xyz[2] : 0; }
 
         /// <summary>A new (0,0,0) each time, so callers may change it.</summary>
-        public static new Point3D Origin { get { return new Point3D(0, 0, 0); } }
+        public static Point3D Origin { get { return new Point3D(0, 0, 0); } }
 
         public override object Clone() { return new Point3D(X, Y, Z); }
 
@@ -67,13 +55,6 @@ namespace devDept.Geometry
             return Math.Sqrt(dx * dx + dy * dy + dz * dz);
         }
 
-        public double DistanceTo(Point3D other) { return Distance(this, other); }
-
-        public static Point3D MidPoint(Point3D a, Point3D b)
-        {
-            return new Point3D((a.X + b.X) / 2, (a.Y + b.Y) / 2, (a.Z + b.Z) / 2);
-        }
-
         /// <summary>Applies the transformation to this point in place.</summary>
         public void TransformBy(Transformation t)
         {
@@ -81,21 +62,7 @@ namespace devDept.Geometry
             X = x; Y = y; Z = z;
         }
 
-        public Point3D TransformedBy(Transformation t)
-        {
-            var p = new Point3D(X, Y, Z);
-            p.TransformBy(t);
-            return p;
-        }
-
-        public static Point3D operator +(Point3D a, Point3D b) { return new Point3D(a.X + b.X, a.Y + b.Y, a.Z + b.Z); }
         public static Point3D operator +(Point3D a, Vector3D v) { return new Point3D(a.X + v.X, a.Y + v.Y, a.Z + v.Z); }
-        public static Point3D operator -(Point3D a, Vector3D v) { return new Point3D(a.X - v.X, a.Y - v.Y, a.Z - v.Z); }
-        public static Point3D operator -(Point3D a, Point3D b) { return new Point3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z); }
-        public static Point3D operator -(Point3D a) { return new Point3D(-a.X, -a.Y, -a.Z); }
-        public static Point3D operator *(Point3D a, double s) { return new Point3D(a.X * s, a.Y * s, a.Z * s); }
-        public static Point3D operator *(double s, Point3D a) { return new Point3D(a.X * s, a.Y * s, a.Z * s); }
-        public static Point3D operator /(Point3D a, double s) { return new Point3D(a.X / s, a.Y / s, a.Z / s); }
 
         public override string ToString()
         {
@@ -109,24 +76,9 @@ namespace devDept.Geometry
         public double X { get; set; }
         public double Y { get; set; }
 
-        public Vector2D() { }
         public Vector2D(double x, double y) { X = x; Y = y; }
-        public Vector2D(Point2D from, Point2D to) { X = to.X - from.X; Y = to.Y - from.Y; }
-
-        public double Length { get { return Math.Sqrt(X * X + Y * Y); } }
-
-        public void Normalize()
-        {
-            double l = Length;
-            if (l > 0) { X /= l; Y /= l; }
-        }
 
         public object Clone() { return new Vector2D(X, Y); }
-
-        public static Vector2D operator +(Vector2D a, Vector2D b) { return new Vector2D(a.X + b.X, a.Y + b.Y); }
-        public static Vector2D operator -(Vector2D a, Vector2D b) { return new Vector2D(a.X - b.X, a.Y - b.Y); }
-        public static Vector2D operator *(Vector2D a, double s) { return new Vector2D(a.X * s, a.Y * s); }
-        public static Vector2D operator *(double s, Vector2D a) { return new Vector2D(a.X * s, a.Y * s); }
 
         public override string ToString()
         {
@@ -148,9 +100,6 @@ namespace devDept.Geometry
         public static Vector3D AxisX { get { return new Vector3D(1, 0, 0); } }
         public static Vector3D AxisY { get { return new Vector3D(0, 1, 0); } }
         public static Vector3D AxisZ { get { return new Vector3D(0, 0, 1); } }
-        public static Vector3D AxisMinusX { get { return new Vector3D(-1, 0, 0); } }
-        public static Vector3D AxisMinusY { get { return new Vector3D(0, -1, 0); } }
-        public static Vector3D AxisMinusZ { get { return new Vector3D(0, 0, -1); } }
 
         public double Length { get { return Math.Sqrt(X * X + Y * Y + Z * Z); } }
 
@@ -159,8 +108,6 @@ namespace devDept.Geometry
             double l = Length;
             if (l > 0) { X /= l; Y /= l; Z /= l; }
         }
-
-        public void Negate() { X = -X; Y = -Y; Z = -Z; }
 
         public static double Dot(Vector3D a, Vector3D b) { return a.X * b.X + a.Y * b.Y + a.Z * b.Z; }
 
@@ -179,11 +126,8 @@ namespace devDept.Geometry
         }
 
         public static Vector3D operator +(Vector3D a, Vector3D b) { return new Vector3D(a.X + b.X, a.Y + b.Y, a.Z + b.Z); }
-        public static Vector3D operator -(Vector3D a, Vector3D b) { return new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z); }
         public static Vector3D operator -(Vector3D a) { return new Vector3D(-a.X, -a.Y, -a.Z); }
         public static Vector3D operator *(Vector3D a, double s) { return new Vector3D(a.X * s, a.Y * s, a.Z * s); }
-        public static Vector3D operator *(double s, Vector3D a) { return new Vector3D(a.X * s, a.Y * s, a.Z * s); }
-        public static Vector3D operator /(Vector3D a, double s) { return new Vector3D(a.X / s, a.Y / s, a.Z / s); }
 
         public override string ToString()
         {
@@ -198,9 +142,6 @@ namespace devDept.Geometry
         public Vector3D AxisX { get; set; }
         public Vector3D AxisY { get; set; }
         public Vector3D AxisZ { get { return Vector3D.Cross(AxisX, AxisY); } }
-        public Vector3D Normal { get { return AxisZ; } }
-
-        public Plane() : this(new Point3D(0, 0, 0), Vector3D.AxisX, Vector3D.AxisY) { }
 
         /// <summary>Origin and normal; the in-plane axes are chosen by the arbitrary-axis rule.</summary>
         public Plane(Point3D origin, Vector3D normal)
@@ -226,17 +167,11 @@ namespace devDept.Geometry
             AxisX = ax; AxisY = ay;
         }
 
-        /// <summary>Plane through three points: origin, a point on the X axis, a point in the plane.</summary>
-        public Plane(Point3D origin, Point3D onX, Point3D inPlane)
-            : this(origin, new Vector3D(origin, onX), new Vector3D(origin, inPlane)) { }
-
         // New instances each time, so callers may rotate or move them.
         public static Plane XY { get { return new Plane(new Point3D(0, 0, 0), Vector3D.AxisX, Vector3D.AxisY); } }
         public static Plane XZ { get { return new Plane(new Point3D(0, 0, 0), Vector3D.AxisX, Vector3D.AxisZ); } }
         public static Plane YZ { get { return new Plane(new Point3D(0, 0, 0), Vector3D.AxisY, Vector3D.AxisZ); } }
         public static Plane ZX { get { return new Plane(new Point3D(0, 0, 0), Vector3D.AxisZ, Vector3D.AxisX); } }
-        public static Plane ZY { get { return new Plane(new Point3D(0, 0, 0), Vector3D.AxisZ, Vector3D.AxisY); } }
-        public static Plane YX { get { return new Plane(new Point3D(0, 0, 0), Vector3D.AxisY, Vector3D.AxisX); } }
 
         public void TransformBy(Transformation t)
         {
@@ -249,16 +184,6 @@ namespace devDept.Geometry
         public void Rotate(double angleInRadians, Vector3D axis, Point3D center)
         {
             TransformBy(new Rotation(angleInRadians, axis, center));
-        }
-
-        public void Rotate(double angleInRadians, Vector3D axis)
-        {
-            TransformBy(new Rotation(angleInRadians, axis));
-        }
-
-        public void Translate(double dx, double dy, double dz)
-        {
-            Origin = new Point3D(Origin.X + dx, Origin.Y + dy, Origin.Z + dz);
         }
 
         public void Flip() { AxisY = -AxisY; }
@@ -293,11 +218,7 @@ namespace devDept.Geometry
         public Point2D P0 { get; set; }
         public Point2D P1 { get; set; }
 
-        public Segment2D() { P0 = new Point2D(); P1 = new Point2D(); }
         public Segment2D(Point2D p0, Point2D p1) { P0 = p0; P1 = p1; }
-        public Segment2D(double x0, double y0, double x1, double y1) : this(new Point2D(x0, y0), new Point2D(x1, y1)) { }
-
-        public double Length { get { return Point2D.Distance(P0, P1); } }
 
         /// <summary>Parameter t (0 at P0, 1 at P1, not clamped) of the foot of the perpendicular from p.</summary>
         public double ClosestPointTo(Point2D p)
@@ -326,37 +247,9 @@ namespace devDept.Geometry
             for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) m[i, j] = matrix[i, j];
         }
 
-        /// <summary>Change of basis: maps the world axes and origin onto the given origin and axes.</summary>
-        public Transformation(Point3D origin, Vector3D xAxis, Vector3D yAxis, Vector3D zAxis)
-        {
-            Identity();
-            m[0, 0] = xAxis.X; m[1, 0] = xAxis.Y; m[2, 0] = xAxis.Z;
-            m[0, 1] = yAxis.X; m[1, 1] = yAxis.Y; m[2, 1] = yAxis.Z;
-            m[0, 2] = zAxis.X; m[1, 2] = zAxis.Y; m[2, 2] = zAxis.Z;
-            m[0, 3] = origin.X; m[1, 3] = origin.Y; m[2, 3] = origin.Z;
-        }
-
-        public double this[int row, int col]
-        {
-            get { return m[row, col]; }
-            set { m[row, col] = value; }
-        }
-
-        public double[,] Matrix
-        {
-            get { return (double[,])m.Clone(); }
-        }
-
         public void Identity()
         {
             for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) m[i, j] = i == j ? 1 : 0;
-        }
-
-        public bool IsIdentity()
-        {
-            for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++)
-                    if (Math.Abs(m[i, j] - (i == j ? 1 : 0)) > 1e-12) return false;
-            return true;
         }
 
         public void Apply(double x, double y, double z, out double rx, out double ry, out double rz)
@@ -381,20 +274,12 @@ namespace devDept.Geometry
             return new Point3D(x, y, z);
         }
 
-        public Vector3D Apply(Vector3D v)
-        {
-            ApplyToVector(v.X, v.Y, v.Z, out double x, out double y, out double z);
-            return new Vector3D(x, y, z);
-        }
-
         /// <summary>Sets this to a translation.</summary>
         public void Translation(double dx, double dy, double dz)
         {
             Identity();
             m[0, 3] = dx; m[1, 3] = dy; m[2, 3] = dz;
         }
-
-        public void Translation(Vector3D v) { Translation(v.X, v.Y, v.Z); }
 
         /// <summary>Sets this to a rotation about an axis through the origin (right-hand rule).</summary>
         public void Rotation(double angleInRadians, Vector3D axis)
@@ -436,43 +321,11 @@ namespace devDept.Geometry
             }
         }
 
-        /// <summary>Sets this to a uniform or per-axis scaling about the origin.</summary>
+        /// <summary>Sets this to a per-axis scaling about the origin.</summary>
         public void Scaling(double sx, double sy, double sz)
         {
             Identity();
             m[0, 0] = sx; m[1, 1] = sy; m[2, 2] = sz;
-        }
-
-        public void Scaling(double s) { Scaling(s, s, s); }
-
-        /// <summary>Inverts this affine transformation in place.</summary>
-        public void Invert()
-        {
-            double[,] a = (double[,])m.Clone();
-            double[,] inv = new double[4, 4];
-            for (int i = 0; i < 4; i++) inv[i, i] = 1;
-            for (int col = 0; col < 4; col++)
-            {
-                int piv = col;
-                for (int r = col + 1; r < 4; r++) if (Math.Abs(a[r, col]) > Math.Abs(a[piv, col])) piv = r;
-                if (Math.Abs(a[piv, col]) < 1e-300) throw new InvalidOperationException("Transformation is singular.");
-                if (piv != col)
-                    for (int k = 0; k < 4; k++)
-                    {
-                        (a[col, k], a[piv, k]) = (a[piv, k], a[col, k]);
-                        (inv[col, k], inv[piv, k]) = (inv[piv, k], inv[col, k]);
-                    }
-                double p = a[col, col];
-                for (int k = 0; k < 4; k++) { a[col, k] /= p; inv[col, k] /= p; }
-                for (int r = 0; r < 4; r++)
-                {
-                    if (r == col) continue;
-                    double f = a[r, col];
-                    if (f == 0) continue;
-                    for (int k = 0; k < 4; k++) { a[r, k] -= f * a[col, k]; inv[r, k] -= f * inv[col, k]; }
-                }
-            }
-            m = inv;
         }
 
         private void Clean()
@@ -494,9 +347,6 @@ namespace devDept.Geometry
             return r;
         }
 
-        public static Point3D operator *(Transformation t, Point3D p) { return t.Apply(p); }
-        public static Vector3D operator *(Transformation t, Vector3D v) { return t.Apply(v); }
-
         public object Clone() { return new Transformation(m); }
     }
 
@@ -504,8 +354,6 @@ namespace devDept.Geometry
     public class Translation : Transformation
     {
         public Translation(double dx, double dy, double dz) { Translation(dx, dy, dz); }
-        public Translation(double dx, double dy) { Translation(dx, dy, 0); }
-        public Translation(Vector3D v) { Translation(v.X, v.Y, v.Z); }
     }
 
     /// <summary>A rotation about an axis, through the origin or a given center.</summary>
@@ -524,7 +372,6 @@ namespace devDept.Geometry
     /// <summary>A scaling about the origin.</summary>
     public class Scaling : Transformation
     {
-        public Scaling(double s) { Scaling(s); }
         public Scaling(double sx, double sy, double sz) { Scaling(sx, sy, sz); }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the devDept Eyeshot CAD/3D engine (namespace devDept.Eyeshot), written from the callers.
 // The Model control keeps its viewports, entities, layers, materials, text styles, blocks and labels;
-// nothing is rendered. WriteToFileRaster writes a blank image of the viewport's size. Unlock accepts no key.
+// nothing is rendered. WriteToFileRaster writes a blank PNG image of the viewport's size. Unlock accepts no key.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -24,16 +24,16 @@ using DSize = System.Drawing.Size;
 
 namespace devDept.Eyeshot
 {
-    public enum backfaceColorMethodType { Cull, EntityColor, SingleColor }
+    public enum backfaceColorMethodType { Cull, EntityColor }
     public enum elementPositionType { Inside, Outside }
-    public enum arrowheadType { None, ArrowFilled, ArrowEmpty, ArrowOpen, ArrowClosed, ArrowTick, Tick, Dot, Circle }
-    public enum sweepMethodType { FrenetSerretFrame, RotationMinimizing, RotationMinimizingFrames, Parallel }
-    public enum textureMappingType { Plane, Cylindrical, Spherical, Cubic }
-    public enum viewType { Top, Bottom, Front, Rear, Left, Right, Isometric, Dimetric, Trimetric, Axonometric, Other }
+    public enum arrowheadType { ArrowFilled, Tick }
+    public enum sweepMethodType { FrenetSerretFrame, RotationMinimizing, RotationMinimizingFrames }
+    public enum textureMappingType { Cubic }
+    public enum viewType { Top, Bottom, Front, Rear, Left, Right, Dimetric, Trimetric, Axonometric }
     public enum projectionType { Perspective, Orthographic }
-    public enum displayType { Wireframe, Shaded, Rendered, Flat, HiddenLines }
-    public enum rotationCenterType { CursorLocation, ViewportCenter, ModelCenter, Point }
-    public enum actionType { None, SelectByPick, SelectByBox, SelectVisibleByPick, SelectVisibleByBox, Zoom, Pan, Rotate, ZoomWindow }
+    public enum displayType { Shaded, Rendered }
+    public enum rotationCenterType { CursorLocation, ViewportCenter, ModelCenter }
+    public enum actionType { None }
 
     /// <summary>A named layer.</summary>
     public class Layer
@@ -41,8 +41,6 @@ namespace devDept.Eyeshot
         public string Name { get; set; }
         public DColor Color { get; set; }
         public bool Visible { get; set; } = true;
-        public float LineWeight { get; set; } = 1f;
-        public string MaterialName { get; set; }
 
         public Layer(string name) : this(name, DColor.Black, true) { }
         public Layer(string name, DColor color, bool visible = true) { Name = name; Color = color; Visible = visible; }
@@ -59,8 +57,6 @@ namespace devDept.Eyeshot
         {
             return AddLayer(new Layer(name, color, visible));
         }
-
-        public int Add(string name) { return Add(name, DColor.Black, true); }
 
         private int AddLayer(Layer layer)
         {
@@ -116,8 +112,6 @@ namespace devDept.Eyeshot
 
         public void ClearSelection() { foreach (var e in this) e.Selected = false; }
 
-        public void Regen() { foreach (var e in this) e.Regen(0.1); }
-
         /// <summary>Bounding box of the (non-null) entity boxes.</summary>
         public void UpdateBoundingBox()
         {
@@ -143,23 +137,13 @@ namespace devDept.Eyeshot
             int i = IndexOf(block.Name);
             if (i >= 0) this[i] = block; else Add(block);
         }
-
-        public Block this[string name]
-        {
-            get { int i = IndexOf(name); if (i < 0) throw new KeyNotFoundException("Block '" + name + "' not found."); return this[i]; }
-        }
     }
 
     /// <summary>Materials by name.</summary>
     public class MaterialKeyedCollection : Collection<Material>
     {
         public int IndexOf(string name) { for (int i = 0; i < Count; i++) if (this[i].Name == name) return i; return -1; }
-        public bool Contains(string name) { return IndexOf(name) >= 0; }
         public new void Add(Material m) { int i = IndexOf(m.Name); if (i >= 0) this[i] = m; else base.Add(m); }
-        public Material this[string name]
-        {
-            get { int i = IndexOf(name); if (i < 0) throw new KeyNotFoundException("Material '" + name + "' not found."); return this[i]; }
-        }
     }
 
     /// <summary>A text style: a name and a font.</summary>
@@ -183,12 +167,7 @@ namespace devDept.Eyeshot
     {
         public TextStyleKeyedCollection() { Add(new TextStyle("Default", "Arial", System.Drawing.FontStyle.Regular, 1)); }
         public int IndexOf(string name) { for (int i = 0; i < Count; i++) if (this[i].Name == name) return i; return -1; }
-        public bool Contains(string name) { return IndexOf(name) >= 0; }
         public new void Add(TextStyle t) { int i = IndexOf(t.Name); if (i >= 0) this[i] = t; else base.Add(t); }
-        public TextStyle this[string name]
-        {
-            get { int i = IndexOf(name); if (i < 0) throw new KeyNotFoundException("Text style '" + name + "' not found."); return this[i]; }
-        }
     }
 
     /// <summary>The labels of a viewport.</summary>
@@ -201,7 +180,6 @@ namespace devDept.Eyeshot
     {
         public bool Enabled { get; set; } = true;
         public rotationCenterType RotationCenter { get; set; } = rotationCenterType.CursorLocation;
-        public Point3D Center { get; set; }
     }
 
     public class RenderedSettings
@@ -210,13 +188,11 @@ namespace devDept.Eyeshot
         public bool ShowEdges { get; set; } = true;
         public bool PlanarReflections { get; set; }
         public shadowType ShadowMode { get; set; } = shadowType.Realistic;
-        public bool SilhouettesDrawingMode { get; set; }
     }
 
     public class BackfaceSettings
     {
         public backfaceColorMethodType ColorMethod { get; set; } = backfaceColorMethodType.Cull;
-        public DColor Color { get; set; } = DColor.Gray;
     }
 
     /// <summary>The viewport grid.</summary>
@@ -226,27 +202,19 @@ namespace devDept.Eyeshot
         public bool AutoSize { get; set; } = true;
         public bool AutoStep { get; set; } = true;
         public double Step { get; set; } = 10;
-        public Point2D Min { get; set; } = new Point2D(-100, -100);
-        public Point2D Max { get; set; } = new Point2D(100, 100);
-        public Plane Plane { get; set; } = Plane.XY;
-        public DColor MajorLineColor { get; set; } = DColor.Gray;
     }
 
     public class Camera
     {
         public projectionType ProjectionMode { get; set; } = projectionType.Perspective;
-        public Point3D Target { get; set; } = new Point3D();
-        public double ZoomFactor { get; set; } = 1;
     }
 
     public class CoordinateSystemIcon { public bool Visible { get; set; } = true; }
     public class OriginSymbol { public bool Visible { get; set; } = true; }
-    public class ViewCubeIcon { public bool Visible { get; set; } = true; }
 
     /// <summary>Passed to <see cref="Model.DrawViewport"/>.</summary>
     public class DrawSceneParams
     {
-        public DrawSceneParams() { }
         public DrawSceneParams(Viewport viewport) { Viewport = viewport; }
         public object Viewport { get; set; }
     }
@@ -254,17 +222,8 @@ namespace devDept.Eyeshot
     /// <summary>A job run by <see cref="Model.StartWork"/>.</summary>
     public abstract class WorkUnit
     {
-        public bool Cancelled { get; protected set; }
-        public Exception Error { get; protected set; }
         /// <summary>Does the job (synchronously in the stand-in).</summary>
         protected internal abstract void DoWork(Model model);
-        public virtual void Cancel() { Cancelled = true; }
-    }
-
-    public class WorkCompletedEventArgs : EventArgs
-    {
-        public WorkCompletedEventArgs(WorkUnit wu) { WorkUnit = wu; }
-        public WorkUnit WorkUnit { get; private set; }
     }
 
     /// <summary>
@@ -276,7 +235,6 @@ namespace devDept.Eyeshot
     {
         private DSize size = new DSize(800, 600);
         private bool handleCreated;
-        private bool unlocked;
 
         public Model()
         {
@@ -292,9 +250,7 @@ namespace devDept.Eyeshot
         // ---- licence ----
 
         /// <summary>Accepts no key: the stand-in stays unlicensed whatever is passed.</summary>
-        public void Unlock(string serialNumber) { unlocked = false; }
-        public void Unlock(string serialNumber, string companyName) { unlocked = false; }
-        public bool IsUnlocked { get { return unlocked; } }
+        public void Unlock(string serialNumber) { }
 
         // ---- collections ----
 
@@ -346,8 +302,6 @@ namespace devDept.Eyeshot
             }
         }
 
-        public bool IsHandleCreated { get { return handleCreated; } }
-
         /// <summary>Ensures there is at least one viewport.</summary>
         public virtual void InitializeViewports()
         {
@@ -391,47 +345,25 @@ namespace devDept.Eyeshot
         /// <summary>Asks for a redraw; nothing is drawn in the stand-in.</summary>
         public void Invalidate() { InvalidateVisual(); }
 
-        public void Refresh() { Invalidate(); }
-
-        public void ZoomFit() { foreach (var v in Viewports) v.ZoomFit(); }
-
-        public void SetView(viewType view) { ActiveViewport.SetView(view); }
-
         // ---- mouse helpers ----
 
         public System.Windows.Point GetMousePosition(System.Windows.Input.MouseEventArgs e) { return e.GetPosition(this); }
 
         /// <summary>No picking in the stand-in: always -1 (nothing under the cursor).</summary>
         public int GetEntityUnderMouseCursor(DPoint mousePosition) { return -1; }
-        public int GetEntityUnderMouseCursor(DPoint mousePosition, bool firstOnly) { return -1; }
 
         /// <summary>No picking in the stand-in: always -1 (nothing under the cursor).</summary>
         public int GetLabelUnderMouseCursor(DPoint mousePosition) { return -1; }
 
         public Point3D WorldToScreen(Point3D p) { return ActiveViewport.WorldToScreen(p); }
-        public Point3D WorldToScreen(double x, double y, double z) { return WorldToScreen(new Point3D(x, y, z)); }
 
         // ---- work ----
 
-        public event EventHandler<WorkCompletedEventArgs> WorkCompleted;
-        public event EventHandler<EventArgs> WorkFailed;
-
-        /// <summary>Runs the job synchronously and raises WorkCompleted (or WorkFailed).</summary>
+        /// <summary>Runs the job synchronously.</summary>
         public void StartWork(WorkUnit workUnit)
         {
-            try
-            {
-                workUnit.DoWork(this);
-                WorkCompleted?.Invoke(this, new WorkCompletedEventArgs(workUnit));
-            }
-            catch (Exception)
-            {
-                WorkFailed?.Invoke(this, EventArgs.Empty);
-                throw;
-            }
+            workUnit.DoWork(this);
         }
-
-        public bool IsBusy { get { return false; } }
 
         public void Clear()
         {
@@ -451,7 +383,6 @@ namespace devDept.Eyeshot
     public class ViewportList : ObservableCollection<Viewport>
     {
         private readonly Model owner;
-        public ViewportList() { }
         internal ViewportList(Model owner) { this.owner = owner; }
 
         protected override void InsertItem(int index, Viewport item)
@@ -503,10 +434,8 @@ namespace devDept.Eyeshot
         public Camera Camera { get; set; } = new Camera();
         public CoordinateSystemIcon CoordinateSystemIcon { get; set; } = new CoordinateSystemIcon();
         public OriginSymbol OriginSymbol { get; set; } = new OriginSymbol();
-        public ViewCubeIcon ViewCubeIcon { get; set; } = new ViewCubeIcon();
         public RotateSettings Rotate { get; set; } = new RotateSettings();
         public viewType InitialView { get; set; } = viewType.Trimetric;
-        public viewType CurrentView { get; private set; }
         public bool ShowLabels { get; set; } = true;
         public bool ShowVertices { get; set; }
         public bool SortLabels { get; set; } = true;
@@ -519,7 +448,6 @@ namespace devDept.Eyeshot
         /// <summary>Sets the view direction.</summary>
         public void SetView(viewType type)
         {
-            CurrentView = type;
             Vector3D right, up;
             switch (type)
             {
@@ -555,7 +483,6 @@ namespace devDept.Eyeshot
         public void RotateCamera(Vector3D axis, double angleInDegrees, bool relative = false, bool updateNow = false)
         {
             view = view * new Rotation(-Utility.DegToRad(angleInDegrees), axis);
-            CurrentView = viewType.Other;
         }
 
         private IEnumerable<Point3D> VisiblePoints()
@@ -585,8 +512,6 @@ namespace devDept.Eyeshot
             scale = Math.Min(w / dx, h / dy);
         }
 
-        public void ZoomFit(bool updateNow) { ZoomFit(0); }
-
         /// <summary>Zooms so the window between the two points (viewport pixels, origin top-left) fills the viewport.</summary>
         public void ZoomWindow(DPoint p1, DPoint p2)
         {
@@ -613,8 +538,6 @@ namespace devDept.Eyeshot
             return new Point3D(x, y, v.Z);
         }
 
-        public Point3D WorldToScreen(double x, double y, double z) { return WorldToScreen(new Point3D(x, y, z)); }
-
         /// <summary>Writes a blank image (background colour) of the viewport size times the factor.</summary>
         public void WriteToFileRaster(float multiplier, string fileName, System.Drawing.Imaging.ImageFormat format, bool transparentBackground)
         {
@@ -628,9 +551,8 @@ namespace devDept.Eyeshot
             int h = Math.Max(1, (int)Math.Round(Size.Height * multiplier));
             var dir = Path.GetDirectoryName(Path.GetFullPath(fileName));
             if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-            bool bmp = format != null && format.Guid == System.Drawing.Imaging.ImageFormat.Bmp.Guid;
             var bg = transparentBackground ? DColor.FromArgb(0, BackgroundColor) : BackgroundColor;
-            File.WriteAllBytes(fileName, bmp ? PlainImage.Bmp(w, h, bg) : PlainImage.Png(w, h, bg));
+            File.WriteAllBytes(fileName, PlainImage.Png(w, h, bg));
         }
     }
 
@@ -638,20 +560,12 @@ namespace devDept.Eyeshot
     [ContentProperty("Buttons")]
     public class ToolBar : FrameworkElement
     {
-        public enum positionType { TopLeft, TopCenter, TopRight, VerticalTopLeft, VerticalTopRight, VerticalMiddleLeft, VerticalMiddleRight, BottomLeft, BottomCenter, BottomRight, VerticalBottomLeft, VerticalBottomRight }
+        public enum positionType { TopLeft, TopCenter, TopRight }
 
         public ToolBar() { Buttons = new ToolBarButtonList(this); }
-        public ToolBar(positionType position, bool visible, params ToolBarButton[] buttons) : this()
-        {
-            Position = position;
-            foreach (var b in buttons) Buttons.Add(b);
-        }
 
         public ToolBarButtonList Buttons { get; set; }
         public positionType Position { get; set; } = positionType.TopCenter;
-
-        /// <summary>Nominal button size in pixels, used by <see cref="Contains"/>.</summary>
-        public int ButtonSize { get; set; } = 32;
 
         /// <summary>Screen rectangle of the toolbar (nominal, from Position and button count).</summary>
         public System.Drawing.Rectangle Bounds { get; set; }
@@ -663,7 +577,6 @@ namespace devDept.Eyeshot
     /// <summary>The buttons of a toolbar.</summary>
     public class ToolBarButtonList : ObservableCollection<ToolBarButton>
     {
-        public ToolBarButtonList() { }
         public ToolBarButtonList(ToolBar owner) { Owner = owner; }
         public ToolBar Owner { get; private set; }
     }
@@ -676,8 +589,6 @@ namespace devDept.Eyeshot
 
         public static readonly DependencyProperty EnabledProperty =
             DependencyProperty.Register("Enabled", typeof(bool), typeof(ToolBarButton), new PropertyMetadata(true));
-
-        public ToolBarButton() { }
 
         public ToolBarButton(System.Windows.Media.ImageSource image, string name, string toolTipText, styleType style, bool visible)
         {
@@ -692,16 +603,8 @@ namespace devDept.Eyeshot
         public string ToolTipText { get; set; }
         public new styleType Style { get; set; } = styleType.PushButton;
         public bool Visible { get; set; } = true;
-        public bool Pushed { get; set; }
-        public bool Enabled { get { return (bool)GetValue(EnabledProperty); } set { SetValue(EnabledProperty, value); } }
 
         public event ClickEventHandler Click;
-
-        /// <summary>Raises Click (what a mouse click on the button would do).</summary>
-        public virtual void PerformClick()
-        {
-            if (Enabled) Click?.Invoke(this, EventArgs.Empty);
-        }
     }
 
     public class HomeToolBarButton : ToolBarButton { public HomeToolBarButton() : base(null, "Home", "Home", styleType.PushButton, true) { } }
@@ -711,7 +614,7 @@ namespace devDept.Eyeshot
     public class RotateToolBarButton : ToolBarButton { public RotateToolBarButton() : base(null, "Rotate", "Rotate", styleType.ToggleButton, true) { } }
     public class ZoomFitToolBarButton : ToolBarButton { public ZoomFitToolBarButton() : base(null, "ZoomFit", "Zoom Fit", styleType.PushButton, true) { } }
 
-    /// <summary>Minimal PNG/BMP writers for a single-colour image (no System.Drawing or WPF needed).</summary>
+    /// <summary>Minimal PNG writer for a single-colour image (no System.Drawing or WPF needed).</summary>
     internal static class PlainImage
     {
         public static byte[] Png(int w, int h, DColor c)
@@ -738,20 +641,6 @@ namespace devDept.Eyeshot
             return ms.ToArray();
         }
 
-        public static byte[] Bmp(int w, int h, DColor c)
-        {
-            int row = (3 * w + 3) & ~3;
-            int size = 54 + row * h;
-            var b = new byte[size];
-            b[0] = (byte)'B'; b[1] = (byte)'M';
-            LE(b, 2, size); LE(b, 10, 54); LE(b, 14, 40); LE(b, 18, w); LE(b, 22, h);
-            b[26] = 1; b[28] = 24; LE(b, 34, row * h);
-            for (int y = 0; y < h; y++)
-                for (int x = 0; x < w; x++) { int p = 54 + y * row + 3 * x; b[p] = c.B; b[p + 1] = c.G; b[p + 2] = c.R; }
-            return b;
-        }
-
-        private static void LE(byte[] b, int o, int v) { b[o] = (byte)v; b[o + 1] = (byte)(v >> 8); b[o + 2] = (byte)(v >> 16); b[o + 3] = (byte)(v >> 24); }
         private static void BE(byte[] b, int o, uint v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
 
         private static void Chunk(Stream s, string type, byte[] data)

@@ -11,7 +11,7 @@ using devDept.Geometry;
 
 namespace devDept.Graphics
 {
-    public enum shadowType { None, Playback, Realistic }
+    public enum shadowType { None, Realistic }
 
     /// <summary>A named material.</summary>
     public class Material
@@ -19,7 +19,6 @@ namespace devDept.Graphics
         public string Name { get; set; }
         public Color Ambient { get; set; }
         public Color Diffuse { get; set; }
-        public Color Specular { get; set; } = Color.White;
         public float Shininess { get; set; }
         public float Reflectivity { get; set; }
         public Bitmap TextureImage { get; set; }
@@ -38,7 +37,6 @@ namespace devDept.Graphics
     public static class RenderContextUtility
     {
         public static System.Drawing.Point ConvertPoint(System.Windows.Point p) { return new System.Drawing.Point((int)Math.Round(p.X), (int)Math.Round(p.Y)); }
-        public static System.Windows.Point ConvertPoint(System.Drawing.Point p) { return new System.Windows.Point(p.X, p.Y); }
     }
 }
 
@@ -53,9 +51,7 @@ namespace devDept.Eyeshot.Labels
 
         public bool Selectable { get; set; } = true;
         public bool Selected { get; set; }
-        public bool Visible { get; set; } = true;
         public Point3D AnchorPoint { get; set; }
-        public object EntityData { get; set; }
     }
 
     /// <summary>A text with a leader line from an anchor point, offset in pixels.</summary>
@@ -125,7 +121,5 @@ namespace devDept.Eyeshot.Translators
             }
             File.WriteAllText(FileName, sb.ToString());
         }
-
-        public void DoWork() { DoWork(Parameters?.Model); }
     }
 }

@@ -19,13 +19,6 @@ namespace HDFrame
         private static Dictionary<string, Dictionary<string, string>> sections;
         private static string fileName = DefaultFileName();
 
-        /// <summary>The settings file; setting it drops the values read so far, so the next access reads the new file.</summary>
-        public static string FileName
-        {
-            get { lock (sync) return fileName; }
-            set { lock (sync) { fileName = value; sections = null; } }
-        }
-
         /// <summary>The stored value converted to T; the default where the value is missing or cannot be converted.</summary>
         public static T GetValue<T>(string section, string key, T defaultValue)
         {
