@@ -346,7 +346,7 @@ namespace EVNODOR.ViewModel
 					firePropertyChangedEvent("IsCorbelLoadVisible");
 					firePropertyChangedEvent("IsL2ColEnabled");
 					firePropertyChangedEvent("IsFrictionInclude");
-					firePropertyChangedEvent("IsFPMittig");
+					firePropertyChangedEvent("IsFpMittig");
 					firePropertyChangedEvent("IsHUC");
 					firePropertyChangedEvent("FrictionYesNoLabel");
 
@@ -489,7 +489,7 @@ namespace EVNODOR.ViewModel
 					firePropertyChangedEvent("RC");
 					break;
 				case "HUC.IsFPMittig":
-					firePropertyChangedEvent("IsFPMittig");
+					firePropertyChangedEvent("IsFpMittig");
 					break;
 				case "HUC.FrictionInclude":
 					firePropertyChangedEvent("IsFrictionInclude");
