@@ -424,10 +424,10 @@ namespace EVNODOR.ViewModel
                         }
                         // The length is always taken from TatStablaengeSH, whatever the bar type.
                         // calcOrderNumber only reads L for the 14, 16 and 20 mm EVNODOR_B_SH branches,
-                        // so the other types ignore it. HSCB.Type.ToString() gives the enum name,
-                        // e.g. "HSCB_SH", while calcOrderNumber tests "EVNODOR_B_SH". When no Type
-                        // branch matches, the order number in brackets is "-".
-                        string orderNo = product + "(" + calcOrderNumber(HSCB.Type.ToString(), HSCB.Durchmesser.ToString(),pov.TatStablaengeSH.ToString("#"),HSCB.Finish) + ")";
+                        // so the other types ignore it. The type name is the product name with
+                        // '_' for '-' and ' ', e.g. "EVNODOR-B SH" gives "EVNODOR_B_SH". When no
+                        // Type branch matches, the order number in brackets is "-".
+                        string orderNo = product + "(" + calcOrderNumber(product2.Replace('-', '_').Replace(' ', '_'), HSCB.Durchmesser.ToString(),pov.TatStablaengeSH.ToString("#"),HSCB.Finish) + ")";
                         // Only the 12 mm bar with finish A4 has a second order number here. For
                         // this material every other diameter gets the 1060.850 → 1060.852 replace,
                         // so only a 14 mm fv-free A4 SH order number ending in .850 is actually
@@ -444,7 +444,7 @@ namespace EVNODOR.ViewModel
                             int quanBot = pos.Common.Count * HSCB.AnzahlZuggurt;
                             int quanTop = HSCB.AnzahlDruckgurt;
                             children.Add(new BomData() { PosNo = posName, Net = 1, Product = product1, Quantity = quanTop, Categorie = product4, OrderNo = orderNo, Component = product2 });
-                            orderNo = product + "(" + calcOrderNumber(HSCB.Type.ToString(), HSCB.Durchmesser.ToString(), "", HSCB.Finish) + ")";
+                            orderNo = product + "(" + calcOrderNumber(product2.Replace('-', '_').Replace(' ', '_'), HSCB.Durchmesser.ToString(), "", HSCB.Finish) + ")";
                             children.Add(new BomData() { PosNo = posName, Net = 1, Product = product1, Quantity = quanBot, Categorie = product4, OrderNo = orderNo, Component = "EVNODOR-B SB" });
                         }
                         else

@@ -28,6 +28,27 @@ namespace EVNODOR.Tests
         }
 
         [Fact]
+        public void EveryStoredConnectionOpensWithoutInconsistentData()
+        {
+            var (_, position) = CalculationTests.Start(EApplicationTyp.DSTV);
+            var types = new[] { EDSTVTyp.IH1, EDSTVTyp.IH2, EDSTVTyp.IH3, EDSTVTyp.IH4 };
+            foreach (var group in XElement.Load(DstvFile).Elements())
+                foreach (var entry in group.Elements())
+                {
+                    var profile = ((string)entry.Element("I-Profil")).Split(' ');
+                    position.HUC.DstvTyp = types[int.Parse(group.Name.LocalName.Substring(2, 1)) - 1];
+                    position.HUC.ProfilReihe = profile[0];
+                    position.HUC.ProfilHeight = int.Parse(profile[1]);
+                    position.HUC.ScrewM = (int)entry.Element("SchraubenD");
+                    Assert.Equal(entry.Name.LocalName, position.HUC.DstvBez.Replace(' ', '_'));
+
+                    var editor = new DSTVWindowViewModel();
+
+                    Assert.True(editor.IsInputValid(), entry.Name.LocalName + ": " + editor.ValidHint);
+                }
+        }
+
+        [Fact]
         public void SavedPlateIsReadBackAsAUserDefinedConnection()
         {
             KeepingTheFile(() =>

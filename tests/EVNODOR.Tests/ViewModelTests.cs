@@ -44,6 +44,7 @@ namespace EVNODOR.Tests
             Assert.Equal(3 * (hscb.AnzahlZuggurt + hscb.AnzahlDruckgurt), bars.Quantity);
             Assert.Equal("ds = 12", bars.Product);
             Assert.StartsWith("EVNODOR-B SH - 12 / L=", bars.OrderNo);
+            Assert.EndsWith("mm(1060.730)", bars.OrderNo);
         }
 
         [Fact]
