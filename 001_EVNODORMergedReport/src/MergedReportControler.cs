@@ -150,6 +150,8 @@ namespace EVNODOR.MergedReport
             {
                 controler.iterate();
             }
+
+            e.Cancel = this.m_backgroundWorker.CancellationPending;
         }
 
         /// <summary>
@@ -158,6 +160,23 @@ namespace EVNODOR.MergedReport
         /// </summary>
         private void OnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled || e.Error != null)
+            {
+                foreach (XpsDocument openDoc in posDocuments)
+                {
+                    openDoc.Close();
+                }
+                posDocuments.Clear();
+                tempnamelist.Clear();
+                args.ProgressValue = 100;
+                args.PosNr = "";
+                OnProgressEnd(args);
+                Application.Current.MainWindow.Cursor = Cursors.Arrow;
+                if (e.Error != null)
+                    HDFrame.Log.LogWriter.Write(HDFrame.Log.ELogType.Log, e.Error);
+                return;
+            }
+
             MergePosReports();
             args.ProgressValue = 100;
             args.PosNr = "";
@@ -349,6 +368,7 @@ namespace EVNODOR.MergedReport
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
 
                 i++;
