@@ -172,15 +172,15 @@ namespace EVNODOR.MergedReport
                             case EApplicationTyp.HSCB:
                             case EApplicationTyp.DSTV:
                                 rpos.ValidInput = rpos.Pos.ResultsHSCB.IsInputValid;
-                                rpos.Calculated = rpos.Pos.ResultsHSCB.IsFailed;
+                                rpos.Calculated = !rpos.Pos.ResultsHSCB.IsFailed;
                                 break;
                             case EApplicationTyp.HSCC:
                                 rpos.ValidInput = rpos.Pos.ResultsHSCC.IsInputValid;
-                                rpos.Calculated = rpos.Pos.ResultsHSCC.IsFailed;
+                                rpos.Calculated = !rpos.Pos.ResultsHSCC.IsFailed;
                                 break;
                             default:
                                 rpos.ValidInput = rpos.Pos.Results.IsInputValid;
-                                rpos.Calculated = rpos.Pos.Results.IsFailed;
+                                rpos.Calculated = !rpos.Pos.Results.IsFailed;
                                 break;
                         }
                         if (rpos.ValidInput && rpos.Calculated)
@@ -307,6 +307,7 @@ namespace EVNODOR.MergedReport
         {
             mrp.updateValue(e.ProgressValue, "");
             mrp.Close();
+            fireProgressEndEvent();
         }
     }
     /// <summary>
