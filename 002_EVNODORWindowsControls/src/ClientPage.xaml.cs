@@ -163,13 +163,20 @@ namespace EVNODOR.Windows.Controls
             if (fi.Exists)
             {
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-                // An existing layout file is read into a string; a missing file leaves the layout
-                // empty so the default is used.
-                doc.Load(xmlfile);
-                System.IO.StringWriter stw = new System.IO.StringWriter();
-                System.Xml.XmlTextWriter xtw = new System.Xml.XmlTextWriter(stw);
-                doc.WriteTo(xtw);
-                xmllayout = stw.ToString();
+                // An existing layout file is read into a string; a missing or unreadable file
+                // leaves the layout empty so the default is used.
+                try
+                {
+                    doc.Load(xmlfile);
+                    System.IO.StringWriter stw = new System.IO.StringWriter();
+                    System.Xml.XmlTextWriter xtw = new System.Xml.XmlTextWriter(stw);
+                    doc.WriteTo(xtw);
+                    xmllayout = stw.ToString();
+                }
+                catch (Exception)
+                {
+                    xmllayout = "";
+                }
             }
             else
                 xmllayout = "";
