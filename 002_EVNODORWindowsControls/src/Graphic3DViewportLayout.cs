@@ -1034,10 +1034,10 @@ namespace EVNODOR.Windows.Controls
                 // 2.
                 var half = Math.DivRem(Pos2Draw.ResultsHSCB.HSCB.AnzahlZuggurt, Pos2Draw.ResultsHSCB.VProofValues.AnzahlReihen, out int rem);
                 var i2 = half - 1 - index;
-                // Only indexes above 0 are written to DruckgurtPts. The mirror slot is skipped
+                // Only indexes of 0 or above are written to DruckgurtPts. The mirror slot is skipped
                 // when it is the same slot.
-                if (index > 0) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[index] = 0;
-                if (index > 0 && i2 != index) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[i2] = 0;
+                if (index >= 0) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[index] = 0;
+                if (index >= 0 && i2 != index) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[i2] = 0;
                 // The connection is rebuilt from DruckgurtPts before the new count is pushed to
                 // the view model.
                 this.RebuildHSCBConnection();
@@ -1095,8 +1095,8 @@ namespace EVNODOR.Windows.Controls
                 // compression bar is present.
                 var half = Math.DivRem(Pos2Draw.ResultsHSCB.HSCB.AnzahlZuggurt, Pos2Draw.ResultsHSCB.VProofValues.AnzahlReihen, out int rem);
                 var i2 = half - 1 - index;
-                if (index > 0) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[index] = 1;
-                if (index > 0 && i2 != index) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[i2] = 1;
+                if (index >= 0) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[index] = 1;
+                if (index >= 0 && i2 != index) Pos2Draw.ResultsHSCB.HSCB.DruckgurtPts[i2] = 1;
                 this.RebuildHSCBConnection();
                 model.AnzDruckStab = Pos2Draw.ResultsHSCB.HSCB.AnzahlDruckgurt;
             }
