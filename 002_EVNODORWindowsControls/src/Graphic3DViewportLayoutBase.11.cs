@@ -449,7 +449,7 @@ namespace EVNODOR.Windows.Controls
                 int anz2 = Pos2Draw.Results.VCD.nEVNODOR1;
                 // Spacing of the nEVNODOR1 anchors of a row, measured between the outer anchor centres
                 // within the shoe width.
-                double stepSize1 = (mindestbs - 2.0 * (cv - (bc_ - mindestbs) / 2.0) - daNeu) / (anz2 - 1.0);
+                double stepSize1 = (mindestbs - 2.0 * (cv - (bc_ - mindestbs) / 2.0) - daNeu) / Math.Max(anz2 - 1.0, 1.0);
                 double yBg = hc_ - cvlast;
                 // A Stuetzenstoss with corbel type "M" and a double corbel starts the anchors at
                 // the far corbel face.
