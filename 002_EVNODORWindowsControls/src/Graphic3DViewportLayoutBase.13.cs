@@ -891,7 +891,7 @@ namespace EVNODOR.Windows.Controls
                             dimZug.MaxVal = bp - (hscb.ZuggurtPts[0] - x0 - hup) * 2;
                             // Indices mirror about the middle so that symmetric spacings share a
                             // number. With 5 bolts, i = 0..3 gives 1, 2, 2, 1.
-                            int index = i + 1 < anz / 2 ? i + 1 : anz - 1 - i;
+                            int index = i + 1 <= anz / 2 ? i + 1 : anz - 1 - i;
                             dimZug.EntityData = index;
                             // For an even count, the middle spacing may take everything beyond the
                             // other spacings at minimum. Any other spacing shares the rest with
