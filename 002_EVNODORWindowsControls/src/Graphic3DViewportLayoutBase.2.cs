@@ -348,11 +348,11 @@ namespace EVNODOR.Windows.Controls
         {
             try
             {
-                // The name encodes the type and the rounded sizes, so identical parts share one
-                // block. "{1:#}" rounds to a whole number, so sizes that differ only by a fraction
-                // collide.
-                string name = string.Format("{0}-{1:#}-{2:#}-{3:#}-{4:#}",
-                    type, dA, deltaX + dBR / 2 + dA, deltaY + dBR / 2 + dA, dBR);
+                // The name encodes the type and all sizes that shape the geometry, so identical
+                // parts share one block.
+                string name = string.Format("{0}-{1}-{2}-{3}-{4}-{5}-{6}-{7}-{8}",
+                    type, dA, deltaX + dBR / 2 + dA, deltaY + dBR / 2 + dA, dBR,
+                    headB, headH, Lm, Math.Min(deltaY2Draw, deltaY));
 
                 if (Blocks.Contains(name))
                     return name;
@@ -543,10 +543,10 @@ namespace EVNODOR.Windows.Controls
                 {
                     R = 5; H1 = 12.5; Ha = 75; Da = 24;
                 }
-                // The name holds only the type, dA and L. Head sizes, L3 and H do not affect it,
+                // The name holds the type, dA, L and the head sizes. L3 and H do not affect it,
                 // so calls that differ only in those reuse the first block built.
-                string name = String.Format("{0}-{1:#}-{2:#}",
-                    type, dA, L);
+                string name = String.Format("{0}-{1:#}-{2:#}-{3}-{4}",
+                    type, dA, L, headB, headH);
                 if (Blocks.Contains(name))
                     return name;
 
