@@ -110,10 +110,9 @@ namespace EVNODOR.Windows.Controls
                 }
 
 
-                // The key holds only type, dA and L, rounded to whole numbers. A later call that
-                // differs only in head size, offsetY or screw kind therefore gets the block that
-                // was built first.
-                string key = string.Format("{0}-{1:#}-{2:#}", type, dA, L);
+                // The key holds type, dA, L, head size, offsetY and screw kind, so a later call
+                // that differs in any of them builds its own block.
+                string key = string.Format("{0}-{1}-{2}-{3}-{4}-{5}-{6}", type, dA, L, headB, headH, offsetY, bSocketScrew);
                 if (Blocks.Contains(key)) return key;
 
                 Block b = new Block(key);
@@ -243,7 +242,7 @@ namespace EVNODOR.Windows.Controls
                     
                 // Key values are the outer extents, not the raw deltas. A shortened drawn leg adds
                 // a "(n)" suffix so it does not share a block with the full-length one.
-                string key = string.Format("EVNODOR-B-SB-{0:#}-{1:#}-{2:#}-{3:#}", dA, deltaX  + dBR/2 + dA, deltaY + dBR / 2 + dA, dBR);
+                string key = string.Format("EVNODOR-B-SB-{0:#}-{1:#}-{2:#}-{3:#}-{4}-{5}", dA, deltaX  + dBR/2 + dA, deltaY + dBR / 2 + dA, dBR, offsetY, bSocketScrew);
                 if (deltaY2Draw < deltaY)
                     key += string.Format("({0:F0})", deltaY2Draw);
 
