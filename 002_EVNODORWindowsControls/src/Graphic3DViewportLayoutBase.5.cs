@@ -307,12 +307,14 @@ namespace EVNODOR.Windows.Controls
             if (this.Pos2Draw == null)
                 return;
             // This removes every entity whose tag starts with "EVNODOR_B_Connection", which includes
-            // both plates and the hole labels, yet only CreateHSCBStab runs afterwards.
+            // both plates and the hole labels, so both plates are drawn again before the bar.
             var lstEn = this.Entities.Where(x => x.EntityData != null && x.EntityData is string && ((x.EntityData as string).StartsWith("EVNODOR_B_Connection") || (x.EntityData as string).StartsWith("EVNODOR_B_Mark_"))).ToList();
             foreach (var myEn in lstEn)
             {
                 this.Entities.Remove(myEn);
             }
+            this.CreateHUCPositionPlate();
+            this.CreateHUCFacePlate();
             this.CreateHSCBStab(this.Pos2Draw.ResultsHSCB.HSCB.Type);
         }
         catch (System.Exception )
