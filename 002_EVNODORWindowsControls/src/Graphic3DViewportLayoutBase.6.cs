@@ -321,7 +321,7 @@ namespace EVNODOR.Windows.Controls
                     Entities.Add(SBR2);
                     double d_gap = fSbCOY + spaltzugStabDurchmesserM10 / 2
                         - (spaltzugStabDurchmesserM10 / 2 - spaltzugDorndurchmesser / 2) * Math.Sin(Math.PI / 4);
-                    hStir -= B - centerLongBar - zuggurtPtsL[n - 1].X - dia / 2 - spaltzugDorndurchmesser / 2;
+                    hStir -= B - dsw0 - XisSBez - d_gap;
                 }
                 // The stirrup size must be stored before CreateSpaltzugBewehrung runs, because the
                 // design check reads these values.
