@@ -145,6 +145,11 @@ namespace EVNODOR.Windows.Controls
                 else if (i >= columnCount + rowCount)
                 {
                     blk = trussD != "" ? new BlockReference(hscbPts[i].X, delta, hscbPts[i].Z, trussD, 1, 1, 1, 0) : new BlockReference(hscbPts[i].X, Tstab + delta, hscbPts[i].Z, connector, 1, 1, 1, 0);
+                    if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Concrete && (HSCBType == EHSCBType.HSCB72_18))
+                        blk.Rotate(Math.PI / 2.0, Vector3D.AxisY, new Point3D(hscbPts[i].X, Tstab + delta, hscbPts[i].Z));
+                    blk.Attributes.Add("Nr", i.ToString());
+                    blk.EntityData = "EVNODOR_B_Connection";
+                    blk.LineWeight = 0.1f;
                     Entities.Add(blk, "DGurt_3D");
                 }
                 else
