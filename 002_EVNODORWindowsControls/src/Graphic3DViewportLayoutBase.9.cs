@@ -386,7 +386,7 @@ namespace EVNODOR.Windows.Controls
             }
             else
             {
-                int zugGurt = hscb?.AnzahlZuggurt ?? 0;
+                int zugGurt = Pos2Draw.ResultsHSCB.HSCB?.AnzahlZuggurt ?? 0;
                 int nR = zugGurt;
 
                 if (Pos2Draw.ResultsHSCB.VProofValues.AnzahlReihen == 2)
