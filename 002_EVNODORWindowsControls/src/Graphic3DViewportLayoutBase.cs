@@ -375,6 +375,12 @@ namespace EVNODOR.Windows.Controls
             m.CutBy(pl5, true);
             m.CutBy(pl6, true);
             m.CutBy(pl7, true);
+            m.MergeWith(plm1, false, true);
+            m.MergeWith(plm2, false, true);
+            m.MergeWith(plm3, false, true);
+            m.MergeWith(plm4, false, true);
+            m.MergeWith(plm5, false, true);
+            m.MergeWith(plm6, true, true);
 
 
             return m;
