@@ -21,6 +21,7 @@ namespace EVNODOR.Windows.Controls
         public InputControlBase() : base()
         {
             this.Loaded += this.OnLoaded;
+            this.Unloaded += this.OnUnLoaded;
         }
 
         /// <summary>
@@ -67,7 +68,7 @@ namespace EVNODOR.Windows.Controls
         {
             // A view model supplied from outside through DataContext replaces the one created in
             // the constructor; otherwise the own one is published.
-            if (this.DataContext is ViewModelType && this.DataContext != null)
+            if (this.DataContext is ViewModelType && !ReferenceEquals(this.DataContext, this.ViewModel))
                 this.ViewModel = (ViewModelType)this.DataContext;
             else
                 this.DataContext = this.ViewModel;
@@ -82,6 +83,11 @@ namespace EVNODOR.Windows.Controls
 
         private void OnUnLoaded(object sender, RoutedEventArgs e)
         {
+            if (m_cultureChangedAttached)
+            {
+                CommandProvider.cmdCultureChange.Executed -= OnCultureChanged;
+                m_cultureChangedAttached = false;
+            }
             this.DataContext = null;
         }
         private void OnCultureChanged(object sender, CultureInfo newCulture, CultureInfo oldCulture)
