@@ -13,7 +13,7 @@ namespace EVNODOR.Windows.Commands
     /// <summary>
     /// Stores the current position in the element service, stamping it with version, time, OS and
     /// user. An existing entry is replaced after a Yes prompt, or with no prompt after
-    /// SetSilence(true). The silent flag holds for one replace only.
+    /// SetSilence(true). The silent flag holds for one apply only.
     /// </summary>
     public class PositionApplyCommand : ICommand, HDFrame.Common.IView
     {
@@ -29,7 +29,7 @@ namespace EVNODOR.Windows.Commands
         private IDataElementService m_elementService = null;
 
         /// <summary>
-        /// Set by SetSilence and reset after one silent replace, so later manual saves ask again.
+        /// Set by SetSilence and reset after the next apply, so later manual saves ask again.
         /// </summary>
         private bool m_bSilence;
 
@@ -122,8 +122,6 @@ namespace EVNODOR.Windows.Commands
             // service.
             if (this.m_elementService.Constains(parameter))
             {
-                // A silent flag set here but never used stays set when the position is new, so the
-                // next replace skips the prompt.
                 if (m_bSilence)
                 { 
                     // Replaces the element the service reports as current for this parameter, not
@@ -144,8 +142,10 @@ namespace EVNODOR.Windows.Commands
             }
             else
             {
-                // A new position is added without a prompt, and the silent flag is left as it is.
+                // A new position is added without a prompt, and the silent flag is reset as after a
+                // replace.
                 this.m_elementService.Add(parameter);
+                m_bSilence = false;
             }
         }
 
