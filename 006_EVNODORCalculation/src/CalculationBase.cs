@@ -781,9 +781,8 @@ namespace EVNODOR.Calculation
                 double dstmp = 50 + (ds3 - 1) * 100;
                 if (dstmp > SW && ds3 > 1)
                 {
-                    // Unlike the branch above, this count is not held at 1 or more, so an SW
-                    // between 50 and 150 gives 0 and a division by zero.
-                    ds3 = SW > 50 ? Math.Floor((SW - 50) / 100) : 1;
+                    // As in the branch above, this count is held at 1 or more.
+                    ds3 = SW > 50 ? Math.Max(Math.Floor((SW - 50) / 100), 1) : 1;
                     A1 = Math.Ceiling(Math.Ceiling(Math.Sqrt(W1 / ds3 / 0.785398163)) / 2) * 2;
                     ds3 = Math.Ceiling(W1 / (Math.PI * Math.Pow(A1, 2) / 4));
                     VProofValues.SecSpaltzugZug_Nsw = (int)ds3;
@@ -796,7 +795,7 @@ namespace EVNODOR.Calculation
                 dstmp = 50 + (ds4 - 1) * 100;
                 if (dstmp > SW && ds4 > 1)
                 {
-                    ds4 = SW > 50 ? Math.Floor((SW - 50) / 100) : 1;
+                    ds4 = SW > 50 ? Math.Max(Math.Floor((SW - 50) / 100), 1) : 1;
                     A1 = Math.Ceiling(Math.Ceiling(Math.Sqrt(W2 / ds4 / 0.785398163)) / 2) * 2;
                     ds4 = Math.Ceiling(W2 / (Math.PI * Math.Pow(A1, 2) / 4));
                     VProofValues.SecSpaltzugDruck_Nsw = (int)ds4;
