@@ -60,8 +60,8 @@ namespace EVNODOR.Calculation
         {
             try
             {
-                // A second Start while a run is active does nothing. isBusy is cleared only in
-                // RunWorkerCompleted.
+                // A second Start while a run is active does nothing. isBusy is cleared in
+                // RunWorkerCompleted, or below when the worker never started.
                 if (IsBusy)
                 {
                     return;
@@ -109,6 +109,8 @@ namespace EVNODOR.Calculation
             {
                 // Errors thrown before or while the worker starts are logged with the position's
                 // data XML and are not passed on to the caller.
+                if (!backgroundWorker.IsBusy)
+                    isBusy = false;
                 IDataElementService dataService = ApplicationServices.getService<IDataElementService>();
                 LogWriter.Write(ELogType.ERROR, ex, dataService.Root.GetDataXML(Position));
             }
@@ -1382,16 +1384,16 @@ namespace EVNODOR.Calculation
             double intCc = Position.Geometry.Hc[Linear.mm];
             // Where the column ends within the stirrup cover above or below the corbel, the
             // stirred height shrinks by the shortfall.
-            if (Position.Geometry.L1col[Linear.mm] >= 0 && Position.Geometry.L1col[Linear.mm] < Position.Results.VCALPAR.CvBst)
-                intCc = intCc - (Position.Results.VCALPAR.CvBst - Position.Geometry.L1col[Linear.mm]);
-            if (Position.Geometry.L2col[Linear.mm] >= 0 && Position.Geometry.L2col[Linear.mm] < Position.Results.VCALPAR.CvBst)
-                intCc = intCc - (Position.Results.VCALPAR.CvBst - Position.Geometry.L2col[Linear.mm]);
+            if (Position.Geometry.L1col[Linear.mm] >= 0 && Position.Geometry.L1col[Linear.mm] < results.VCALPAR.CvBst)
+                intCc = intCc - (results.VCALPAR.CvBst - Position.Geometry.L1col[Linear.mm]);
+            if (Position.Geometry.L2col[Linear.mm] >= 0 && Position.Geometry.L2col[Linear.mm] < results.VCALPAR.CvBst)
+                intCc = intCc - (results.VCALPAR.CvBst - Position.Geometry.L2col[Linear.mm]);
 
             // Required count = stirrups at the regular spacing plus the extra horizontal ones,
             // against those at the shear spacing.
             int nSwefd0 = (int)Math.Floor(intCc / Position.ConstructiveSpec.Sw[Linear.mm] + 1);
             int nSwefd_col = (int)Math.Ceiling(intCc / Position.ConstructiveSpec.SwShear[Linear.mm] + 1);
-            int nSwerfH = Position.Results.VSC.nSwerfH;
+            int nSwerfH = results.VSC.nSwerfH;
             int nSwvorh_col = Math.Max(nSwefd0 + nSwerfH, nSwefd_col);
 
             // 输出
@@ -1868,7 +1870,7 @@ namespace EVNODOR.Calculation
             // Reconfirm the condition
             if (Beta > 1.0)
             {
-                int newCHATEIPEIP8_L = (int)Math.Ceiling(1.0 + (CHATEj_Rdall - CHATEj_Rd) / (0.475 * fyd) / (2 * AsAlleStb1));
+                int newCHATEIPEIP8_L = (int)Math.Ceiling(1.0 + (Zjh - CHATEj_Rd) / (0.475 * fyd) / (2 * AsAlleStb1));
 
                 Asjmin = 2 * newCHATEIPEIP8_L * AsAlleStb1;
                 CHATEj_Rdall = CHATEj_Rd + 0.475 * Asjmin * fyd;
@@ -2081,11 +2083,11 @@ namespace EVNODOR.Calculation
             // 牛腿内HSC锚固
             VerankerungEVNODORKonsole(EVNODORAnchor, nLayer, results);
 
-            // 柱内HSC锚固
-            VerankerungEVNODORStuetze(EVNODORAnchor, results);
-
             // 所需箍筋
             RequiredStirripsCorbel(EVNODORAnchor, results);
+
+            // 柱内HSC锚固
+            VerankerungEVNODORStuetze(EVNODORAnchor, results);
 
             // 接缝抗剪验算
             if (Position.ConstructiveSpec.CorbelType != "M")
@@ -2147,11 +2149,11 @@ namespace EVNODOR.Calculation
 
             // 竖向箍筋
             double BwVER = Position.Geometry.Bc[Linear.mm] - 2 * results.VCALPAR.CvEVNODOR + 2 * Position.ConstructiveSpec.Dsw[Linear.mm];
-            double hwVER = Position.Geometry.Hc[Linear.mm] - results.VCALPAR.CvEVNODORKopf
+            double hwVER = Position.Geometry.Hc[Linear.mm] - results.VCALPAR.CvEVNODORKopf_o
                                 - (results.VCALPAR.headL - EVNODORAnchor.Thread) / 2 + Position.ConstructiveSpec.Dsw[Linear.mm]
                                 - results.VCALPAR.CvBst;
 
-            double hwVER2 = Position.Geometry.Hc[Linear.mm] - results.VCALPAR.CvEVNODORKopf - results.VCALPAR.headL - EVNODORAnchor.E_EVNODOR
+            double hwVER2 = Position.Geometry.Hc[Linear.mm] - results.VCALPAR.CvEVNODORKopf_o - results.VCALPAR.headL - EVNODORAnchor.E_EVNODOR
                                 - (results.VCALPAR.headL - EVNODORAnchor.Thread) / 2 + Position.ConstructiveSpec.Dsw[Linear.mm]
                                 - results.VCALPAR.CvBst;
             results.VSC.Dswv = Position.ConstructiveSpec.Dsw[Linear.mm];
