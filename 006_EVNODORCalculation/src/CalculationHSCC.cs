@@ -505,7 +505,7 @@ namespace EVNODOR.Calculation
             // the hole row. With V 100, a 150, z 200, H 10 and dl 50 this gives 75 + 12.5 = 87.5
             // kN.
             results.VHSCBPFVAL.Zuggurtkraft_Zed = vedf * results.HSCC.AeussererHebelarm / z + hedf * (dl + z) / z;
-            results.VHSCBPFVAL.Druckgurtkraft_Ded = vedf * z / results.HSCC.AeussererHebelarm;
+            results.VHSCBPFVAL.Druckgurtkraft_Ded = vedf * results.HSCC.AeussererHebelarm / z;
 
             results.VHSCBPFVAL.MuffenstaebeUntenAenderbar = false;
             // The friction reduction of 10 % of Ded only applies when FrictionInclude is set; the
@@ -650,9 +650,9 @@ namespace EVNODOR.Calculation
             results.VUSD.StirrupU2_S = B2;
             if (collection.Count > 1)
             {
-                // The spacing is taken from the first three points; with points rising in X it
-                // comes out negative.
-                var stl = collection.Count > 2 ? (collection[0].X + collection[1].X) / 2.0 - (collection[1].X + collection[2].X) / 2.0 : 0;
+                // The spacing is taken from the first three points, as the distance between the
+                // midpoints of the two neighbouring pairs.
+                var stl = collection.Count > 2 ? (collection[1].X + collection[2].X) / 2.0 - (collection[0].X + collection[1].X) / 2.0 : 0;
                 results.VUSD.StirrupU3_Count = collection.Count;
                 results.VUSD.StirrupU3_Ds = dostl;
                 results.VUSD.StirrupU3_B = Hcol - 2.0 * cnom - 2.0 * Ds;
