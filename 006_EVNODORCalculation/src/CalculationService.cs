@@ -216,14 +216,14 @@ namespace EVNODOR.Calculation
                 // Reset before the engine is rebuilt so a finish reported by the new run is not
                 // logged as cancelled.
                 CancellationPending = false;
-                // The engine is rebuilt on every start, so the application type in effect at that
-                // moment decides which engine runs.
-                this.SetCalculationCore();
-                if (this.calculationCore.IsBusy)
+                if (this.IsBusy)
                 {
                     this.Cancel();
                     return;
                 }
+                // The engine is rebuilt on every start, so the application type in effect at that
+                // moment decides which engine runs.
+                this.SetCalculationCore();
                 this.calculationCore.Calculate(this.Position);
             }
             catch (Exception exception)
@@ -308,12 +308,12 @@ namespace EVNODOR.Calculation
             // Nested property names arrive dotted, e.g. "Results.Item.Value" splits to
             // ["Results","Item","Value"], so any change below a results branch is treated as that
             // branch.
-            var changedItem = e.PropertyName.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
-            var res = e.PropertyName;
+            var changedItem = (e.PropertyName ?? "").Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
+            var res = e.PropertyName ?? "";
 
-            // An empty or all-dot property name leaves no entries, so indexing the first entry
-            // throws here.
-            if (changedItem[0] == "Results" || changedItem[0] == "ResultsHSCB" || changedItem[0] == "ResultsHSCC")
+            // An empty or all-dot property name leaves no entries, so it is never treated as a
+            // results branch.
+            if (changedItem.Length > 0 && (changedItem[0] == "Results" || changedItem[0] == "ResultsHSCB" || changedItem[0] == "ResultsHSCC"))
                 res = changedItem[0];
             // Any name longer than 8 characters that starts with "FOCUSED_" collapses to
             // "FOCUSED"; "FOCUSED_" alone (exactly 8) does not and falls to the default reset.
