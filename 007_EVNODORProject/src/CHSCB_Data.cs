@@ -393,9 +393,9 @@ namespace EVNODOR.Project
             myAnzahlDruckgurt = XML.GetAttributes<int>(xmlNode.SelectSingleNode("AnzahlDruckgurt"), "value", 0);
             // Points are appended to the current list contents, which are not cleared first.
             var nodes = xmlNode.SelectNodes("ZuggurtPts");
-            // With no ZuggurtPts elements, reading ends here and DruckgurtPts stays unchanged.
-            if (nodes == null || nodes.Count == 0) return;
-            for (int i = 0; i < nodes.Count; i++) myZuggurtPts.Add(XML.GetAttributes<double>(nodes[i], "value", 0));
+            // With no ZuggurtPts elements, no tension-chord points are added and DruckgurtPts is still read.
+            if (nodes != null)
+                for (int i = 0; i < nodes.Count; i++) myZuggurtPts.Add(XML.GetAttributes<double>(nodes[i], "value", 0));
             nodes = xmlNode.SelectNodes("DruckgurtPts");
             if (nodes == null || nodes.Count == 0) return;
             // A DruckgurtPts element without a value reads as 1.
