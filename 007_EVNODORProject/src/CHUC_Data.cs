@@ -965,9 +965,8 @@ namespace EVNODOR.Project
 
 			screwM = XML.GetAttributes(xmlNode.SelectSingleNode("ScrewM"),	"value", 16);
 
-			// The fallback is 10, while the field starts at 100. A missing node therefore gives a
-			// width code of 1 instead of 10.
-			screwW = XML.GetAttributes(xmlNode.SelectSingleNode("ScrewW"),	"value", 10);
+			// The fallback matches the field's starting value of 100, giving a width code of 10.
+			screwW = XML.GetAttributes(xmlNode.SelectSingleNode("ScrewW"),	"value", 100);
 
 
 
