@@ -42,7 +42,7 @@ namespace EVNODOR.Project
             this.MaxQuerkraft_V = data.MaxQuerkraft_V;
             this.Nachweis = data.Nachweis;
             this.NachweisB = data.NachweisB;
-            this.Nachweis = data.Nachweis;
+            this.MaxMoment_M = data.MaxMoment_M;
             this.MaxQuerkraftWiderstand_V = data.MaxQuerkraftWiderstand_V;
             this.ZugMaxQuerkraftWiderstand_V = data.ZugMaxQuerkraftWiderstand_V;
         }
