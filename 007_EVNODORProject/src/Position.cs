@@ -691,13 +691,14 @@ namespace EVNODOR.Project
       sb.Append(((IDataXMLValues)resultsHSCB).GetXMLValues());
       sb.Append(((IDataXMLValues)resultsHSCC).GetXMLValues());
       // The filled and empty circle markers are stored as '+' and '_'. This runs only when the
-      // filled marker is present, and it rewrites the field itself, not just the output.
-      if (userselection.Contains('⬤'))
+      // filled marker is present, and it rewrites only the output, not the field itself.
+      string storedSelection = userselection;
+      if (storedSelection.Contains('⬤'))
       {
-        userselection = userselection.Replace('⬤', '+');
-        userselection = userselection.Replace('⭘', '_');
+        storedSelection = storedSelection.Replace('⬤', '+');
+        storedSelection = storedSelection.Replace('⭘', '_');
       }
-      sb.Append(XML.ValueString(nameof(UserSelection), userselection));
+      sb.Append(XML.ValueString(nameof(UserSelection), storedSelection));
       sb.Append(XML.ValueString(nameof(IsCW2Verify), iscw2verify.ToString()));
 
       return sb.ToString();
