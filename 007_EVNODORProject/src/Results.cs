@@ -319,7 +319,8 @@ namespace EVNODOR.Project
                         !VHSCAC.IsFailed &&
                         !VSC.IsFailed &&
                         !VHSCACOL.IsFailed &&
-                        !VSJ.IsFailed)
+                        !VSJ.IsFailed &&
+                        !VSRN.IsFailed)
                         ||
                         VCW.IsFailed;
             }
