@@ -44,8 +44,8 @@ namespace EVNODOR.Project
             HSCC = (CHSCC_Data)info.GetValue("HSCCData", typeof(CHSCC_Data));
             HSCB = (CHSCB_Data)info.GetValue("HSCBData", typeof(CHSCB_Data));
             VHSCBPFVAL = (ProofOfHSCBValues)info.GetValue("HSCBPFVAL", typeof(ProofOfHSCBValues));
-            // VRd is written by GetObjectData but not read back here, so it comes back as 0 after
-            // deserialization.
+            // VRd is read back as written by GetObjectData.
+            VRd = info.GetDouble("VRd");
             VUSD = (UStirrupDimension)info.GetValue("VUSD", typeof(UStirrupDimension));
         }
 
