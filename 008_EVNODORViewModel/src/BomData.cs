@@ -696,7 +696,7 @@ namespace EVNODOR.ViewModel
                 Double PosXx = Lc - cvBst - H_EVNODOR - Dswv / 2;
                 if (PosXx > Lc - LSC)
                     LswVer_b = LswVer_b - (PosXx - (Lc-LSC))* EVNODOR / LSC;
-                if (pos.Results.VHSCCS.nLayer == 2)
+                if (pos.Results.VHSCCS.nLayer == 2 && PosXx > Lc - LSC)
                     LswVer_b2 = LswVer_b2 - (PosXx - (Lc - LSC)) * EVNODOR / LSC;
             }
             string product1 = string.Format("ds = {0}", pos.Results.VSC.Dswv.ToString("#", ci));
