@@ -156,7 +156,7 @@ namespace EVNODOR.ViewModel
         /// <param name="e"></param>
         public void OnStarted(object sender, System.EventArgs e)
         {
-            // Nothing in these files sets WaitingVisibility back to hidden when calculation ends.
+            // OnCalculated sets WaitingVisibility back to hidden when calculation ends.
             WaitingVisibility = Visibility.Visible;
             firePropertyChangedEvent("WaitingStr");
             firePropertyChangedEvent("WaitingVisibility");
@@ -169,6 +169,8 @@ namespace EVNODOR.ViewModel
         /// <param name="result">The result.</param>
         public void OnCalculated(object sender, IResults result)
         {
+            WaitingVisibility = Visibility.Hidden;
+            firePropertyChangedEvent("WaitingVisibility");
             firePropertyChangedEvent("resultStr");
             firePropertyChangedEvent("ValidationMessages");
         }
