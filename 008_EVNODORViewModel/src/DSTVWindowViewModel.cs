@@ -622,7 +622,7 @@ namespace EVNODOR.ViewModel
                 // id, and an unknown id gives null, which fails on first use inside the try. In
                 // both cases the fields keep their previous values and only the culture is
                 // restored.
-                var item = dstv_data.Elements().Descendants().Where(x=>(x.Name.LocalName.Contains("IH_") && x.Element("Id").Value == id.ToString())).SingleOrDefault();
+                var item = dstv_data.Elements().Descendants().Where(x=>(x.Name.LocalName.Contains("IH_") && x.Element("Id")?.Value == id.ToString())).SingleOrDefault();
                 firePropertyChangedEvent("Id");
                 CultureInfo previousUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;
                 try
@@ -962,14 +962,18 @@ namespace EVNODOR.ViewModel
         {
             
             var xPath = @"./" + dstvType;
-            var Name = NewName.Replace(' ', '_');
+            var Name = NewName?.Replace(' ', '_');
             if(xPath.StartsWith("./IH")==false)
                 return;
             string iProfil="";
+            string M;
             // The profile is read from fixed character positions of NewName: index 7 selects the
             // series and index 8 marks a variant. The digits follow, plus an optional extra '0'
-            // for four-digit heights. These index reads sit outside the try, so NewName must be
-            // long enough for the branch taken. For 'C' and 'D', I-Profil stays empty.
+            // for four-digit heights. These index reads sit in their own try, so a NewName too
+            // short for the branch taken shows a message and adds nothing. For 'C' and 'D',
+            // I-Profil stays empty.
+            try
+            {
             switch (NewName[7])
             {
                 case 'E':
@@ -1010,7 +1014,13 @@ namespace EVNODOR.ViewModel
             }      
             // The screw diameter is taken as the last two characters of the name, for example
             // "…M20" gives "20".
-            string M = NewName.Substring(NewName.Length-2, 2);
+            M = NewName.Substring(NewName.Length-2, 2);
+            }
+            catch (Exception ex)
+            {
+                ShowError(ex.Message);
+                return;
+            }
             try
             {
                 if (dstv_data == null)
