@@ -333,12 +333,12 @@ namespace EVNODOR.ViewModel
                 formattedText = new FormattedText(project.get_Adr((byte)0), System.Globalization.CultureInfo.CurrentCulture,
                 FlowDirection.LeftToRight, m_Typeface, 12, Brushes.Black,
                 pixelperdip);
-                drawingContext.DrawText(formattedText, new Point(box.Left + meldator_head1 / 2 + fontoffset + fontoffset + X2, box.Bottom - meldator_foot_row + 1));
+                drawingContext.DrawText(formattedText, new Point(box.Left + meldator_head2 + fontoffset + fontoffset + X2, box.Bottom - meldator_foot_row + 1));
 
                 formattedText = new FormattedText(project.get_Adr((byte)1), System.Globalization.CultureInfo.CurrentCulture,
                 FlowDirection.LeftToRight, m_Typeface, 12, Brushes.Black,
                 pixelperdip);
-                drawingContext.DrawText(formattedText, new Point(box.Left + meldator_head1 / 2 + fontoffset + fontoffset + X2, box.Bottom - meldator_foot_row / 2d + 1d));
+                drawingContext.DrawText(formattedText, new Point(box.Left + meldator_head2 + fontoffset + fontoffset + X2, box.Bottom - meldator_foot_row / 2d + 1d));
 
                 //date
                 formattedText = new FormattedText(date, System.Globalization.CultureInfo.CurrentCulture,
