@@ -460,14 +460,14 @@ namespace EVNODOR.ViewModel
         }
 
         /// <summary>
-        /// Derived from the private field dA, not from the model: only DA's setter updates it, so a
-        /// change arriving through the model leaves L3 and H on the last value set here. The steps
+        /// Derived from the model's anchor diameter through DA. The steps
         /// are dA &lt;= 12 -&gt; 16.5, &lt;= 16 -&gt; 22.5, &lt;= 20 -&gt; 28.5, otherwise 36.
         /// </summary>
         public double L3
         {
             get
             {
+                var dA = DA;
                 if (dA <= 12)
                 {
                     return 16.5;
@@ -488,12 +488,13 @@ namespace EVNODOR.ViewModel
         }
 
         /// <summary>
-        /// Also keyed on the private field dA: 10 up to dA = 20, then 9.
+        /// Also derived through DA: 10 up to dA = 20, then 9.
         /// </summary>
         public double H
         {
             get
             {
+                var dA = DA;
                 if (dA <= 12)
                 {
                     return 10;
@@ -670,9 +671,8 @@ namespace EVNODOR.ViewModel
 
         public bool ISFPMITTIG
         {
-            // Null-checks Position but not HUC; the fallback true applies only when there is no
-            // Position.
-            get => Position != null ? Position.HUC.IsFPMittig : true;
+            // The fallback true applies when there is no Position or no HUC data.
+            get => Position?.HUC != null ? Position.HUC.IsFPMittig : true;
 
             set
             {
@@ -764,6 +764,8 @@ namespace EVNODOR.ViewModel
                     break;
                 case "ConstructiveSpec.DAnker":
                     firePropertyChangedEvent("DA");
+                    firePropertyChangedEvent("L3");
+                    firePropertyChangedEvent("H");
                     break;
                 case "ConstructiveSpec.UseElastomerlager":
                     firePropertyChangedEvent("USEELASTOMERLAGER");
