@@ -258,9 +258,9 @@ namespace EVNODOR.ViewModel
                         WriteFLine(Resources.GeneralResource.RSVCDBcHint);
                     }
                 }
-                // VHSCCS is read without a null check here, unlike the blocks above. This line,
-                // and line 151, assume tension results exist for every corbel.
-                if (results.VHSCCS.BL_vorh < results.VHSCCS.BL_min)
+                // VHSCCS is null-checked here, as in the blocks above. Line 151 still assumes
+                // tension results exist for every corbel.
+                if (results.VHSCCS != null && results.VHSCCS.BL_vorh < results.VHSCCS.BL_min)
                 {
                     var v = new List<string>() { Resources.GeneralResource.RSBearingB, "<Span Foreground=\"Red\">"+string.Format(Resources.GeneralResource.RSMinBLHint2, Position.Results.VHSCCS.BL_min.ToString("F0"))+"</Span>"};
                     resume.Add(v);
