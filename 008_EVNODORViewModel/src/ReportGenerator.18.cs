@@ -126,7 +126,7 @@ namespace EVNODOR.ViewModel
             #region Muffenabstaende
 
             WriteFLine(GeneralResource.RSProofTitleMuffeDist, "Black");
-            List<string> D = new List<string> { GeneralResource.RSDistMuff, "", "", "a" + Subscript("ij", "", false) + " = " + results.VProofValues.P2.ToString("F1") + " mm ≥ a" + Subscript("ij,min", "", false) + " = " + results.HSCB.AchsAbstand.ToString("F0") + " mm " };
+            List<string> D = new List<string> { GeneralResource.RSDistMuff, "", "", "a" + Subscript("ij", "", false) + " = " + results.VProofValues.P2.ToString("F1") + " mm " + (results.VProofValues.P2 >= results.HSCB.AchsAbstand ? "≥" : SymbolCodes.LessThan) + " a" + Subscript("ij,min", "", false) + " = " + results.HSCB.AchsAbstand.ToString("F0") + " mm " };
             tSL.Add(D);
 
             double bCol = pos2report.Geometry.Bcol[Linear.mm];
@@ -137,7 +137,7 @@ namespace EVNODOR.ViewModel
             double r2 = bCol - Bc - fp;
             double r = Math.Min(fp, r2);
             // The socket edge distance is the smaller plate margin plus the bolt edge distance e2.
-            D = new List<string> { GeneralResource.RSDistRandMuff, "", "", "a" + Subscript("ij,edge", "", false) + " = " + (r + results.VProofValues.E2).ToString("F1") + " mm ≥ min a" + Subscript("ij,edge", "", false) + " = " + results.HSCB.RandabstandBeton.ToString("F0") + " mm " };
+            D = new List<string> { GeneralResource.RSDistRandMuff, "", "", "a" + Subscript("ij,edge", "", false) + " = " + (r + results.VProofValues.E2).ToString("F1") + " mm " + ((r + results.VProofValues.E2) >= results.HSCB.RandabstandBeton ? "≥" : SymbolCodes.LessThan) + " min a" + Subscript("ij,edge", "", false) + " = " + results.HSCB.RandabstandBeton.ToString("F0") + " mm " };
             tSL.Add(D);
 
             D = new List<string> { GeneralResource.RSDistYRandMuff, "", "", "u = " + EU.ToString("F1") + " mm ≥ min u = " + results.HSCB.Randabstand.ToString("F0") + " mm " };
