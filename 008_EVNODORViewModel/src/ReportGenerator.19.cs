@@ -597,8 +597,8 @@ namespace EVNODOR.ViewModel
             rows.Clear();
 
             // Additional stirrups are the difference between the two floors, without the +1 each.
-            // For example, Hc = 300, spacing 50 and shear spacing 100 give 6 − 3 = 3.
-            double nTransverseAdd = Math.Floor(Hc / _swz) - Math.Floor(Hc / _dl);
+            // For example, Hc = 300, shear spacing 50 and spacing 100 give 6 − 3 = 3.
+            double nTransverseAdd = Math.Floor(Hc / _dl) - Math.Floor(Hc / _swz);
             WriteFLine(Resources.GeneralResource.RSSelectedRe + "(D = 4d):");
             WriteFLine(String.Format(" - {0}: Ø{1:F0} / {2} {3}", Resources.GeneralResource.RSStirrupClosedHor, results.VProofValues.SpaltzugZug_Dsw, nTransverseAdd, Resources.GeneralResource.RSPiece));
 
@@ -648,7 +648,7 @@ namespace EVNODOR.ViewModel
             // Each side whose free gap between the corner bar and the outermost socket exceeds 200
             // mm gets two additional bars. nc is therefore 0, 2 or 4.
             if (results.HSCB.ZuggurtPts[0] - c2lmin > 200) nc += 2;
-            if (_bc + c1 - results.HSCB.ZuggurtPts.Last() > 200) nc += 2;
+            if (_bcol - c2lmin - results.HSCB.ZuggurtPts.Last() > 200) nc += 2;
 
             // Format "#" prints an empty cell when the value is zero.
             tmpStr = new List<string>() { Resources.GeneralResource.RSColRePrev, Pos2Report.ConstructiveSpec.ColReDs[Linear.mm].ToString("#"), "4", "1", "-", "-", "-", "1 " + Resources.GeneralResource.RSBarProCorner };
@@ -922,7 +922,7 @@ namespace EVNODOR.ViewModel
                     double y = _offy + EO - Hp / 2d;
 
                     socketpts[i] = new Point(x, y);
-                    if (_ndr == 2)
+                    if (_ndr == 2 && n + i < results.HSCB.AnzahlZuggurt)
                     {
                         y += (results.HSCB.Fusshoehe);
                         // The second row sits one Fusshoehe below the first, at index n + i.
@@ -934,7 +934,7 @@ namespace EVNODOR.ViewModel
                     if (results.HSCB.DruckgurtPts[i] != 0)
                     {
                         y = _offy + Hc - EU - Hp / 2d;
-                        socketpts[n * _ndr + j] = new Point(x, y);
+                        socketpts[results.HSCB.AnzahlZuggurt + j] = new Point(x, y);
                         j++;
                     }
                 }
