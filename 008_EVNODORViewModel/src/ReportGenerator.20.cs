@@ -601,8 +601,8 @@ namespace EVNODOR.ViewModel
                 {
                     // With two columns or fewer, there are two plate holes on the centre line at x
                     // = 0.
-                    fpPts.Add(new System.Windows.Point(0, results.DSTV.hscbPts[0].Y - (Hc / 2.0)));
-                    fpPts.Add(new System.Windows.Point(0, results.DSTV.hscbPts[hscbCount - 1].Y - (Hc / 2.0)));
+                    fpPts.Add(new System.Windows.Point(0, -results.DSTV.hscbPts[0].Y + (Hc / 2.0)));
+                    fpPts.Add(new System.Windows.Point(0, -results.DSTV.hscbPts[hscbCount - 1].Y + (Hc / 2.0)));
                 }
             }
             else
