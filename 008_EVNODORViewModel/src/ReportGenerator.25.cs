@@ -330,7 +330,7 @@ namespace EVNODOR.ViewModel
                 }
                 int numOfZuggurt = 0;
                 // Pre-sizes the list so the indexed writes below stay in range. Tension anchors
-                // fill the first n·rows slots, and compression anchors follow in order.
+                // fill the first AnzahlZuggurt slots, and compression anchors follow in order.
                 for (int i = 0; i < results.HSCB.AnzahlZuggurt + results.HSCB.AnzahlDruckgurt; i++)
                     fixUps.Add(new Point());
 
@@ -339,7 +339,7 @@ namespace EVNODOR.ViewModel
                     double x0 = diffB + results.HSCB.ZuggurtPts[i] - r1 - Bp / 2d;
                     double y0 = diffH + EO - Hp / 2d;
                     fixUps[i] = new Point(x0, y0);
-                    if (results.VProofValues.AnzahlReihen == 2)
+                    if (results.VProofValues.AnzahlReihen == 2 && n + i < results.HSCB.AnzahlZuggurt)
                     {
                         // The second row is offset downwards by the foot height. The HSCBSIQ
                         // branch of this test cannot be reached inside this else branch.
@@ -351,7 +351,7 @@ namespace EVNODOR.ViewModel
                     if (results.HSCB.DruckgurtPts[i] != 0)
                     {
                         y0 = diffH + Hc - EU - Hp / 2d;
-                        fixUps[n * results.VProofValues.AnzahlReihen + numOfZuggurt] = new Point(x0, y0);
+                        fixUps[results.HSCB.AnzahlZuggurt + numOfZuggurt] = new Point(x0, y0);
                         numOfZuggurt++;
                     }
                 }
