@@ -433,7 +433,7 @@ namespace EVNODOR.ViewModel
                     {
                         $"V{Subscript("Ed")} / V{Subscript("Rd,max")}",
                         "",
-                        $"= {pos2report.DesignLoad.Ved[Pointload.kN].ToString("0.0", invC)} / {(pos2report.Results.VSRC.VRdmaxEC / 1000.0).ToString("0.0", invC)}",
+                        $"= {pos2report.DesignLoad.Ved[Pointload.kN].ToString("0.0", invC)} / {(pos2report.Results.VSRC.VRdmax / 1000.0).ToString("0.0", invC)}",
                         pos2report.Results.VSRC.Beta > 1 ? $"= <Span Foreground=\"Red\">{pos2report.Results.VSRC.Beta.ToString("P", invC)}</Span>" : $"= {pos2report.Results.VSRC.Beta.ToString("P", invC)}"
                     });
 
