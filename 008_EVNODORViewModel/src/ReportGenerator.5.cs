@@ -173,13 +173,14 @@ namespace EVNODOR.ViewModel
                 // Utilisation of the anchorage length: required over provided. Example: l_bd_rqd
                 // 240 mm and l_bd_prov 200 mm give 1.2, shown red as 120.00 %. If l_bd_prov is
                 // zero the division gives infinity, and if it is negative the ratio is negative
-                // and is printed black.
+                // and is shown red as ∞.
                 double NK = l_bd_rqd / l_bd_prov;
                 liste = new List<string>
                 {
                     $"l{Subscript("bd,rqd", "6", true)} / l{Subscript("bd,prov", "6", true)}",
                     "",
                     $"= {l_bd_rqd.ToString("0.0", invC)} / {l_bd_prov.ToString("0.0", invC)}",
+                    NK < 0 ? "= <Span Foreground=\"Red\">∞</Span>" :
                     NK > 1 ? $"= <Span Foreground=\"Red\">{NK.ToString("P", invC)}</Span>" : $"= {NK.ToString("P", invC)}"
                 };
                 listTabelle.Add(liste);
