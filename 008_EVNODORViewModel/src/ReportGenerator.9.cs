@@ -67,7 +67,7 @@ namespace EVNODOR.ViewModel
                     lsw_1layHLn_b -= (dimToEVNODOR - (Lc - L)) * d / L;
                 // The second layer gets the same reduction as the first, because dimToEVNODOR only
                 // depends on the first layer's position.
-                if (results.VHSCCS.nLayer == 2)
+                if (results.VHSCCS.nLayer == 2 && dimToEVNODOR > Lc - L)
                     lsw_2layHLn_b -= (dimToEVNODOR - (Lc - L)) * d / L;
             }
 			//Hanger stirrups
