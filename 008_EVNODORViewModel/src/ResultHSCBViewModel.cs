@@ -677,10 +677,10 @@ namespace EVNODOR.ViewModel
                         // The total shear is split evenly across all tension and compression
                         // points. Example: 40 kN over 3 + 1 points gives 10 kN per connector. This
                         // needs at least one point, otherwise the division gives infinity.
-                        Position.ResultsHSCB.BoltData.VorhQuerkraft_V = Position.ResultsHSCB.VProofValues.Querkraft_Vfredinf / (results.HSCB.AnzahlZuggurt + results.HSCB.AnzahlDruckgurt);
+                        Position.ResultsHSCB.BoltData.VorhQuerkraft_V = Position.ResultsHSCB.VProofValues.Querkraft_Vfredinf / (Position.ResultsHSCB.HSCB.AnzahlZuggurt + Position.ResultsHSCB.HSCB.AnzahlDruckgurt);
                         ((ICalculationHSCB)CalculationService.SelectedCalculationCore).CalculateBolt(Position.ResultsHSCB.BoltData);
-                        Position.ResultsHSCB.MuffenData.VorhQuerkraft_V = Position.ResultsHSCB.VProofValues.Querkraft_Vfredinf / (results.HSCB.AnzahlZuggurt + results.HSCB.AnzahlDruckgurt);
-                        Position.ResultsHSCB.VProofValues.VorhQuerkraft_V = Position.ResultsHSCB.VProofValues.Querkraft_Vfredinf / (results.HSCB.AnzahlZuggurt + results.HSCB.AnzahlDruckgurt);
+                        Position.ResultsHSCB.MuffenData.VorhQuerkraft_V = Position.ResultsHSCB.VProofValues.Querkraft_Vfredinf / (Position.ResultsHSCB.HSCB.AnzahlZuggurt + Position.ResultsHSCB.HSCB.AnzahlDruckgurt);
+                        Position.ResultsHSCB.VProofValues.VorhQuerkraft_V = Position.ResultsHSCB.VProofValues.Querkraft_Vfredinf / (Position.ResultsHSCB.HSCB.AnzahlZuggurt + Position.ResultsHSCB.HSCB.AnzahlDruckgurt);
                         ((ICalculationHSCB)CalculationService.SelectedCalculationCore).CalculateMuffe(Position.ResultsHSCB.MuffenData);
                         // The bolt and socket must both pass for the HSCB to pass. The & operator
                         // evaluates both sides, so neither check is skipped.
