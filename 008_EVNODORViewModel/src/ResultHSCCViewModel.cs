@@ -268,7 +268,7 @@ namespace EVNODOR.ViewModel
             BoltData.Add(Row);
             Row = new List<string>() { GeneralResource.RSOuterLever, "", "a" + Subscript("c", "", false) + " =", string.Format("{0:F1} mm", results.HSCC.AeussererHebelarm) };
             BoltData.Add(Row);
-            Row = new List<string>() { GeneralResource.RSSocketBar, "", "", string.Format("EVNODOR-B SH {0:F0} L = {1} mm", results.HSCC.Stabdurchmesser, results.VHSCBPFVAL.TatStablaengeSH) };
+            Row = new List<string>() { GeneralResource.RSSocketBar, "", "", string.Format("EVNODOR-B SH {0:F0} L = {1} mm", results.HSCC.Stabdurchmesser, results.VHSCBPFVAL?.TatStablaengeSH) };
             BoltData.Add(Row);
             Row = new List<string>() { GeneralResource.RSBolts, "", "", results.HSCC.Schraube+" - "+ results.HSCC.SchraubeKlasse +" "+ results.HSCB.Finish };
             BoltData.Add(Row);
