@@ -1631,10 +1631,12 @@ namespace EVNODOR.ViewModel
 				// overlap times evnodor/lsc. Example: overlap 30, evnodor 100, lsc 200 takes off 15.
 				double astartVar = lc_mm - cvBst - erlAbstHe_V_EVNODOR - (swv / (double)2);
 				if (astartVar > (lc_mm - lsc_mm))
+				{
 					LswVer_b -= (astartVar - (lc_mm - lsc_mm)) * evnodor_mm / lsc_mm;
 
-				if (results.VHSCCS.nLayer == 2)
-					LswVer_b2 -= (astartVar - (lc_mm - lsc_mm)) * evnodor_mm / lsc_mm;
+					if (results.VHSCCS.nLayer == 2)
+						LswVer_b2 -= (astartVar - (lc_mm - lsc_mm)) * evnodor_mm / lsc_mm;
+				}
 			}
 			#endregion
 
