@@ -113,11 +113,14 @@ namespace EVNODOR.Windows
             int columnCount = pivotGridExport.ColumnCount;
 
             // Base font and fill for the whole exported range; the per-cell properties set below
-            // override them. An empty grid (zero rows or columns) gives a negative end index here.
-            CellSelection allCells = worksheet.Cells[0, 0, rowCount - 1, columnCount - 1];
-            allCells.SetFontFamily(new ThemableFontFamily(PivotGrid_BOM.FontFamily));
-            allCells.SetFontSize(12);
-            allCells.SetFill(GenerateFill(PivotGrid_BOM.Background));
+            // override them. An empty grid (zero rows or columns) has no range to format.
+            if (rowCount > 0 && columnCount > 0)
+            {
+                CellSelection allCells = worksheet.Cells[0, 0, rowCount - 1, columnCount - 1];
+                allCells.SetFontFamily(new ThemableFontFamily(PivotGrid_BOM.FontFamily));
+                allCells.SetFontSize(12);
+                allCells.SetFill(GenerateFill(PivotGrid_BOM.Background));
+            }
 
             foreach (PivotExportCellInfo cellInfo in pivotGridExport.Cells)
             {
