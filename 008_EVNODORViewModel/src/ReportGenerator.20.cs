@@ -623,7 +623,7 @@ namespace EVNODOR.ViewModel
                     var x = wspX + results.HSCB.ZuggurtPts[i] - center - (Bp / 2.0);
                     var y = wspY + EO - (Hp / 2.0);
                     hscbPts[i] = new System.Windows.Point(x, y);
-                    if (results.VProofValues.AnzahlReihen == 2)
+                    if (results.VProofValues.AnzahlReihen == 2 && wspAnz + i < results.HSCB.AnzahlZuggurt)
                     {
                         y += pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.FPDSTV_PPDSTV ? results.DSTV.e3 : results.HSCB.Fusshoehe;
                         // Second-row anchors follow the first row, at index wspAnz + i. The row
@@ -636,7 +636,7 @@ namespace EVNODOR.ViewModel
                     if (results.HSCB.DruckgurtPts[i] != 0)
                     {
                         y = wspY + Hc - EU - (Hp / 2.0);
-                        hscbPts[wspAnz * results.VProofValues.AnzahlReihen + wsx] = new System.Windows.Point(x, y);
+                        hscbPts[results.HSCB.AnzahlZuggurt + wsx] = new System.Windows.Point(x, y);
                         wsx++;
                     }
                 }
