@@ -218,6 +218,8 @@ namespace EVNODOR.Calculation
       }
       catch (Exception ex)
       {
+        if (!backgroundWorker.IsBusy)
+          isBusy = false;
         IDataElementService dataService = ApplicationServices.getService<IDataElementService>();
         LogWriter.Write(ELogType.Error, ex, dataService.Root.GetDataXML(Position));
       }

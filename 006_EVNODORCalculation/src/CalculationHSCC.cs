@@ -76,6 +76,8 @@ namespace EVNODOR.Calculation
             }
             catch (Exception ex)
             {
+                if (!backgroundWorker.IsBusy)
+                    isBusy = false;
                 var ser = ApplicationServices.getService<IDataElementService>();
                 LogWriter.Write(ELogType.ERROR, ex, ser.Root.GetDataXML(Position));
             }
