@@ -63,6 +63,13 @@ namespace EVNODOR.Tests
             Assert.Equal("6 EVNODOR-12; 1 Layer; V-Head", position.Results.SolutionName);
             Assert.Equal(6, position.Results.VHSCCS.nHSCvorh);
             Assert.Equal(30, position.Results.VCALPAR.fck);
+
+            // A 300 mm column cannot carry 600 kN through the joint: a solution that fails only
+            // the node check is no solution.
+            position.Geometry.Hcol[Linear.mm] = 300;
+            position.DesignLoad.Fed[Pointload.kN] = 600;
+            Calculate(calc);
+            Assert.True(position.Results.IsFailed);
         }
 
         [Fact]
@@ -95,6 +102,8 @@ namespace EVNODOR.Tests
             Assert.StartsWith("HSCC 16-3", results.HSCC.Name);
             Assert.True(results.HSCC.BarSH);
             Assert.True(results.VRd >= 200);
+            // The compression chord carries the moment V·a over the lever arm z.
+            Assert.Equal(200 * results.HSCC.AeussererHebelarm / results.HSCC.InnererHebelarm, results.VHSCBPFVAL.Druckgurtkraft_Ded, 3);
         }
 
         [Theory]

@@ -66,6 +66,14 @@ namespace EVNODOR.Tests
                 Assert.Equal(position.HUC.DstvBez, reopened.DSTVCode);
                 Assert.Equal(bc, reopened.BC);
                 Assert.True(reopened.IsUserDef);
+
+                // A connection missing from the table is stored as a new one, and the editor
+                // still opens connections by their ids.
+                position.HUC.ProfilHeight = 990;
+                var added = new DSTVWindowViewModel();
+                added.SaveConfig();
+                added.Id = reopened.Id;
+                Assert.Equal(reopened.DSTVCode, added.DSTVCode);
             });
         }
 

@@ -87,6 +87,7 @@ namespace EVNODOR.Tests
             var stored = (IPosition)data.Root.RootComponent.List.Single();
             Assert.NotSame(position, stored);
             Assert.Equal(position.ResultsHSCC.HSCC.Name, stored.ResultsHSCC.HSCC.Name);
+            Assert.Equal(position.ResultsHSCC.VRd, stored.ResultsHSCC.VRd);
             Assert.Equal(position.Geometry.Bc[Linear.mm] - 100, stored.Geometry.Bc[Linear.mm]);
             Assert.Equal(2, EVNODOR.ViewModel.BomData.GetBillOfMaterialData(stored).Count);
         }
