@@ -9,7 +9,7 @@ using EVNODOR.Services;
 namespace EVNODOR.Tests
 {
     /// <summary>
-    /// The available anchor, HSCB and HSCC lists as the ribbon builds them (RibbonViewModel.6/.7
+    /// The available anchor, HSCB and HSCC lists as the ribbon builds them (RibbonViewModel.Commands/.Catalogues
     /// initAvailableEVNODOR/HSCB/HSCC), which cannot be constructed without WPF: the same files,
     /// element to property as those readers map them, entries from the factory service.
     /// </summary>
