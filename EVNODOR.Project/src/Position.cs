@@ -452,9 +452,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.EVNODORAnchor))
         {
           IHSCAnchor old = this.EVNODORAnchor;
-          IHSCAnchor newProject = value;
+          IHSCAnchor newValue = value;
           if (this.EVNODORAnchor != null) this.EVNODORAnchor.PropertyChanged -= OnEVNODORAnchorChanged;
-          this.hscanchor = newProject;
+          this.hscanchor = newValue;
           if (this.EVNODORAnchor != null) this.EVNODORAnchor.PropertyChanged += OnEVNODORAnchorChanged;
           firePropertyChanged(nameof(EVNODORAnchor), old, value);
 
@@ -474,9 +474,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.Common))
         {
           ICommon old = this.Common;
-          ICommon newProject = value;
+          ICommon newValue = value;
           if (this.Common != null) this.Common.PropertyChanged -= OnCommonChanged;
-          this.common = newProject;
+          this.common = newValue;
           if (this.Common != null) this.Common.PropertyChanged += OnCommonChanged;
           firePropertyChanged(nameof(Common), old, value);
 
@@ -496,9 +496,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.Geometry))
         {
           IGeometry old = this.Geometry;
-          IGeometry newProject = value;
+          IGeometry newValue = value;
           if (this.Geometry != null) this.Geometry.PropertyChanged -= OnGeomtryChanged;
-          this.geometry = newProject;
+          this.geometry = newValue;
           if (this.Geometry != null) this.Geometry.PropertyChanged += OnGeomtryChanged;
           firePropertyChanged(nameof(Geometry), old, value);
 
@@ -518,9 +518,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.DesignLoad))
         {
           IDesignLoad old = this.DesignLoad;
-          IDesignLoad newProject = value;
+          IDesignLoad newValue = value;
           if (this.DesignLoad != null) this.DesignLoad.PropertyChanged -= OnDesignLoadChanged;
-          this.designload = newProject;
+          this.designload = newValue;
           if (this.DesignLoad != null) this.DesignLoad.PropertyChanged += OnDesignLoadChanged;
           firePropertyChanged(nameof(DesignLoad), old, value);
 
@@ -540,9 +540,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.ConstructiveSpec))
         {
           IConstructiveSpec old = this.ConstructiveSpec;
-          IConstructiveSpec newProject = value;
+          IConstructiveSpec newValue = value;
           if (this.ConstructiveSpec != null) this.ConstructiveSpec.PropertyChanged -= OnConstructiveSpecChanged;
-          this.constructivespec = newProject;
+          this.constructivespec = newValue;
           if (this.ConstructiveSpec != null) this.ConstructiveSpec.PropertyChanged += OnConstructiveSpecChanged;
           firePropertyChanged(nameof(ConstructiveSpec), old, value);
          
@@ -562,9 +562,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.Results))
         {
           IResults old = this.results;
-          IResults newProject = value;
+          IResults newValue = value;
           if (this.Results != null) this.Results.PropertyChanged -= OnResultsChanged;
-          this.results = newProject;
+          this.results = newValue;
           if (this.Results != null) this.Results.PropertyChanged += OnResultsChanged;
           firePropertyChanged(nameof(Results), old, value);
           
@@ -584,10 +584,10 @@ namespace EVNODOR.Project
         if (ReferenceEquals(value, HUC))
           return;
         var old = HUC;
-        var newProject = value;
+        var newValue = value;
         if (HUC != null)
           HUC.PropertyChanged -= OnHUCChanged;
-        huc = newProject;
+        huc = newValue;
         if (HUC != null)
           HUC.PropertyChanged += OnHUCChanged;
         firePropertyChanged(nameof(HUC), old, value);
@@ -605,9 +605,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.ResultsHSCC))
         {
           IResultsHSCC old = this.resultsHSCC;
-          IResultsHSCC newProject = value;
+          IResultsHSCC newValue = value;
           if (this.ResultsHSCC != null) this.ResultsHSCC.PropertyChanged -= OnResultsHSCCChanged;
-          this.resultsHSCC = newProject;
+          this.resultsHSCC = newValue;
           if (this.ResultsHSCC != null) this.ResultsHSCC.PropertyChanged += OnResultsHSCCChanged;
           firePropertyChanged(nameof(ResultsHSCC), old, value);
         }
@@ -625,9 +625,9 @@ namespace EVNODOR.Project
         if (!ReferenceEquals(value, this.ResultsHSCB))
         {
           IResultsHSCB old = this.resultsHSCB;
-          IResultsHSCB newProject = value;
+          IResultsHSCB newValue = value;
           if (this.ResultsHSCB != null) this.ResultsHSCB.PropertyChanged -= OnResultsHSCBChanged;
-          this.resultsHSCB = newProject;
+          this.resultsHSCB = newValue;
           if (this.ResultsHSCB != null) this.ResultsHSCB.PropertyChanged += OnResultsHSCBChanged;
           firePropertyChanged(nameof(ResultsHSCB), old, value);
 
