@@ -497,9 +497,9 @@ namespace EVNODOR.Project
         {
           IGeometry old = this.Geometry;
           IGeometry newValue = value;
-          if (this.Geometry != null) this.Geometry.PropertyChanged -= OnGeomtryChanged;
+          if (this.Geometry != null) this.Geometry.PropertyChanged -= OnGeometryChanged;
           this.geometry = newValue;
-          if (this.Geometry != null) this.Geometry.PropertyChanged += OnGeomtryChanged;
+          if (this.Geometry != null) this.Geometry.PropertyChanged += OnGeometryChanged;
           firePropertyChanged(nameof(Geometry), old, value);
 
         }
@@ -814,7 +814,7 @@ namespace EVNODOR.Project
     }
 
     [DebuggerStepThrough]
-    void OnGeomtryChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+    void OnGeometryChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
       firePropertyChanged(nameof(Geometry) + '.' + e.PropertyName, e);
     }
