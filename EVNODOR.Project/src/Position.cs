@@ -114,19 +114,19 @@ namespace EVNODOR.Project
         double f = EVNODORAnchor.F_EVNODOR;
         double g = EVNODORAnchor.G_EVNODOR;
         double h = EVNODORAnchor.H_EVNODOR;
-        // The head width is chosen the opposite way from dHead in the cover getters: "V" takes G
-        // here but F there.
-        double dHead = ConstructiveSpec.Head == "V" ? g : f;
+        // The head width is chosen as dAppHead in the cover getters: "V" takes G, the head width
+        // parallel to the application direction, which CvEVNODORMinOK also uses.
+        double dAppHead = ConstructiveSpec.Head == "V" ? g : f;
         double thread = EVNODORAnchor.Thread;
         // The spacing E between layers counts only for walls whose CorbelType is not "M".
         if ((ConstructiveSpec.ApplicationTyp == EApplicationTyp.Wall && ConstructiveSpec.CorbelType == "M")
             || ConstructiveSpec.ApplicationTyp != EApplicationTyp.Wall) e = 0d;
 
-        double cvMin = CvEVNODORMinOK - (dHead - thread) / 2d;
+        double cvMin = CvEVNODORMinOK - (dAppHead - thread) / 2d;
         int layer = ConstructiveSpec.EVNODORLayer;
         // b1 is the cover plus half the stack of layer heads and gaps. Example with layer = 2,
-        // dHead = 40, e = 10 and cvMin = 30: b1 = 30 + 0.5 · (80 + 10) = 75.
-        double b1 = cvMin + 0.5 * ((layer* dHead) + ((layer - 1)*e));
+        // dAppHead = 40, e = 10 and cvMin = 30: b1 = 30 + 0.5 · (80 + 10) = 75.
+        double b1 = cvMin + 0.5 * ((layer* dAppHead) + ((layer - 1)*e));
         double ueMin = 0d;
 
         // Application types other than Wall, Corbel and Haunch leave the result at 0.
