@@ -1491,19 +1491,19 @@ namespace EVNODOR.Project
             sb.Append("<HSCC_Data>");
 
             // Works on a local copy, so the Name on the object is left unchanged.
-            var stripped_name = this.Name;
+            var storedName = this.Name;
 
             // The Name is rewritten only when it contains '⬤'; a name that holds '⭘' but no '⬤' is
             // written out unchanged, with its '⭘' kept.
-            if (stripped_name.Contains('⬤'))
+            if (storedName.Contains('⬤'))
             {
                 // '⬤' becomes '+' and '⭘' becomes '_' so the stored name has only these plain
                 // characters in place of the two symbols. SetXMLValues turns them back.
-                stripped_name = stripped_name.Replace('⬤', '+');
-                stripped_name = stripped_name.Replace('⭘', '_');
+                storedName = storedName.Replace('⬤', '+');
+                storedName = storedName.Replace('⭘', '_');
             }
 
-            sb.Append(XML.ValueString("Name", stripped_name));
+            sb.Append(XML.ValueString("Name", storedName));
             sb.Append(XML.ValueString("BarSH", this.BarSH.ToString()));
             sb.Append(XML.ValueString("BarS", this.BarS.ToString()));
             sb.Append(XML.ValueString("BarSB", this.BarSB.ToString()));
