@@ -219,7 +219,7 @@ namespace EVNODOR.Project
         {
             this.Id = (int)info.GetValue("Id", typeof(int));
 
-            this.Name = (string)info.GetString("Name");
+            this.Name = info.GetString("Name");
 
             this.Stabdurchmesser = (int)info.GetValue("Stabdurchmesser", typeof(int));
 
@@ -229,7 +229,7 @@ namespace EVNODOR.Project
 
 
 
-            this.AnzahlSchraubenGesamt = (string)info.GetString("AnzahlSchraubenGesamt");
+            this.AnzahlSchraubenGesamt = info.GetString("AnzahlSchraubenGesamt");
 
 
             this.KonsolenVariante = (int)info.GetValue("KonsolenVariante", typeof(int));
@@ -244,13 +244,13 @@ namespace EVNODOR.Project
             this.KonsolLaenge = (float)info.GetValue("KonsolLaenge", typeof(float));
 
 
-            this.BnrHSCB = (string)info.GetString("BnrHSCB");
+            this.BnrHSCB = info.GetString("BnrHSCB");
 
 
-            this.BnrHSCC = (string)info.GetString("BnrHSCC");
+            this.BnrHSCC = info.GetString("BnrHSCC");
 
 
-            this.BnrPP = (string)info.GetString("BnrPP");
+            this.BnrPP = info.GetString("BnrPP");
 
            
             this.MaxRelZugkraft = (float)info.GetValue("MaxRelZugkraft", typeof(float));

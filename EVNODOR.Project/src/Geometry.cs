@@ -159,7 +159,7 @@ namespace  EVNODOR.Project
             this.DeltaT = (IMeasurementProperty<Linear>)info.GetValue("DeltaT", typeof(IMeasurementProperty<Linear>));
             // The image path is restored through its setter, so a change notification is raised if
             // it differs from null.
-            this.ImagePath = (string)info.GetString("ImagePath");
+            this.ImagePath = info.GetString("ImagePath");
         }
 
 
