@@ -74,7 +74,7 @@ namespace EVNODOR.Project
             {
                 // Reference comparison: assigning another instance with equal values still swaps
                 // handlers and fires a change.
-                if (object.ReferenceEquals((object)value, (object)this.m_Fed))
+                if (object.ReferenceEquals(value, this.m_Fed))
                     return;
                 IMeasurementProperty<Pointload> thisValue = this.m_Fed;
                 IMeasurementProperty<Pointload> value1 = value;
@@ -94,7 +94,7 @@ namespace EVNODOR.Project
             get => this.m_Hed;
             set
             {
-                if (object.ReferenceEquals((object)value, (object)this.m_Hed))
+                if (object.ReferenceEquals(value, this.m_Hed))
                     return;
                 IMeasurementProperty<Pointload> thisValue = this.m_Hed;
                 IMeasurementProperty<Pointload> value1 = value;
@@ -111,7 +111,7 @@ namespace EVNODOR.Project
             get => this.m_Ned;
             set
             {
-                if (object.ReferenceEquals((object)value, (object)this.m_Ned))
+                if (object.ReferenceEquals(value, this.m_Ned))
                     return;
                 IMeasurementProperty<Pointload> thisValue = this.m_Ned;
                 IMeasurementProperty<Pointload> value1 = value;
@@ -128,7 +128,7 @@ namespace EVNODOR.Project
             get => this.m_Ved;
             set
             {
-                if (object.ReferenceEquals((object)value, (object)this.m_Ved))
+                if (object.ReferenceEquals(value, this.m_Ved))
                     return;
                 IMeasurementProperty<Pointload> thisValue = this.m_Ved;
                 IMeasurementProperty<Pointload> value1 = value;
@@ -145,7 +145,7 @@ namespace EVNODOR.Project
             get => this.m_Pd;
             set
             {
-                if (object.ReferenceEquals((object)value, (object)this.m_Pd))
+                if (object.ReferenceEquals(value, this.m_Pd))
                     return;
                 IMeasurementProperty<Lineload> thisValue = this.m_Pd;
                 IMeasurementProperty<Lineload> value1 = value;
@@ -162,7 +162,7 @@ namespace EVNODOR.Project
             get => this.m_Med;
             set
             {
-                if (object.ReferenceEquals((object)value, (object)this.Med))
+                if (object.ReferenceEquals(value, this.Med))
                     return;
                 IMeasurementProperty<PointMoment> thisValue = this.Med;
                 IMeasurementProperty<PointMoment> value1 = value;
@@ -201,12 +201,12 @@ namespace EVNODOR.Project
             info.SetType(this.GetType());
             info.AddValue("GammaG", this.GammaG);
             info.AddValue("GammaQ", this.GammaQ);
-            info.AddValue("Fed", (object)this.Fed);
-            info.AddValue("Hed", (object)this.Hed);
-            info.AddValue("Ned", (object)this.Ned);
-            info.AddValue("Ved", (object)this.Ved);
-            info.AddValue("Pd", (object)this.Pd);
-            info.AddValue("Med", (object)this.Med);
+            info.AddValue("Fed", this.Fed);
+            info.AddValue("Hed", this.Hed);
+            info.AddValue("Ned", this.Ned);
+            info.AddValue("Ved", this.Ved);
+            info.AddValue("Pd", this.Pd);
+            info.AddValue("Med", this.Med);
         }
         public string GetXMLValues()
         {

@@ -797,7 +797,7 @@ namespace EVNODOR.Project
         /// </summary>
         public bool Equals(IHSCAnchor obj)
         {
-            if ((object)obj == null)
+            if (obj == null)
                 return false;
 
             // The argument's own GetXMLValues output is used. Any other IHSCAnchor implementation
