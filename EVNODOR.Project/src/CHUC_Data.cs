@@ -206,11 +206,11 @@ namespace EVNODOR.Project
 				// The handler is removed from the old object before the field changes and added to
 				// the new one afterwards. This keeps the old object from firing into this
 				// instance, and a null value leaves nothing subscribed.
-				if (Y0 != null) ((INotifyPropertyChanged)Y0).PropertyChanged -= OnPropertyChanged;
+				if (Y0 != null) Y0.PropertyChanged -= OnPropertyChanged;
 
 				y0 = next;
 
-				if (Y0 != null) ((INotifyPropertyChanged)Y0).PropertyChanged += OnPropertyChanged;
+				if (Y0 != null) Y0.PropertyChanged += OnPropertyChanged;
 
 
 
@@ -240,11 +240,11 @@ namespace EVNODOR.Project
 
 
 
-				if (Y1 != null) ((INotifyPropertyChanged)Y1).PropertyChanged -= OnPropertyChanged;
+				if (Y1 != null) Y1.PropertyChanged -= OnPropertyChanged;
 
 				y1 = next;
 
-				if (Y1 != null) ((INotifyPropertyChanged)Y1).PropertyChanged += OnPropertyChanged;
+				if (Y1 != null) Y1.PropertyChanged += OnPropertyChanged;
 
 
 
@@ -274,11 +274,11 @@ namespace EVNODOR.Project
 
 
 
-				if (U0 != null) ((INotifyPropertyChanged)U0).PropertyChanged -= OnPropertyChanged;
+				if (U0 != null) U0.PropertyChanged -= OnPropertyChanged;
 
 				u0 = next;
 
-				if (U0 != null) ((INotifyPropertyChanged)U0).PropertyChanged += OnPropertyChanged;
+				if (U0 != null) U0.PropertyChanged += OnPropertyChanged;
 
 
 
@@ -310,11 +310,11 @@ namespace EVNODOR.Project
 
 
 
-				if (R1 != null) ((INotifyPropertyChanged)R1).PropertyChanged -= OnPropertyChanged;
+				if (R1 != null) R1.PropertyChanged -= OnPropertyChanged;
 
 				r1 = next;
 
-				if (R1 != null) ((INotifyPropertyChanged)R1).PropertyChanged += OnPropertyChanged;
+				if (R1 != null) R1.PropertyChanged += OnPropertyChanged;
 
 
 
