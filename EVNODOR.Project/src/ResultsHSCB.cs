@@ -186,8 +186,7 @@ namespace EVNODOR.Project
             get
             {
                 if (this.HSCB == null) return "";
-                int anzReihenEVNODOR = (int) this.HSCB.AnzahlZuggurt;
-                string strAnzReihen = string.Format("{0}", anzReihenEVNODOR);
+                string strAnzReihen = string.Format("{0}", this.HSCB.AnzahlZuggurt);
                 if (this.VProofValues.AnzahlReihen == 2) {
                   // For two rows the count is split, with the odd bar going to the first row. 7
                   // bars give " 3+4"? No: half=3, remainder=1, so the text is " 4+3"; 6 bars give
