@@ -945,9 +945,7 @@ namespace EVNODOR.Project
                 // The result is the larger of the stirrup's own nominal cover and the longitudinal
                 // cover less one stirrup diameter; with the defaults that is max(35, 35 - 10) = 35
                 // mm.
-                double r = Math.Max(cnomStirrup, cnom - Dsw[Linear.mm]);
-
-                return r;
+                return Math.Max(cnomStirrup, cnom - Dsw[Linear.mm]);
             }
         }
         #endregion
