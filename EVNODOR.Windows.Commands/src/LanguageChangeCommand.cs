@@ -14,7 +14,7 @@ namespace EVNODOR.Windows.Commands
     internal class LanguageChangeCommand : ILanguageChangeCommand
     {
         /// <summary>
-        ///     Indicates state of the ability to execute the <c>LanguageCangeCommand</c>
+        ///     Indicates state of the ability to execute the <c>LanguageChangeCommand</c>
         /// </summary>
         public event EventHandler CanExecuteChanged;
 
@@ -32,7 +32,7 @@ namespace EVNODOR.Windows.Commands
         }
 
         /// <summary>
-        ///     Indicates the ability to execute the <c>LanguageCangeCommand</c>
+        ///     Indicates the ability to execute the <c>LanguageChangeCommand</c>
         /// </summary>
         /// <param name="parameter"></param>
         /// <returns><c>true</c>, if <c>parameter</c> is not null and another language (not equal to the current language) is selected,  otherwise <c>false</c></returns>
@@ -43,7 +43,7 @@ namespace EVNODOR.Windows.Commands
         }
 
         /// <summary>
-        ///     Execute the <c>LanguageCangeCommand</c> change the current language to the language of the selection of the language menu dropdown.
+        ///     Execute the <c>LanguageChangeCommand</c> change the current language to the language of the selection of the language menu dropdown.
         /// </summary>
         /// <param name="parameter">language, the parameter represents the new culture information.</param>
         public void Execute(object parameter)

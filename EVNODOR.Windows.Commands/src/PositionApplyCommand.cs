@@ -52,7 +52,7 @@ namespace EVNODOR.Windows.Commands
             }
      
         /// <summary>
-        ///     Indicates the ability to execute the <c>PositonApplyCommand</c> depending on the <paramref name="parameter"/>.
+        ///     Indicates the ability to execute the <c>PositionApplyCommand</c> depending on the <paramref name="parameter"/>.
         /// </summary>
         /// <param name="parameter">can be typeof <see cref="HDFrame.Data.StructureElement">HDFrame.Data.StructureElement</see></param>
         /// <returns>true, in case the position is valid to be saved</returns>
@@ -62,7 +62,7 @@ namespace EVNODOR.Windows.Commands
         }
 
         /// <summary>
-        ///     Executes the <c>PositonApplyCommand</c> depending on the <paramref name="parameter"/>.
+        ///     Executes the <c>PositionApplyCommand</c> depending on the <paramref name="parameter"/>.
         /// </summary>
         /// <param name="parameter">can be typeof <see cref="HDFrame.Data.StructureElement">HDFrame.Data.StructureElement</see></param>
         public void Execute(object parameter)
@@ -90,7 +90,7 @@ namespace EVNODOR.Windows.Commands
         }
 
         /// <summary>
-        ///     Indicates the ability to execute the <c>PositonApplyCommand</c> if the text of the element is not empty
+        ///     Indicates the ability to execute the <c>PositionApplyCommand</c> if the text of the element is not empty
         /// </summary>
         /// <param name="parameter">the element to be saved</param>
         /// <returns></returns>
