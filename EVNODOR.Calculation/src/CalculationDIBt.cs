@@ -1849,7 +1849,7 @@ namespace EVNODOR.Calculation
             double beffj = (Bcol + Bc) / 2;
             beffj = Math.Min(beffj, Bcol);
             // 节点混凝土抗剪承载力
-            double CHATEj_Rd = 1.55 * (1.2 - 0.3 * lfolc) * (1 + (Rho - 0.5) / 7.5) * beffj * Hcol * Math.Pow(fck / gammaC, 0.25);
+            double Vjcd = 1.55 * (1.2 - 0.3 * lfolc) * (1 + (Rho - 0.5) / 7.5) * beffj * Hcol * Math.Pow(fck / gammaC, 0.25);
             double Nedcol = Position.DesignLoad.Ned[Pointload.N];
             // Both reduction factors are capped at 1. The joint limit is also never more than
             // twice the concrete share.
@@ -1857,26 +1857,26 @@ namespace EVNODOR.Calculation
             GammaN1 = Math.Min(GammaN1, 1.0);
             double GammaN2 = 1.9 - 0.6 * Hc / Hcol;
             GammaN2 = Math.Min(GammaN2, 1.0);
-            double CHATEj_Rdmax = GammaN1 * GammaN2 * 0.3 * (fck / gammaC) * beffj * Hcol;
-            CHATEj_Rdmax = Math.Min(CHATEj_Rdmax, 2 * CHATEj_Rd);
+            double Vjrdmax = GammaN1 * GammaN2 * 0.3 * (fck / gammaC) * beffj * Hcol;
+            Vjrdmax = Math.Min(Vjrdmax, 2 * Vjcd);
             // 节点区柱箍筋数量
-            int CHATEIPEIP8_L = (int)Math.Ceiling(1.0 + Hc / Position.ConstructiveSpec.SwShear[Linear.mm]);
+            int nSwcolKS = (int)Math.Ceiling(1.0 + Hc / Position.ConstructiveSpec.SwShear[Linear.mm]);
             double Dsw = Position.ConstructiveSpec.Dsw[Linear.mm];
             double AsAlleStb1 = Dsw * Dsw * Math.PI / 4;
-            double Asjmin = 2 * CHATEIPEIP8_L * AsAlleStb1;
+            double Asjmin = 2 * nSwcolKS * AsAlleStb1;
             // result
-            double CHATEj_Rdall = CHATEj_Rd + 0.475 * Asjmin * fyd;
-            double Beta = Math.Max(Zjh / CHATEj_Rdall, Zjh / CHATEj_Rdmax);
+            double Vjrd = Vjcd + 0.475 * Asjmin * fyd;
+            double Beta = Math.Max(Zjh / Vjrd, Zjh / Vjrdmax);
             // Reconfirm the condition
             if (Beta > 1.0)
             {
-                int newCHATEIPEIP8_L = (int)Math.Ceiling(1.0 + (Zjh - CHATEj_Rd) / (0.475 * fyd) / (2 * AsAlleStb1));
+                int newNSwcolKS = (int)Math.Ceiling(1.0 + (Zjh - Vjcd) / (0.475 * fyd) / (2 * AsAlleStb1));
 
-                Asjmin = 2 * newCHATEIPEIP8_L * AsAlleStb1;
-                CHATEj_Rdall = CHATEj_Rd + 0.475 * Asjmin * fyd;
-                Beta = Math.Max(Zjh / CHATEj_Rdall, Zjh / CHATEj_Rdmax);
+                Asjmin = 2 * newNSwcolKS * AsAlleStb1;
+                Vjrd = Vjcd + 0.475 * Asjmin * fyd;
+                Beta = Math.Max(Zjh / Vjrd, Zjh / Vjrdmax);
 
-                CHATEIPEIP8_L = newCHATEIPEIP8_L;
+                nSwcolKS = newNSwcolKS;
             }
 
             // 输出
@@ -1888,11 +1888,11 @@ namespace EVNODOR.Calculation
                 results.VSRN.GammaN2 = GammaN2;
                 results.VSRN.Nedcol = Nedcol;
                 results.VSRN.Rho = Rho;
-                results.VSRN.Vjcd = CHATEj_Rd;
+                results.VSRN.Vjcd = Vjcd;
                 results.VSRN.Vjh = Zjh;
-                results.VSRN.Vjrd = CHATEj_Rdall;
-                results.VSRN.Vjrdmax = CHATEj_Rdmax;
-                results.VSRN.nSwcolKS = CHATEIPEIP8_L;
+                results.VSRN.Vjrd = Vjrd;
+                results.VSRN.Vjrdmax = Vjrdmax;
+                results.VSRN.nSwcolKS = nSwcolKS;
                 results.VSRN.Beta = Beta;
             }
         }
