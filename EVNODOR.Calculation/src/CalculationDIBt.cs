@@ -465,13 +465,13 @@ namespace EVNODOR.Calculation
             // A reduced allowance takes 5 mm off every class, for example 15 to 10.
             if (Position.ConstructiveSpec.ReducedDeltaCdev == 1) deltaCdev = deltaCdev - 5;
             // EVNODOR initial position
-            double HE22neutral = 10;
+            double deltaCdurStirrup = 10;
             double CvBstO = Math.Max(ColReDs, Cmindur);
             // When a bar is thicker than the minimum cover, a fixed 10 mm is added instead of the
             // deviation allowance.
-            double CvBst1 = (CvBstO > Cmindur) ? (CvBstO + HE22neutral) : (CvBstO + deltaCdev);
+            double CvBst1 = (CvBstO > Cmindur) ? (CvBstO + deltaCdurStirrup) : (CvBstO + deltaCdev);
             double CvBst2 = Math.Max(Dsw, Cmindur);
-            double CvBst = (CvBst2 > Cmindur) ? (CvBst2 + HE22neutral) : (CvBst2 + deltaCdev);
+            double CvBst = (CvBst2 > Cmindur) ? (CvBst2 + deltaCdurStirrup) : (CvBst2 + deltaCdev);
             // CvBstMax is the larger of the stirrup cover and the cover set by the column bars,
             // less the stirrup diameter.
             double CvBstMax = Math.Max(CvBst, CvBst1 - Dsw);
