@@ -2248,44 +2248,44 @@ namespace EVNODOR.Calculation
             double CvHSClSwOfCHHalf = cnom + Dsw + lSwOfCH / 2 - (lSwOfCH / 2 - ColReDs / 2) * Math.Sin(Math.PI / 4);
 
             double DAnchor = results.VHSCCS.DA;
-            double minle = results.VCALPAR.minDsLCol;
+            double dsLCol = results.VCALPAR.minDsLCol;
             double lbrqd = results.VCALPAR.lbrqdColL;
 
-            double lbrqdColLeft = (intBcol - intBc) / 2 + results.VCALPAR.CvEVNODOR + DAnchor / 2;
-            double lbrqdColRight = intBcol - (intBcol - intBc) / 2 - results.VCALPAR.CvEVNODOR - DAnchor / 2;
+            double xLegLeft = (intBcol - intBc) / 2 + results.VCALPAR.CvEVNODOR + DAnchor / 2;
+            double xLegRight = intBcol - (intBcol - intBc) / 2 - results.VCALPAR.CvEVNODOR - DAnchor / 2;
             // The U-bar legs sit next to the anchor when it lies more than 6 column-bar diameters
             // inside the stirrup corner. Otherwise they sit in the corners.
-            if (lbrqdColLeft - CvHSClSwOfCHHalf > 6 * ColReDs)
+            if (xLegLeft - CvHSClSwOfCHHalf > 6 * ColReDs)
             {
-                lbrqdColLeft = (intBcol - intBc) / 2 + results.VCALPAR.CvEVNODOR - ColReDs / 2;
-                lbrqdColRight = intBcol - (intBcol - intBc) / 2 - results.VCALPAR.CvEVNODOR + ColReDs / 2;
+                xLegLeft = (intBcol - intBc) / 2 + results.VCALPAR.CvEVNODOR - ColReDs / 2;
+                xLegRight = intBcol - (intBcol - intBc) / 2 - results.VCALPAR.CvEVNODOR + ColReDs / 2;
             }
             else
             {
-                lbrqdColLeft = CvHSClSwOfCHHalf;
-                lbrqdColRight = intBcol - CvHSClSwOfCHHalf;
+                xLegLeft = CvHSClSwOfCHHalf;
+                xLegRight = intBcol - CvHSClSwOfCHHalf;
             }
 
-            double thetaColAngle = lbrqdColRight - lbrqdColLeft + minle;
+            double stirrupWidth = xLegRight - xLegLeft + dsLCol;
             // The U-bar height runs from the column top, less cover, through the corbel and on for
             // the bond length.
-            double temp1 = L1col - cnom + Hc + Math.Round(lbrqd);
+            double stirrupHeight = L1col - cnom + Hc + Math.Round(lbrqd);
             results.VUSD.StirrupU1_Count = 2;
-            results.VUSD.StirrupU1_Ds = minle;
-            results.VUSD.StirrupU1_B = thetaColAngle;
-            results.VUSD.StirrupU1_H = temp1;
-            results.VUSD.StirrupU1_S = intHcol - CvHSClSwOfCHHalf - ColReDs * 0.5 - minle * 0.5;
+            results.VUSD.StirrupU1_Ds = dsLCol;
+            results.VUSD.StirrupU1_B = stirrupWidth;
+            results.VUSD.StirrupU1_H = stirrupHeight;
+            results.VUSD.StirrupU1_S = intHcol - CvHSClSwOfCHHalf - ColReDs * 0.5 - dsLCol * 0.5;
 
             // 中间U型箍筋
-            double stirrupDistance = intHcol - CvHSClSwOfCHHalf * 2 - ColReDs * 2 - minle;
+            double stirrupDistance = intHcol - CvHSClSwOfCHHalf * 2 - ColReDs * 2 - dsLCol;
             // Middle U-bars are at most about 100 mm apart. For example, a distance of 250 gives 3
             // bars at 62.5 mm.
             int detailCount = (int)Math.Ceiling(stirrupDistance / 100);
             double stirrupGap = stirrupDistance / (detailCount + 1);
             results.VUSD.StirrupU2_Count = detailCount;
             results.VUSD.StirrupU2_Ds = Dsw;
-            results.VUSD.StirrupU2_B = thetaColAngle;
-            results.VUSD.StirrupU2_H = temp1;
+            results.VUSD.StirrupU2_B = stirrupWidth;
+            results.VUSD.StirrupU2_H = stirrupHeight;
             results.VUSD.StirrupU2_S = stirrupGap;
         }
     }
