@@ -1206,7 +1206,7 @@ namespace EVNODOR.Calculation
             // 历史数据
             double d1 = results.VCALPAR.d1;
             double fck = results.VCALPAR.fck;
-            double CvEVNODOR = results.VCALPAR.CvEVNODORKopf;
+            double CvEVNODORKopf = results.VCALPAR.CvEVNODORKopf;
             double headL = results.VCALPAR.headL;
             double Fed = Position.DesignLoad.Fed[Pointload.N];
             // 计算过程中间变量
@@ -1215,7 +1215,7 @@ namespace EVNODOR.Calculation
             // γc·Fed/(0.45·fck·bc·v).
             double gammaCValue = gammaC / 0.5 / 0.9;
             double CvRm1 = gammaCValue * Fed / (fck * intBc * v);
-            double CvEVNODORKopfd_vorh = nLayer == 2 ? 0.5 * EVNODORAnchor.E_EVNODOR + headL + CvEVNODOR : 0.5 * headL + CvEVNODOR;
+            double CvEVNODORKopfd_vorh = nLayer == 2 ? 0.5 * EVNODORAnchor.E_EVNODOR + headL + CvEVNODORKopf : 0.5 * headL + CvEVNODORKopf;
             double Hcerf = d1 + Math.Max(CvRm1, CvEVNODORKopfd_vorh);
 
             double Hszul = intHc - intEvnodor;
