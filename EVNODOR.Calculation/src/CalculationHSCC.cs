@@ -599,17 +599,17 @@ namespace EVNODOR.Calculation
             var L1 = Position.Geometry.L1col[Linear.mm];
             var cnom = Position.ConstructiveSpec.Cnom[Linear.mm];
             var Ds = Position.ConstructiveSpec.Dsw[Linear.mm];
-            var dsrd = Position.ConstructiveSpec.ColReDs[Linear.mm];
+            var dsl = Position.ConstructiveSpec.ColReDs[Linear.mm];
             var Hc = Position.Geometry.Hc[Linear.mm];
 
-            // The bend length is 4 ds below 20 mm and 7 ds from 20 mm on. ariu is the inset of the
+            // The bend length is 4 ds below 20 mm and 7 ds from 20 mm on. mindist is the inset of the
             // bar axis inside the bend at 45°.
             var tl = Ds < 20 ? 4.0 * Ds : 7.0 * Ds;
-            var ariu = cnom + Ds + tl / 2.0 - (tl / 2.0 - dsrd / 2.0) * Math.Sin(Math.PI / 4);
+            var mindist = cnom + Ds + tl / 2.0 - (tl / 2.0 - dsl / 2.0) * Math.Sin(Math.PI / 4);
 
             var collection = new List<Point2D>();
-            var drsd = results.HSCB.Durchmesser;
-            var dostl = results.HSCC.MinDSLBetween;
+            var dsBar = results.HSCB.Durchmesser;
+            var minDslBetween = results.HSCC.MinDSLBetween;
             var dsLcol = results.VCALPAR.minDsLCol;
             var lbrqd = results.VCALPAR.lbrqdColL;
 
@@ -628,8 +628,8 @@ namespace EVNODOR.Calculation
 
             // Near an edge (200 mm or less) the stirrup is pulled out to the bend inset; otherwise
             // it wraps the outer bars by half of each diameter.
-            minX = minX - ariu <= 200 ? ariu : minX - drsd / 2.0 - dsrd / 2.0;
-            minMaxX = Bcol - ariu - minMaxX <= 200 ? Bcol - ariu : minMaxX + drsd / 2.0 + dsrd / 2.0;
+            minX = minX - mindist <= 200 ? mindist : minX - dsBar / 2.0 - dsl / 2.0;
+            minMaxX = Bcol - mindist - minMaxX <= 200 ? Bcol - mindist : minMaxX + dsBar / 2.0 + dsl / 2.0;
 
             // Hc is taken from the corbel here, in place of the geometry value read above.
             Hc = results.HSCC.KonsolHoehe - results.HSCC.TopThickness;
@@ -640,9 +640,9 @@ namespace EVNODOR.Calculation
             results.VUSD.StirrupU1_Ds = dsLcol;
             results.VUSD.StirrupU1_B = B1;
             results.VUSD.StirrupU1_H = H1;
-            results.VUSD.StirrupU1_S = Hcol - ariu - dsrd * 0.5 - dsLcol * 0.5;
+            results.VUSD.StirrupU1_S = Hcol - mindist - dsl * 0.5 - dsLcol * 0.5;
 
-            var B2 = Hcol - (ariu * 2) - (dsrd * 2) - dsLcol;
+            var B2 = Hcol - (mindist * 2) - (dsl * 2) - dsLcol;
             // One U2 stirrup per started 100 mm, so 250 mm gives 3.
             var U2 = (int)Math.Ceiling(B2 / 100.0);
             results.VUSD.StirrupU2_Count = U2;
@@ -656,7 +656,7 @@ namespace EVNODOR.Calculation
                 // midpoints of the two neighbouring pairs.
                 var stl = collection.Count > 2 ? (collection[1].X + collection[2].X) / 2.0 - (collection[0].X + collection[1].X) / 2.0 : 0;
                 results.VUSD.StirrupU3_Count = collection.Count;
-                results.VUSD.StirrupU3_Ds = dostl;
+                results.VUSD.StirrupU3_Ds = minDslBetween;
                 results.VUSD.StirrupU3_B = Hcol - 2.0 * cnom - 2.0 * Ds;
                 results.VUSD.StirrupU3_H = H1 - dsLcol;
                 results.VUSD.StirrupU3_S = stl;
