@@ -1611,8 +1611,8 @@ namespace EVNODOR.Calculation
       var dsl2 = dsw < 20 ? 4 * dsw : 7 * dsw;
       var mindist = cnom + dsw + dsl2 / 2 - (dsl2 / 2 - dsl / 2) * Math.Sin(Math.PI / 4);
       var zuggurtPoint = new List<Point2D>();
-      var u3ds = results.HSCB.Durchmesser;
-      var heft = results.HSCB.DslBetween;
+      var dsBar = results.HSCB.Durchmesser;
+      var dslBetween = results.HSCB.DslBetween;
       var lDsLCol = results.VCALPAR.minDsLCol;
       var lbrColL = results.VCALPAR.lbrqdColL;
       var anzZuggurt = results.HSCB.AnzahlZuggurt;
@@ -1635,8 +1635,8 @@ namespace EVNODOR.Calculation
 
       // Stirrup legs go to the cover line when the outer bar lies within 200 mm of it. Otherwise
       // they hug the bar.
-      bgrenz = bgrenz - mindist <= 200 ? mindist : bgrenz - u3ds / 2 - dsl / 2;
-      hgrenz = bcol - mindist - hgrenz <= 200 ? bcol - mindist : hgrenz + u3ds / 2 + dsl / 2;
+      bgrenz = bgrenz - mindist <= 200 ? mindist : bgrenz - dsBar / 2 - dsl / 2;
+      hgrenz = bcol - mindist - hgrenz <= 200 ? bcol - mindist : hgrenz + dsBar / 2 + dsl / 2;
 
       if (results.DSTV.Hc > 0) hc = results.DSTV.Hc;
       var u1b = hgrenz - bgrenz + lDsLCol;
@@ -1659,7 +1659,7 @@ namespace EVNODOR.Calculation
       {
         hrest = zuggurtPoint.Count > 2 ? zuggurtPoint[0].X / 2 + zuggurtPoint[1].X / 2 - zuggurtPoint[1].X / 2 - zuggurtPoint[2].X / 2 : 0;
         results.VUSD.StirrupU3_Count = zuggurtPoint.Count;
-        results.VUSD.StirrupU3_Ds = heft;
+        results.VUSD.StirrupU3_Ds = dslBetween;
         results.VUSD.StirrupU3_B = hcol - 2 * cnom - 2 * dsw;
         results.VUSD.StirrupU3_H = u1h-lDsLCol;
         results.VUSD.StirrupU3_S = hrest;
