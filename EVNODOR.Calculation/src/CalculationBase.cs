@@ -513,7 +513,7 @@ namespace EVNODOR.Calculation
             {
                 double P2 = hscb.ZuggurtPts[k] - hscb.ZuggurtPts[k - 1];
                 VProofValues.P2 = P2;
-                double alpha_b1 = Math.Min((double)VProofValues.E1 / (3 * ds0), (double)VProofValues.P1 / (3 * ds0) - 0.25);
+                double alpha_b1 = Math.Min(VProofValues.E1 / (3 * ds0), VProofValues.P1 / (3 * ds0) - 0.25);
                 alpha_b = Math.Min(Math.Min(1, alpha_b1), bolt.Zugfestigkeit_fub / fup);
 
                 // Only the first spacing also considers the edge distance E2.
@@ -531,7 +531,7 @@ namespace EVNODOR.Calculation
                 int q = 0;
                 for (int k = 1; k < n; k++)
                 {
-                    double alpha_b1 = (double)u0 / (3 * ds0);
+                    double alpha_b1 = u0 / (3 * ds0);
                     alpha_b = Math.Min(Math.Min(1, alpha_b1), bolt.Zugfestigkeit_fub / fup);
                     if (k == 1)
                     {
@@ -569,7 +569,7 @@ namespace EVNODOR.Calculation
             if (VProofValues.P2 == 0)
             {
                 VProofValues.E1 = Math.Min(y0, u0);
-                double alpha_b1 = Math.Min(VProofValues.E1 / (3 * ds0), (double)VProofValues.P1 / (3 * ds0) - 0.25);
+                double alpha_b1 = Math.Min(VProofValues.E1 / (3 * ds0), VProofValues.P1 / (3 * ds0) - 0.25);
                 alpha_b = Math.Min(Math.Min(1, alpha_b1), bolt.Zugfestigkeit_fub / fup);
                 k1 = Math.Min(2.5, 2.8 * VProofValues.E2 / ds0 - 1.7);
                 VProofValues.FbRd = k1 * alpha_b * fup * dForCheck * tcHeadPlate / gamma_Mb / 1000;

@@ -324,7 +324,7 @@ namespace EVNODOR.Calculation
           int dia = Position.HUC.ScrewM;
           if (dia == 24 || dia == 27) dia = 25;
           var results = ApplicationServices.getService<IFactoryService>().createResultsHSCB();
-          var hscb = AvailableHSCB.FirstOrDefault(obj => obj.Durchmesser == (int) dia);
+          var hscb = AvailableHSCB.FirstOrDefault(obj => obj.Durchmesser == dia);
           // With no bar of that diameter, the position keeps its cleared results and
           // SuitableResults stays empty.
           if (hscb == null) return;

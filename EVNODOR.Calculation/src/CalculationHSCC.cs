@@ -289,7 +289,7 @@ namespace EVNODOR.Calculation
                 results.VHSCBPFVAL.AnzahlReihen = 2;
                 // These three types have two bolt rows, so the tension count is doubled, for
                 // example 3 per row gives 6 in total.
-                results.HSCB.AnzahlZuggurt += (int)results.HSCC.AnzahlSchraubenZug;
+                results.HSCB.AnzahlZuggurt += results.HSCC.AnzahlSchraubenZug;
             }
             else
                 results.VHSCBPFVAL.AnzahlReihen = 1;
