@@ -379,15 +379,13 @@ namespace EVNODOR.Calculation
 
         private double GetMaxStablaenge(ICalculatedParameter VCALPAR, double dTP)
         {
-            double MaxStablaenge;
             double Hcol = Position.Geometry.Hcol[Linear.mm];
             double CvBst = VCALPAR.CvBst;
             double deltaT = Position.Geometry.DeltaT[Linear.mm];
 
             // Only one face's cover is subtracted here, unlike the usable length in NachweisSD,
             // which subtracts offset and plate on both faces.
-            MaxStablaenge = Hcol - CvBst - (deltaT + dTP);
-            return MaxStablaenge;
+            return Hcol - CvBst - (deltaT + dTP);
         }
         private double GetReqVerankerungslaengeS(ICalculatedParameter VCALPAR, IHSCB_Data hscb, IProofOfHSCBValues VProofValues, double Alpha1 = 1)
         {
@@ -736,8 +734,7 @@ namespace EVNODOR.Calculation
             {
                 double _prvZed = Position.DesignLoad.Ved[Pointload.kN];
                 VProofValues.PrimSpaltzug_Zed = 0.25 * _prvZed;
-                double PrimSpaltzug_As = VProofValues.PrimSpaltzug_Zed;
-                double rqdAswZug1 = Math.Max(PrimSpaltzug_As / VCALPAR.fyd * 1000, rqdAsw1);
+                double rqdAswZug1 = Math.Max(VProofValues.PrimSpaltzug_Zed / VCALPAR.fyd * 1000, rqdAsw1);
                 double rqdAswZug1Druck = Math.Max((0.25 * _prvZed) / VCALPAR.fyd * 1000, rqdAsw1);
 
                 VProofValues.PrimSpaltzugZug_Asw = rqdAswZug1;
