@@ -1444,8 +1444,7 @@ namespace EVNODOR.Calculation
             double vMin1 = 0.0525 / gammaC * Math.Pow(kappa, 1.5) * Math.Pow(fck, 0.5);
             double vMin2 = 0.0375 / gammaC * Math.Pow(kappa, 1.5) * Math.Pow(fck, 0.5);
             // vmin runs linearly from the vmin1 value at d 600 to the vmin2 value at d 800.
-            double vMin3 = vMin1 * (800 - d) / 200 + vMin2 * (d - 600) / 200;
-            double Vmin = vMin3;
+            double Vmin = vMin1 * (800 - d) / 200 + vMin2 * (d - 600) / 200;
             if (results.VCALPAR.d <= 600) Vmin = vMin1;
             else if (results.VCALPAR.d > 800) Vmin = vMin2;
             double VRdc1 = (Vmin + 0.12 * sigmaCp) * Bc * d;
