@@ -835,10 +835,8 @@ namespace EVNODOR.Calculation
         return false;
 
       //BKMR-7.1-1-7.13
-      var nachweisW = muff.VorhZugkraft_N / muff.Nij_pl_Rd + 2.0 / Math.PI *
+      muff.Nachweis = muff.VorhZugkraft_N / muff.Nij_pl_Rd + 2.0 / Math.PI *
           Math.Asin(muff.VorhMoment_M / muff.Mij_pl_Rd);
-
-      muff.Nachweis = nachweisW;
       muff.NachweisB = muff.Nachweis <= 1.0D;
       return muff.NachweisB;
     }
@@ -883,10 +881,8 @@ namespace EVNODOR.Calculation
       muff.MaxQuerkraft_V = vGrenz;
 
       //BKMR-7.1-1-7.13
-      var nachweisW = muff.VorhZugkraft_N / muff.MaxZugkraft_N + 2.0 / Math.PI *
+      muff.Nachweis = muff.VorhZugkraft_N / muff.MaxZugkraft_N + 2.0 / Math.PI *
           Math.Asin(muff.VorhMoment_M / muff.Mij_pl_Rd);
-
-      muff.Nachweis = nachweisW;
       muff.NachweisB = muff.Nachweis <= 1.0D;
       return muff.NachweisB;
     }
@@ -950,8 +946,7 @@ namespace EVNODOR.Calculation
       }
 
       // Example: Bc 300, MinA11 50, three outer bars gives (300 − 100)/2 = 100.
-      var zuggurtDist = (anzAussen == 1) ? 0 : (a - 2 * results.VProofValues.MinA11) / (anzAussen - 1);
-      return zuggurtDist;
+      return (anzAussen == 1) ? 0 : (a - 2 * results.VProofValues.MinA11) / (anzAussen - 1);
     }
 
     /// <summary>
@@ -1649,8 +1644,7 @@ namespace EVNODOR.Calculation
 
       var hrest = hcol - mindist * 2 - dsl * 2 - lDsLCol;
       // One U2 per started 100 mm. Example: a 250 mm rest gives 3.
-      var instc = (int) Math.Ceiling(hrest / 100);
-      results.VUSD.StirrupU2_Count = instc;
+      results.VUSD.StirrupU2_Count = (int) Math.Ceiling(hrest / 100);
       results.VUSD.StirrupU2_Ds = dsw;
       results.VUSD.StirrupU2_B = u1b;
       results.VUSD.StirrupU2_H = u1h;
