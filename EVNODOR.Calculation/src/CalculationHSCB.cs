@@ -42,8 +42,7 @@ namespace EVNODOR.Calculation
     /// </summary>
     protected double K2 = 0.9;
     /// <summary>
-    /// Partial safety factor for the bolt resistances. CalculateBolt writes the same 1.25 as a
-    /// literal, so a change here has to be made there as well.
+    /// Partial safety factor for the bolt resistances.
     /// </summary>
     protected double gammaM2 = 1.25;
 
@@ -801,10 +800,10 @@ namespace EVNODOR.Calculation
     public bool CalculateBolt(IBolt_Data bolt)
     {
       //BKMR-7.1-1-7.7
-      bolt.MaxZugkraft_N = (float) (0.9 * bolt.Zugfestigkeit_fub * bolt.SpannungsQuerschnitt_Asp / 1.25 / 10);
+      bolt.MaxZugkraft_N = (float) (K2 * bolt.Zugfestigkeit_fub * bolt.SpannungsQuerschnitt_Asp / gammaM2 / 10);
 
       //BKMR-7.1-1-7.6
-      bolt.MaxQuerkraft_V = (float) (bolt.Alpha_v * bolt.Zugfestigkeit_fub * bolt.SpannungsQuerschnitt_Asp / 1.25 / 10);
+      bolt.MaxQuerkraft_V = (float) (bolt.Alpha_v * bolt.Zugfestigkeit_fub * bolt.SpannungsQuerschnitt_Asp / gammaM2 / 10);
 
       //BKMR-7.1-1-7.4
       bolt.Nachweis = Math.Pow((bolt.VorhZugkraft_N / bolt.MaxZugkraft_N), 2) +
