@@ -15,9 +15,9 @@ namespace EVNODOR.Windows.Controls
 {
     public partial class Graphic3DViewportLayoutBase : Model
     {
-        #region Colremoverment
+        #region Column reinforcement
 
-        /// <summary>/// create a Colremnt/summary>
+        /// <summary>/// create a column reinforcement/summary>
         public void CreateColumndReinforcement()
         {
             // An exception ends drawing silently. Entities added before it stay in the model.
@@ -97,26 +97,26 @@ namespace EVNODOR.Windows.Controls
 
                 #endregion
 
-                #region create the left bottomreinforcementmentmet column
+                #region create the left bottom reinforcement column
                 // The four corner bars are placed one by one. The loops below add only the bars
                 // between them.
-                Mesh bottomLeftReinforcementment = MakeCylinder(ds / 2, l, 36);
-                bottomLeftReinforcementment.Translate(relativePoint, relativePoint, zPs);
-                bottomLeftReinforcementment.ColorMethod = colorMethodType.byEntity;
-                bottomLeftReinforcementment.Color = Color.LightGray;
-                bottomLeftReinforcementment.EntityData = "ColRe";
-                Entities.Add(bottomLeftReinforcementment);
+                Mesh bottomLeftReinforcement = MakeCylinder(ds / 2, l, 36);
+                bottomLeftReinforcement.Translate(relativePoint, relativePoint, zPs);
+                bottomLeftReinforcement.ColorMethod = colorMethodType.byEntity;
+                bottomLeftReinforcement.Color = Color.LightGray;
+                bottomLeftReinforcement.EntityData = "ColRe";
+                Entities.Add(bottomLeftReinforcement);
                 #endregion create the left bottom reinforcement column
                 #region create the right bottom reinforcement column
-                Mesh bottomRightReinforcementmenttment = MakeCylinder(ds / 2, l, 36);
-                bottomRightReinforcementmenttment.Translate(bcol - relativePoint, relativePoint, zPs);
-                bottomRightReinforcementmenttment.ColorMethod = colorMethodType.byEntity;
-                bottomRightReinforcementmenttment.Color = Color.LightGray;
-                bottomRightReinforcementmenttment.EntityData = "ColRe";
-                Entities.Add(bottomRightReinforcementmenttment);
+                Mesh bottomRightReinforcement = MakeCylinder(ds / 2, l, 36);
+                bottomRightReinforcement.Translate(bcol - relativePoint, relativePoint, zPs);
+                bottomRightReinforcement.ColorMethod = colorMethodType.byEntity;
+                bottomRightReinforcement.Color = Color.LightGray;
+                bottomRightReinforcement.EntityData = "ColRe";
+                Entities.Add(bottomRightReinforcement);
                 #endregion create the right bottom reinforcement column
 
-                #region creates the  bottoms reinforcementment colment's 
+                #region creates the  bottoms reinforcement column's 
                 // Spacing of the ColReCount2 bars across bcol, corners included. With bcol = 400,
                 // relativePoint = 50 and a count of 4, the step is 100.
                 var stepSize = (bcol - 2 * relativePoint) / (Pos2Draw.ConstructiveSpec.ColReCount2 - 1);
@@ -135,25 +135,25 @@ namespace EVNODOR.Windows.Controls
                 }
                 #endregion
 
-                #region create the tops reinforcement colment's
+                #region create the tops reinforcement column's
                 #region create the topleft reinforcement column
-                Mesh topLeftReinforcementment = MakeCylinder(ds / 2, l, 36);
-                topLeftReinforcementment.Translate(bcol - relativePoint, hcol - relativePoint, zPs);
-                topLeftReinforcementment.ColorMethod = colorMethodType.byEntity;
-                topLeftReinforcementment.Color = Color.LightGray;
-                topLeftReinforcementment.EntityData = "ColRe";
-                Entities.Add(topLeftReinforcementment);
+                Mesh topLeftReinforcement = MakeCylinder(ds / 2, l, 36);
+                topLeftReinforcement.Translate(bcol - relativePoint, hcol - relativePoint, zPs);
+                topLeftReinforcement.ColorMethod = colorMethodType.byEntity;
+                topLeftReinforcement.Color = Color.LightGray;
+                topLeftReinforcement.EntityData = "ColRe";
+                Entities.Add(topLeftReinforcement);
                 #endregion create the top left reinforcement column
                 #region create the top right reinforcement column
-                Mesh topRightReinforcementmenttment = MakeCylinder(ds / 2, l, 36);
-                topRightReinforcementmenttment.Translate(relativePoint, hcol - relativePoint, zPs);
-                topRightReinforcementmenttment.ColorMethod = colorMethodType.byEntity;
-                topRightReinforcementmenttment.Color = Color.LightGray;
-                topRightReinforcementmenttment.EntityData = "ColRe";
-                Entities.Add(topRightReinforcementmenttment);
+                Mesh topRightReinforcement = MakeCylinder(ds / 2, l, 36);
+                topRightReinforcement.Translate(relativePoint, hcol - relativePoint, zPs);
+                topRightReinforcement.ColorMethod = colorMethodType.byEntity;
+                topRightReinforcement.Color = Color.LightGray;
+                topRightReinforcement.EntityData = "ColRe";
+                Entities.Add(topRightReinforcement);
                 #endregion create the top right reinforcement column
 
-                #region creates the second the tops reinforcementment colment's 
+                #region creates the second the tops reinforcement column's 
                 // The second row uses ColReCount1 with the same corner offsets. It lies at y =
                 // hcol − relativePoint.
                 var stepSizeTops = (bcol - 2 * relativePoint) / (Pos2Draw.ConstructiveSpec.ColReCount1 - 1);
@@ -172,7 +172,7 @@ namespace EVNODOR.Windows.Controls
                 #endregion
 
 
-                #region creates the  reinforcement colment's for the EVNODOR shoe
+                #region creates the  reinforcement column's for the EVNODOR shoe
                 // Extra SteelBlue bars beside the shoe anchors are drawn only for Stuetzenstoss
                 // and Fertigteilstütze, and only once a solution name exists.
                 if (Pos2Draw.Results.SolutionName != "" && (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Stuetzenstoss || Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Fertigteilstütze))
@@ -189,42 +189,42 @@ namespace EVNODOR.Windows.Controls
                      if (stepSize1 > 6 * ds)
                     {
                         #region create the top left reinforcement column
-                        Mesh topLeftReinforcementment1 = MakeCylinder(ds / 2, l, 36);
-                        topLeftReinforcementment1.Translate(x1 - daNeu / 2 - ds / 2, relativePoint, zPs);
-                        topLeftReinforcementment1.ColorMethod = colorMethodType.byEntity;
-                        topLeftReinforcementment1.Color = Color.SteelBlue;
-                        topLeftReinforcementment1.EntityData = "ColRe";
-                        Entities.Add(topLeftReinforcementment1);
+                        Mesh topLeftReinforcement1 = MakeCylinder(ds / 2, l, 36);
+                        topLeftReinforcement1.Translate(x1 - daNeu / 2 - ds / 2, relativePoint, zPs);
+                        topLeftReinforcement1.ColorMethod = colorMethodType.byEntity;
+                        topLeftReinforcement1.Color = Color.SteelBlue;
+                        topLeftReinforcement1.EntityData = "ColRe";
+                        Entities.Add(topLeftReinforcement1);
                         #endregion create the top left reinforcement column
                         #region create the top right reinforcement column
-                        Mesh topRightReinforcementment1 = MakeCylinder(ds / 2, l, 36);
-                        topRightReinforcementment1.Translate(bcol - x1 + daNeu / 2 + ds / 2, relativePoint, zPs);
-                        topRightReinforcementment1.ColorMethod = colorMethodType.byEntity;
-                        topRightReinforcementment1.Color = Color.SteelBlue;
-                        topRightReinforcementment1.EntityData = "ColRe";
-                        Entities.Add(topRightReinforcementment1);
+                        Mesh topRightReinforcement1 = MakeCylinder(ds / 2, l, 36);
+                        topRightReinforcement1.Translate(bcol - x1 + daNeu / 2 + ds / 2, relativePoint, zPs);
+                        topRightReinforcement1.ColorMethod = colorMethodType.byEntity;
+                        topRightReinforcement1.Color = Color.SteelBlue;
+                        topRightReinforcement1.EntityData = "ColRe";
+                        Entities.Add(topRightReinforcement1);
                         #endregion create the top right reinforcement column
 
                         #region create the left bottom reinforcement column
-                        Mesh bottomLeftReinforcementment1 = MakeCylinder(ds / 2, l, 36);
-                        bottomLeftReinforcementment1.Translate(bcol - x1 + daNeu / 2 + ds / 2, hcol - relativePoint, zPs);
-                        bottomLeftReinforcementment1.ColorMethod = colorMethodType.byEntity;
-                        bottomLeftReinforcementment1.Color = Color.SteelBlue;
-                        bottomLeftReinforcementment1.EntityData = "ColRe";
-                        Entities.Add(bottomLeftReinforcementment1);
+                        Mesh bottomLeftReinforcement1 = MakeCylinder(ds / 2, l, 36);
+                        bottomLeftReinforcement1.Translate(bcol - x1 + daNeu / 2 + ds / 2, hcol - relativePoint, zPs);
+                        bottomLeftReinforcement1.ColorMethod = colorMethodType.byEntity;
+                        bottomLeftReinforcement1.Color = Color.SteelBlue;
+                        bottomLeftReinforcement1.EntityData = "ColRe";
+                        Entities.Add(bottomLeftReinforcement1);
                         #endregion create the left bottom reinforcement column
                         #region create the right bottom reinforcement column
-                        Mesh bottomRightReinforcementment1 = MakeCylinder(ds / 2, l, 36);
-                        bottomRightReinforcementment1.Translate(x1 - daNeu / 2 - ds / 2, hcol - relativePoint, zPs);
-                        bottomRightReinforcementment1.ColorMethod = colorMethodType.byEntity;
-                        bottomRightReinforcementment1.Color = Color.SteelBlue;
-                        bottomRightReinforcementment1.EntityData = "ColRe";
-                        Entities.Add(bottomRightReinforcementment1);
+                        Mesh bottomRightReinforcement1 = MakeCylinder(ds / 2, l, 36);
+                        bottomRightReinforcement1.Translate(x1 - daNeu / 2 - ds / 2, hcol - relativePoint, zPs);
+                        bottomRightReinforcement1.ColorMethod = colorMethodType.byEntity;
+                        bottomRightReinforcement1.Color = Color.SteelBlue;
+                        bottomRightReinforcement1.EntityData = "ColRe";
+                        Entities.Add(bottomRightReinforcement1);
                         #endregion create the right bottom reinforcement column
 
                     }
                 }
-                #endregion creates the  reinforcement colment's
+                #endregion creates the  reinforcement column's
 
 
             }
