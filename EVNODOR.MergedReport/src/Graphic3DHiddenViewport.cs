@@ -221,12 +221,12 @@ namespace EVNODOR.MergedReport
         string image_HSCC = Path.Combine(projectPath2, "Pos_" + defName + "_" + uniqueNumber + "_HSCC.png");
 
         double l2colmm = Pos2Draw.Geometry.L2col[Linear.mm];
-        double topFIF = 250;
+        double l2colmmDetailMax = 250;
         double l2colmmDetail = l2colmm;
         // Detail height is clamped to 0..250 mm; for example L2col 900 gives 250 and -20 gives
         // 250, while 120 stays 120.
-        if (l2colmm < 0 || l2colmm > topFIF)
-          l2colmmDetail = topFIF;
+        if (l2colmm < 0 || l2colmm > l2colmmDetailMax)
+          l2colmmDetail = l2colmmDetailMax;
 
         if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB
           || Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCT
