@@ -294,15 +294,15 @@ namespace EVNODOR.Windows.Controls
             bool isColHead = Pos2Draw.Results.VCALPAR.IsColumnHeadConnection;
             double dZugStahl = Pos2Draw.Results.VHSCCS.DA;
             double szwZugStahl = dsw;
-            double lechtoler = Pos2Draw.Results.VCALPAR.minDsLCol;
-            double urqd = Pos2Draw.Results.VCALPAR.lbrqdColL;
+            double minDsLCol = Pos2Draw.Results.VCALPAR.minDsLCol;
+            double lbrqdColL = Pos2Draw.Results.VCALPAR.lbrqdColL;
             if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSCB || Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HSB)
             {
                 dZugStahl = Pos2Draw.ResultsHSCB.HSCB.Durchmesser;
                 szwZugStahl = Pos2Draw.ResultsHSCB.HSCB.DslBetween;
-                lechtoler = Pos2Draw.ResultsHSCB.VCALPAR.minDsLCol;
+                minDsLCol = Pos2Draw.ResultsHSCB.VCALPAR.minDsLCol;
                 isColHead = Pos2Draw.ResultsHSCB.VCALPAR.IsColumnHeadConnection;
-                urqd = Pos2Draw.ResultsHSCB.VCALPAR.lbrqdColL;
+                lbrqdColL = Pos2Draw.ResultsHSCB.VCALPAR.lbrqdColL;
                 if (Pos2Draw.ResultsHSCB.DSTV.Hc > 0)
                     hc = Pos2Draw.ResultsHSCB.DSTV.Hc;
             }
@@ -310,9 +310,9 @@ namespace EVNODOR.Windows.Controls
             {
                 dZugStahl = Pos2Draw.ResultsHSCC.HSCB.Durchmesser;
                 szwZugStahl = Pos2Draw.ResultsHSCC.HSCC.MinDSLBetween;
-                lechtoler = Pos2Draw.ResultsHSCC.VCALPAR.minDsLCol;
+                minDsLCol = Pos2Draw.ResultsHSCC.VCALPAR.minDsLCol;
                 isColHead = Pos2Draw.ResultsHSCC.VCALPAR.IsColumnHeadConnection;
-                urqd = Pos2Draw.ResultsHSCC.VCALPAR.lbrqdColL;
+                lbrqdColL = Pos2Draw.ResultsHSCC.VCALPAR.lbrqdColL;
 
                 if(hscc != null)
                 {
@@ -411,21 +411,21 @@ namespace EVNODOR.Windows.Controls
 
 
             // The hook length is recomputed for the hanger diameter using the same 4·d / 7·d rule.
-            dHook = lechtoler < 20 ? 4 * lechtoler : 7 * lechtoler;
+            dHook = minDsLCol < 20 ? 4 * minDsLCol : 7 * minDsLCol;
 
-            b = yend - ystart + lechtoler;
-            h = l1 - cnom + hc + Math.Round(urqd);
+            b = yend - ystart + minDsLCol;
+            h = l1 - cnom + hc + Math.Round(lbrqdColL);
             
             // Leg length is the corbel height plus the left projection minus the cover, plus the
             // anchorage length limited to the right projection.
-            var hFactor = Math.Min(Math.Round(urqd), rhook) + hc + lhook - cnom;
-            Mesh hanger = UHanger(hFactor, b, lechtoler, dHook);
+            var hFactor = Math.Min(Math.Round(lbrqdColL), rhook) + hc + lhook - cnom;
+            Mesh hanger = UHanger(hFactor, b, minDsLCol, dHook);
 
             hanger.EntityData = "ColStirrupU";
             hanger.ColorMethod = colorMethodType.byEntity;
             hanger.Color = System.Drawing.Color.Orange;
             xzug = ystart;
-            shift = z + dst * 0.5 + lechtoler * 0.5;
+            shift = z + dst * 0.5 + minDsLCol * 0.5;
             // Places the closed end of the hanger at the cover below the column end.
             var pz = sum - cnom - hFactor;
             Mesh r1 = (Mesh)hanger.Clone();
@@ -434,7 +434,7 @@ namespace EVNODOR.Windows.Controls
 
             r1 = (Mesh)hanger.Clone();
             // A second outer hanger mirrors the first on the opposite face.
-            shift = hcol - z - dst * 0.5 - lechtoler * 0.5;
+            shift = hcol - z - dst * 0.5 - minDsLCol * 0.5;
             r1.Translate(xzug, shift, pz);
             Entities.Add(r1);
 
@@ -445,7 +445,7 @@ namespace EVNODOR.Windows.Controls
             innerHanger.ColorMethod = colorMethodType.byEntity;
             innerHanger.Color = System.Drawing.Color.Green;
 
-            double hh = (hcol - 2 * z - 2 * dst - lechtoler);
+            double hh = (hcol - 2 * z - 2 * dst - minDsLCol);
             // Inner hangers fill the space between the outer ones, with about 100 between them.
             // For example, hh = 350 gives n = 4 and a spacing of 70, because the n bars leave n +
             // 1 gaps.
@@ -454,8 +454,8 @@ namespace EVNODOR.Windows.Controls
 
             // Shifts by the difference in diameters so the thinner inner hangers share the outer
             // hanger's axis.
-            xzug -= (lechtoler - dsw) / 2;
-            shift -= (lechtoler + dsw) / 2;
+            xzug -= (minDsLCol - dsw) / 2;
+            shift -= (minDsLCol + dsw) / 2;
 
             for (int i = 0; i < n; i++)
             {
@@ -473,7 +473,7 @@ namespace EVNODOR.Windows.Controls
                 b = hcol - 2*cnom - 2*dsw;
                 // Support hangers are shortened by one hanger diameter so they sit inside the
                 // column hangers.
-                hFactor -= lechtoler;
+                hFactor -= minDsLCol;
                 Mesh uForm = UHanger(hFactor, b, szwZugStahl, dHook);
                 uForm.EntityData = "ColStirrupU";
                 uForm.ColorMethod = colorMethodType.byEntity;
