@@ -276,12 +276,12 @@ namespace EVNODOR.Windows.Controls
             #endregion
 
             double threadDiameter = hscc.Stabdurchmesser;
-            double dsw = Pos2Draw.ResultsHSCC.VCALPAR.CvBst;   // Beginn der Anschlussverbindung
+            double cvBst = Pos2Draw.ResultsHSCC.VCALPAR.CvBst;   // Beginn der Anschlussverbindung
             double foolen = Pos2Draw.ResultsHSCC.HSCB.Fussbreite;   // Breite des Fußstab im Anschluss (Kopfbolzenabmessung)
             double foohgt = Pos2Draw.ResultsHSCC.HSCB.Fusshoehe; // Höhe des Fußstahl im Anschluss (Kopfbolzenhöhe)
             // The connector bar runs through the column depth, less the cover start and the
             // support plate. For the SD type the computed bar length replaces it.
-            double tatas = hcol - dsw - lsupportplate;
+            double tatas = hcol - cvBst - lsupportplate;
             if (Pos2Draw.ResultsHSCC.HSCB.Type == EHSCBType.TypSD) tatas = Pos2Draw.ResultsHSCC.VHSCBPFVAL.TatStablaenge;
             string blockPart = "";
             string blockPart2 = "";
@@ -371,7 +371,7 @@ namespace EVNODOR.Windows.Controls
                     Mesh lenLine = MakeCylinder(minDsLBetween / 2,
                         lkon1 + hscc.KonsolHoehe - hscc.TopThickness + lkon2, 36);
                     lenLine.Translate(textOffset + (xCoordList[i] + xCoordList[i + 1]) / 2,
-                        dsw + minDsw3 + minDsLBetween / 2, 0);
+                        cvBst + minDsw3 + minDsLBetween / 2, 0);
                     lenLine.ColorMethod = colorMethodType.byEntity;
                     lenLine.Color = System.Drawing.Color.SteelBlue;
                     lenLine.EntityData = "HSCC_Corbel";
@@ -384,7 +384,7 @@ namespace EVNODOR.Windows.Controls
                     {
                         Mesh lenLine2 = (Mesh)lenLine.Clone();
                         lenLine2.Translate(0.0, hcol -
-                                               (dsw + minDsw3 + minDsLBetween / 2) * 2, 0.0);
+                                               (cvBst + minDsw3 + minDsLBetween / 2) * 2, 0.0);
                         Entities.Add(lenLine2);
                     }
                 }
@@ -402,9 +402,9 @@ namespace EVNODOR.Windows.Controls
                 ? lkon3 + lh_dr + lv - hscc.LochRandAbstandZugY1 - threadDiameter
                 : lkon3 + lh_dr + lv - threadDiameter;
             double yPos2 = lkon3 + lh_dr - threadDiameter; 
-            double hStirrup = bcol - 2 * dsw;
-            double wStirrup = hcol - 2 * dsw;
-            double xPosReb = dsw;
+            double hStirrup = bcol - 2 * cvBst;
+            double wStirrup = hcol - 2 * cvBst;
+            double xPosReb = cvBst;
             // From here minDsLBetween holds the column bar diameter, the larger of the spec value
             // and minDsLCol.
             minDsLBetween = Math.Max(Pos2Draw.ConstructiveSpec.ColReDs[Linear.mm], minDsLCol);
@@ -420,7 +420,7 @@ namespace EVNODOR.Windows.Controls
             double hru = covr + minDsw3 + hbu / 2
                          - (hbu / 2 - minDsLBetween / 2) * Math.Sin(45 * Math.PI / 180);
             // Corner bars are drawn only when more than 200 mm lies between the first bolt and the
-            // bar line. Otherwise the stirrup keeps the full width bcol − 2·dsw.
+            // bar line. Otherwise the stirrup keeps the full width bcol − 2·cvBst.
             if (textOffset + xCoordList[0] - hru > 200)
             {
                 // Here bars near the corner of RC column
@@ -470,7 +470,7 @@ namespace EVNODOR.Windows.Controls
             Pos2Draw.ResultsHSCC.VHSCBPFVAL.Stirrup_B = hStirrup;
             Pos2Draw.ResultsHSCC.VHSCBPFVAL.Stirrup_H = wStirrup;
             CreateSpaltzugBewehrung(nsw, nswMax, nsw2, nsw2Max, minDsw3, yPos1,
-                yPos2, xPosReb, dsw, hStirrup, wStirrup);
+                yPos2, xPosReb, cvBst, hStirrup, wStirrup);
             Invalidate();
         }
     }
