@@ -118,19 +118,19 @@ namespace EVNODOR.Windows.Controls
                     if (Pos2Draw.ConstructiveSpec.UseElastomerlager) createArrowFed(bc / 2, a_L2 + A_L / 2, tc + D_L - 50, Pos2Draw.DesignLoad.Ved[Pointload.kN], "Ved", null, new Vector2D(20,20));
                     else
                     {
-                        string h = Pos2Draw.ConstructiveSpec.Concrete;
+                        string concrete = Pos2Draw.ConstructiveSpec.Concrete;
                         // Takes characters 1 and 2 of the concrete name as the strength. Example:
-                        // a name whose second and third characters are "30" gives h2 = 30; a
+                        // a name whose second and third characters are "30" gives fck = 30; a
                         // shorter string throws, and a non-numeric one fails Parse.
-                        double h2 = double.Parse(h.Substring(1, 2));
+                        double fck = double.Parse(concrete.Substring(1, 2));
                         // Design stress 0.85 * fck / 1.5, e.g. 0.85 * 30 / 1.5 = 17 N/mm².
-                        double spa = 0.85 * h2 / 1.5;
+                        double fcd = 0.85 * fck / 1.5;
                         double Vedn = Pos2Draw.DesignLoad.Ved[Pointload.kN];
-                        // Contact length from kN to N: y2 = 2 * Ved * 1000 / (spa * bc). Example:
-                        // Ved = 100, spa = 17, bc = 400 gives about 29.4 mm; the arrow is placed
+                        // Contact length from kN to N: y2 = 2 * Ved * 1000 / (fcd * bc). Example:
+                        // Ved = 100, fcd = 17, bc = 400 gives about 29.4 mm; the arrow is placed
                         // at y2 / 3, the centroid of a triangular stress block. bc of zero gives
                         // infinity.
-                        double y2 = 2 * Vedn * 1000 /(spa*bc);
+                        double y2 = 2 * Vedn * 1000 /(fcd*bc);
                         createArrowFed(bc / 2, y2/ 3, tc - 50, Pos2Draw.DesignLoad.Ved[Pointload.kN], "Ved", null, new Vector2D(20,20));
                     }
                 }
@@ -140,13 +140,13 @@ namespace EVNODOR.Windows.Controls
                     if (Pos2Draw.ConstructiveSpec.UseElastomerlager) createArrowHed(bc / 2, a_L2 + A_L / 2, tc + D_L, Pos2Draw.DesignLoad.Ned[Pointload.kN], false, "Ned", null, new Vector2D(20, 20));
                     else
                     {
-                        string h = Pos2Draw.ConstructiveSpec.Concrete;
-                        double h2 = double.Parse(h.Substring(1, 2));
-                        double spa = 0.85 * h2 / 1.5;
+                        string concrete = Pos2Draw.ConstructiveSpec.Concrete;
+                        double fck = double.Parse(concrete.Substring(1, 2));
+                        double fcd = 0.85 * fck / 1.5;
                         // The position uses Ved, not Ned, so the normal force arrow sits at the
                         // same resultant point as the shear arrow.
                         double Vedn = Pos2Draw.DesignLoad.Ved[Pointload.kN];
-                        double y2 = 2 * Vedn * 1000 / (spa * bc);
+                        double y2 = 2 * Vedn * 1000 / (fcd * bc);
                         createArrowHed(bc / 2, y2 / 3, tc, Pos2Draw.DesignLoad.Ned[Pointload.kN], false, "Ned", null, new Vector2D(20, 20));
                     }
                 }
