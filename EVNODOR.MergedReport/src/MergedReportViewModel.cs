@@ -126,7 +126,7 @@ namespace EVNODOR.MergedReport
 
         /// <summary>
         /// This classifies one position and appends it to m_PosToUse. Every problem found also
-        /// appends it to errResList, which feeds the hint. Note that "invalid" holds IsInputValid,
+        /// appends it to errResList, which feeds the hint. Note that "inputValid" holds IsInputValid,
         /// so true means the input is valid.
         /// </summary>
         private void AddPosToUse(IPosition pos)
@@ -136,26 +136,26 @@ namespace EVNODOR.MergedReport
                 int iRes = 0;
                 bool bValid = true;
                 IList<IValidationMessage> vlist;
-                bool invalid, fail;
+                bool inputValid, fail;
                 String solution;
                 switch (pos.ConstructiveSpec.ApplicationTyp)
                 {
                     case EApplicationTyp.HSCB:
                     case EApplicationTyp.DSTV:
                         vlist = pos.ResultsHSCB.MessageList;
-                        invalid = pos.ResultsHSCB.IsInputValid;
+                        inputValid = pos.ResultsHSCB.IsInputValid;
                         fail = pos.ResultsHSCB.IsFailed;
                         solution = pos.ResultsHSCB.SolutionName;
                         break;
                     case EApplicationTyp.HSCC:
                         vlist = pos.ResultsHSCC.MessageList;
-                        invalid = pos.ResultsHSCC.IsInputValid;
+                        inputValid = pos.ResultsHSCC.IsInputValid;
                         fail = pos.ResultsHSCC.IsFailed;
                         solution = pos.ResultsHSCC.SolutionName;
                         break;
                     default:
                         vlist = pos.Results.MessageList;
-                        invalid = pos.Results.IsInputValid;
+                        inputValid = pos.Results.IsInputValid;
                         fail = pos.Results.IsFailed;
                         solution = pos.Results.SolutionName;
                         break;
@@ -164,7 +164,7 @@ namespace EVNODOR.MergedReport
                 // valid. An empty message list leaves it true.
                 for (int i = 0; i < vlist.Count; i++)
                 {
-                    if (!invalid)
+                    if (!inputValid)
                     {
                         bValid = false;
                         break;
