@@ -213,13 +213,13 @@ namespace EVNODOR.MergedReport
             }
         }
 
-        private void GetPosInStructComponent(StructureComponent structcopm)
+        private void GetPosInStructComponent(StructureComponent structcomp)
         {
             try
             {
-                if (structcopm != null)
+                if (structcomp != null)
                 {
-                    StructureCollection sel_list = structcopm.List;
+                    StructureCollection sel_list = structcomp.List;
                     foreach (StructureElement selitem in sel_list)
                     {
                         if (selitem is StructureComponent)
