@@ -100,9 +100,9 @@ namespace EVNODOR.MergedReport
 
         private void CheckSort_Unchecked ( object sender, RoutedEventArgs e )
         {
-            ObservableCollection<ReportPos> sortedreportpositions = new ObservableCollection<ReportPos>(this.mrViewModel.PostionsToUse);
+            ObservableCollection<ReportPos> unsortedreportpositions = new ObservableCollection<ReportPos>(this.mrViewModel.PostionsToUse);
 
-            this.projects[0].PostionsToUse = sortedreportpositions;
+            this.projects[0].PostionsToUse = unsortedreportpositions;
             this.PosTreeView.ItemsSource = new List<ProjectToReport>(this.projects);
             this.PosTreeView.ExpandAll();
         }
