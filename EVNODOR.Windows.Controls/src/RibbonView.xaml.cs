@@ -244,10 +244,10 @@ namespace EVNODOR.Windows.Controls
             if (tab != null && tab.IsSelected)
             {
                 tab.IsSelected = false;
-                RadRibbonView ngb = tab.Parent as RadRibbonView;
-                if (ngb != null && ngb.Items.Count > 1)
+                RadRibbonView ribbon = tab.Parent as RadRibbonView;
+                if (ribbon != null && ribbon.Items.Count > 1)
                 {
-                    RadRibbonTab homeTab = ngb.Items[1] as RadRibbonTab;
+                    RadRibbonTab homeTab = ribbon.Items[1] as RadRibbonTab;
                     if (homeTab != null)
                         homeTab.IsSelected = true;
                 }
