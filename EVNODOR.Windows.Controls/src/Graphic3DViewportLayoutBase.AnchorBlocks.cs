@@ -17,7 +17,7 @@ namespace EVNODOR.Windows.Controls
         /// diameter not in the table. The shank, washer and nut are added only when the flags ask
         /// for them.
         /// </summary>
-        public Mesh SechskantSchraube(int dD, bool wacher = false, //Unterlegscheibe
+        public Mesh SechskantSchraube(int dD, bool washer = false, //Unterlegscheibe
             bool headonly = true,
             double klemmL = 0,
             bool nut = false)
@@ -100,7 +100,7 @@ namespace EVNODOR.Windows.Controls
                 // reaches through the washer and the nut. For dD = 16 with both flags set, dK =
                 // klemmL + 4 + 18.
                 double dK = klemmL;
-                if (wacher)
+                if (washer)
                     dK += L;
                 if (nut)
                     dK += Da+5;
@@ -109,7 +109,7 @@ namespace EVNODOR.Windows.Controls
                 mesh2.ExtrudePlanar(new Vector3D(0, 0, -dK));
                 mesh1.MergeWith(mesh2);
             }
-            if (wacher)
+            if (washer)
             {
                 // The head is raised by the washer thickness before the washer is merged, so the
                 // washer sits between z=0 and z=L under the head.
@@ -140,7 +140,7 @@ namespace EVNODOR.Windows.Controls
         /// plain shank length below the head.
         /// </summary>
         public Mesh InnenSechskantSchraube(int dD,
-                bool wacher = false,
+                bool washer = false,
                 bool headonly = true, double dL = 0)
         {
             //https://de.wikipedia.org/wiki/Kopfschraube
@@ -237,7 +237,7 @@ namespace EVNODOR.Windows.Controls
                 myMesh.MergeWith(mesh2);
             }
 
-            if (wacher)
+            if (washer)
             {
                 // The screw is raised by the washer thickness before merging, as in
                 // SechskantSchraube. Here the result of UnterScheibe is merged without a null
