@@ -432,7 +432,7 @@ namespace EVNODOR.Windows.Controls
                     cap.Translate(0, R, 0);
                     cap.ColorMethod = colorMethodType.byEntity;
                     cap.Color = Color.SteelBlue;
-                    cap.MaterialName = "Metall";
+                    cap.MaterialName = metalMatName;
                     blk.Entities.Add(cap);
                 }
                 else if (type == "HBS-05-SG")
@@ -444,7 +444,7 @@ namespace EVNODOR.Windows.Controls
 
                     cap.ColorMethod = colorMethodType.byEntity;
                     cap.Color = Color.Gray;
-                    cap.MaterialName = "Metall";
+                    cap.MaterialName = metalMatName;
                     // This translation is zero; the sleeve stays at the origin.
                     cap.Translate(0,0, 0);
                     blk.Entities.Add(cap);
@@ -585,7 +585,7 @@ namespace EVNODOR.Windows.Controls
                     cap.TransformBy(rotate);
                     cap.ColorMethod = colorMethodType.byEntity;
                     cap.Color = Color.SteelBlue;
-                    cap.MaterialName = "Metall";
+                    cap.MaterialName = metalMatName;
                     blk.Entities.Add(cap);
 
                     if (type == "EVNODOR-HD")
@@ -605,7 +605,7 @@ namespace EVNODOR.Windows.Controls
 
                     cap.ColorMethod = colorMethodType.byEntity;
                     cap.Color = Color.Gray;
-                    cap.MaterialName = "Metall";
+                    cap.MaterialName = metalMatName;
                     // The sleeve is placed at the far end, y = -L. For SD the copy moves back by L
                     // - Ha to cover the near end.
                     cap.Translate(0,-L, 0);

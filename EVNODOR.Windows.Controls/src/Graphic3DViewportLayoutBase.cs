@@ -25,24 +25,24 @@ namespace EVNODOR.Windows.Controls
            
             // The density of the steel materials is 0.0078, and the density of concrete is 0.0025.
             // Keep the two values in the same units.
-            Material materialConcrete1 = new Material("Beton", System.Drawing.Color.FromArgb(50, Color.Gray))
+            Material materialConcrete1 = new Material(concreteMatName, System.Drawing.Color.FromArgb(50, Color.Gray))
                                             {Density = 0.0025};
             Materials.Add(materialConcrete1);
 
-            Material materialConcrete2 = new Material("Beton2", System.Drawing.Color.FromArgb(100,System.Drawing.Color.Gray))
+            Material materialConcrete2 = new Material(concreteMatName2, System.Drawing.Color.FromArgb(100,System.Drawing.Color.Gray))
                                             { Density = 0.0025 };
             Materials.Add(materialConcrete2);
 
 
-            Material materialMetal = new Material("Metall", System.Drawing.Color.FromArgb(255, System.Drawing.Color.SteelBlue))
+            Material materialMetal = new Material(metalMatName, System.Drawing.Color.FromArgb(255, System.Drawing.Color.SteelBlue))
                                          { Density = 0.0078 };
             Materials.Add(materialMetal);
 
-            Material materialMetal2 = new Material("Metal2", System.Drawing.Color.FromArgb(255, System.Drawing.Color.LightSteelBlue))
+            Material materialMetal2 = new Material(metalMatName2, System.Drawing.Color.FromArgb(255, System.Drawing.Color.LightSteelBlue))
                                          { Density = 0.0078 };
             Materials.Add(materialMetal2);
 
-            Material materialMetal3 = new Material("Metal3", System.Drawing.Color.FromArgb(255, System.Drawing.Color.LightSlateGray))
+            Material materialMetal3 = new Material(metalMatName3, System.Drawing.Color.FromArgb(255, System.Drawing.Color.LightSlateGray))
                                          { Density = 0.0078 };
             Materials.Add(materialMetal3);
 
