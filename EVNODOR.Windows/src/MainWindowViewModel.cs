@@ -235,8 +235,7 @@ namespace EVNODOR.Windows
     }
     private void CADLib_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-      string evnodorCADSource = HSCCADSource;
-      Run run = new Run(evnodorCADSource);
+      Run run = new Run(HSCCADSource);
       Hyperlink link = new Hyperlink(run);
       Process.Start(new ProcessStartInfo(((Run)(link.Inlines.FirstInline)).Text) { UseShellExecute = true });
     }
