@@ -1049,11 +1049,11 @@ namespace EVNODOR.Windows.Controls
                 var haSum = Pos2Draw.Geometry.DeltaT[Linear.mm] + Pos2Draw.Geometry.TP[Linear.mm];
                 // The leg length depends on the EVNODOR-B type: TatStablaengeSH for SH, TatStablaenge
                 // for S_HU, and TatStablaengeS otherwise.
-                var legThick = Pos2Draw.ResultsHSCB.HSCB.Type == EHSCBType.EVNODOR_Typ_SH
+                var legLength = Pos2Draw.ResultsHSCB.HSCB.Type == EHSCBType.EVNODOR_Typ_SH
                     ? Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeSH
                     : Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeS;
                 if (Pos2Draw.ResultsHSCB.HSCB.Type == EHSCBType.EVNODOR_Typ_S_HU)
-                    legThick = Pos2Draw.ResultsHSCB.VProofValues.TatStablaenge;
+                    legLength = Pos2Draw.ResultsHSCB.VProofValues.TatStablaenge;
                 // The new bar reuses the block of bar 0. First throws if no BlockReference tagged
                 // "EVNODOR_B_Connection_0" exists.
                 var firstBarK = this.Entities.First(x => x.EntityData as string == "EVNODOR_B_Connection_0" && x is BlockReference) as BlockReference;
@@ -1076,7 +1076,7 @@ namespace EVNODOR.Windows.Controls
                         int.TryParse(entMark, out index);
                         // The new bar takes X and Z from the mark. Y places it at the leg length
                         // plus DeltaT plus TP.
-                        var konsolBase = new BlockReference(bMark.InsertionPoint.X, legThick + Pos2Draw.Geometry.DeltaT[Linear.mm] + Pos2Draw.Geometry.TP[Linear.mm], bMark.InsertionPoint.Z, bName, 1, 1, 1, 0);
+                        var konsolBase = new BlockReference(bMark.InsertionPoint.X, legLength + Pos2Draw.Geometry.DeltaT[Linear.mm] + Pos2Draw.Geometry.TP[Linear.mm], bMark.InsertionPoint.Z, bName, 1, 1, 1, 0);
                         konsolBase.Attributes.Add("Nr", entMark);
                         // The tag follows the same "EVNODOR_B_Connection_<n>" pattern so that hover
                         // and double-click find the new bar.
