@@ -40,7 +40,7 @@ namespace EVNODOR.Windows.Controls
             double Y0 = Pos2Draw.HUC.Y0[HDFrame.Measurement.Linear.mm];
             double U0 = Pos2Draw.HUC.U0[HDFrame.Measurement.Linear.mm];
             double dia = hscb.Durchmesser;
-            double dsw0 = Pos2Draw.ResultsHSCB.VCALPAR.CvBst;
+            double cvBst = Pos2Draw.ResultsHSCB.VCALPAR.CvBst;
 			double dsw = Pos2Draw.ConstructiveSpec.Dsw[HDFrame.Measurement.Linear.mm];
 
             double hShearConnector = Pos2Draw.Geometry.DeltaT[HDFrame.Measurement.Linear.mm] + Pos2Draw.Geometry.TP[HDFrame.Measurement.Linear.mm];
@@ -51,9 +51,9 @@ namespace EVNODOR.Windows.Controls
             double LochDurchm = Math.Max(2.2 * Pos2Draw.ResultsHSCB.HSCB.Lochdurchmesser, Fusshoehe);
             double offset = (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.ColumnConnection) ?
                 Pos2Draw.HUC.Y1[HDFrame.Measurement.Linear.mm] : LochDurchm;
-            // Default bar length is the section height less the cover value dsw0 and the connector
+            // Default bar length is the section height less the cover value cvBst and the connector
             // height at the top.
-            double TatStabla = H - dsw0 - hShearConnector;
+            double TatStabla = H - cvBst - hShearConnector;
             BlockReference ent2;
             double fSbY = Deltat - TC;
             string EVNODOR_B_ConnectorName = "";
@@ -158,7 +158,7 @@ namespace EVNODOR.Windows.Controls
                     {
                         Mesh rod2 = MakeCylinder(spaltzugDorndurchmesser / 2,
                             dist4DrawingLeftSide + Hc + dist4DrawingRightSide, 36);
-                        rod2.Translate((zuggurtPtsL[i].X + zuggurtPtsL[i + 1].X) / 2, dsw0 + fSbCOY + spaltzugDorndurchmesser / 2, 0);
+                        rod2.Translate((zuggurtPtsL[i].X + zuggurtPtsL[i + 1].X) / 2, cvBst + fSbCOY + spaltzugDorndurchmesser / 2, 0);
                         rod2.ColorMethod = colorMethodType.byLayer;
                         rod2.Color = System.Drawing.Color.SteelBlue;
                         rod2.EntityData = "EVNODOR_B_Connection";
@@ -169,7 +169,7 @@ namespace EVNODOR.Windows.Controls
                             Mesh rod3 = (Mesh)rod2.Clone();
                             // For double corbels the splitting bar is mirrored to the opposite
                             // face, at the same distance from H.
-                            rod3.Translate(0, H - (dsw0 + fSbCOY + spaltzugDorndurchmesser / 2) * 2, 0);
+                            rod3.Translate(0, H - (cvBst + fSbCOY + spaltzugDorndurchmesser / 2) * 2, 0);
                             Entities.Add(rod3);
                         }
                     }
@@ -254,9 +254,9 @@ namespace EVNODOR.Windows.Controls
                 int n_ZU_M6 = Pos2Draw.ResultsHSCB.VProofValues.PrimSpaltzugDruck_Nsw;
                 int n_ZO_M10 = Pos2Draw.ResultsHSCB.VProofValues.SecSpaltzugZug_Nsw;
                 int n_ZU_M10 = Pos2Draw.ResultsHSCB.VProofValues.SecSpaltzugDruck_Nsw;
-                double hStir = B - 2 * dsw0;
-                double dStir = H - 2 * dsw0;
-                double hRandbewehr = dsw0;
+                double hStir = B - 2 * cvBst;
+                double dStir = H - 2 * cvBst;
+                double hRandbewehr = cvBst;
                 spaltzugDorndurchmesser = Math.Max(Pos2Draw.ConstructiveSpec.ColReDs[HDFrame.Measurement.Linear.mm], fSbRE);
                 double coverY = Pos2Draw.ConstructiveSpec.Cnom[HDFrame.Measurement.Linear.mm];
                 // The stirrup bending diameter is taken as 4 bar diameters below 20 mm and 7
@@ -295,7 +295,7 @@ namespace EVNODOR.Windows.Controls
                     Entities.Add(SBR2);
                     double d_gap = fSbCOY + spaltzugStabDurchmesserM10 / 2
                         - (spaltzugStabDurchmesserM10 / 2 - spaltzugDorndurchmesser / 2) * Math.Sin(Math.PI / 4);
-                    hStir = B - (XisSBez - d_gap) - dsw0;
+                    hStir = B - (XisSBez - d_gap) - cvBst;
                     hRandbewehr = XisSBez - d_gap;
                 }
                 // The same check on the far side, against the last bar of the first row.
@@ -321,7 +321,7 @@ namespace EVNODOR.Windows.Controls
                     Entities.Add(SBR2);
                     double d_gap = fSbCOY + spaltzugStabDurchmesserM10 / 2
                         - (spaltzugStabDurchmesserM10 / 2 - spaltzugDorndurchmesser / 2) * Math.Sin(Math.PI / 4);
-                    hStir -= B - dsw0 - XisSBez - d_gap;
+                    hStir -= B - cvBst - XisSBez - d_gap;
                 }
                 // The stirrup size must be stored before CreateSpaltzugBewehrung runs, because the
                 // design check reads these values.
@@ -329,7 +329,7 @@ namespace EVNODOR.Windows.Controls
                 Pos2Draw.ResultsHSCB.VProofValues.Stirrup_H = dStir;
 
                 CreateSpaltzugBewehrung(n_ZO_M6, n_ZU_M6, n_ZO_M10, n_ZU_M10, Pos2Draw.ResultsHSCB.VProofValues.SpaltzugZug_Dsw,
-                    zuggurtPtsL[0].Y - dia, druckgurtPtsL[0].Y - dia, hRandbewehr, dsw0, hStir, dStir);
+                    zuggurtPtsL[0].Y - dia, druckgurtPtsL[0].Y - dia, hRandbewehr, cvBst, hStir, dStir);
                 Invalidate();
             }
 }
