@@ -90,21 +90,21 @@ namespace EVNODOR.Windows.Controls
             string trussD = "";
             if (HSCBType == EHSCBType.BlockerGirder)
             {
-                var z = Pos2Draw.ResultsHSCB.VProofValues.Biegrollendurchmesser;
-                var zCoord = hscbPts[0].Z - DsHSCB / 2 - z / 2;
+                var biegeRollenDurchmesser = Pos2Draw.ResultsHSCB.VProofValues.Biegrollendurchmesser;
+                var zCoord = hscbPts[0].Z - DsHSCB / 2 - biegeRollenDurchmesser / 2;
                 if (Pos2Draw.ResultsHSCB.VProofValues.AnzahlReihen == 2) zCoord -= Dsl;
                 // In this formula the bar lengths are reduced by half the bend diameter and one
                 // bar diameter. The top leg also loses the stirrup diameter.
-                var topLenght = Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeSBX - ds - z / 2 - DsHSCB;
-                var bottomLenght = Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeSBY - z / 2 - DsHSCB;
-                truss = HSCB_SB(DsHSCB, z, topLenght, bottomLenght, width, hight, zCoord, klemmL);
+                var topLenght = Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeSBX - ds - biegeRollenDurchmesser / 2 - DsHSCB;
+                var bottomLenght = Pos2Draw.ResultsHSCB.VProofValues.TatStablaengeSBY - biegeRollenDurchmesser / 2 - DsHSCB;
+                truss = HSCB_SB(DsHSCB, biegeRollenDurchmesser, topLenght, bottomLenght, width, hight, zCoord, klemmL);
                 if (Pos2Draw.ResultsHSCB.Druckgurtbezeichnung.Contains("EVNODOR-B SB"))
                 {
                     // The compression chord truss is built at the last point's height with a top
                     // leg one bar diameter shorter. It uses TP + TC in place of klemmL.
                     topLenght -= DsHSCB;
-                    zCoord = hscbPts.Last().Z - DsHSCB / 2 - z / 2;
-                    trussD = HSCB_SB(DsHSCB, z, topLenght, bottomLenght, width, hight, zCoord, Pos2Draw.Geometry.TP[Linear.mm] + Pos2Draw.Geometry.TC[Linear.mm]);
+                    zCoord = hscbPts.Last().Z - DsHSCB / 2 - biegeRollenDurchmesser / 2;
+                    trussD = HSCB_SB(DsHSCB, biegeRollenDurchmesser, topLenght, bottomLenght, width, hight, zCoord, Pos2Draw.Geometry.TP[Linear.mm] + Pos2Draw.Geometry.TC[Linear.mm]);
                 }
             }
             // The default connector uses the length that reaches from the cover to the joint.
