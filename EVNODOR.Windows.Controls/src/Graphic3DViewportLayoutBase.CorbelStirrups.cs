@@ -60,7 +60,7 @@ namespace EVNODOR.Windows.Controls {
                 // A negative L2col, or one larger than the minimum, is replaced by the minimum, so
                 // l2 never exceeds l2Col_min.
                 double l2 = l2Col < 0 || l2Col > l2Col_min ? l2Col_min : l2Col;
-                double ac = Pos2Draw.Results.VCALPAR.CvBst;
+                double cvBst = Pos2Draw.Results.VCALPAR.CvBst;
                 double da = Pos2Draw.Results.VHSCCS.DA;
                 double ap = Pos2Draw.Geometry.Ac[Linear.mm];
                 double f_evnodor = Pos2Draw.EVNODORAnchor.F_EVNODOR;
@@ -102,7 +102,7 @@ namespace EVNODOR.Windows.Controls {
                 // The outermost vertical stirrup must clear both the anchor head (h_evnodor) and the
                 // horizontal bar with its bend (dswh + w4Stirrup); taking the smaller value
                 // satisfies both.
-                double distxVis = Math.Min(lk - ac - h_evnodor - dswv / 2, lk - ac - dswh - w4Stirrup - dswv / 2);
+                double distxVis = Math.Min(lk - cvBst - h_evnodor - dswv / 2, lk - cvBst - dswh - w4Stirrup - dswv / 2);
                 double distyVis = l2 + hk - cvo + dswv;
                 double distxHor = -ap;
 
@@ -113,8 +113,8 @@ namespace EVNODOR.Windows.Controls {
                 // For these two types the leg lengths come from the corbel height rather than from
                 // the result values.
                 if (Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Schraegstab || Pos2Draw.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Verankerungsbuegel) {
-                    lswver_b = hk - ac - cvo + dswv;
-                    lswverb2 = hk - cvo - distx + dswv - ac;
+                    lswver_b = hk - cvBst - cvo + dswv;
+                    lswverb2 = hk - cvo - distx + dswv - cvBst;
                 }
 
                 //To create and add Vertical StirrupBar
@@ -131,7 +131,7 @@ namespace EVNODOR.Windows.Controls {
                     double a = Pos2Draw.Geometry.A[Linear.mm];
 
                     stirrupBar_Vert.Rotate(Math.PI / 2, G.Vector3D.AxisX, G.Point3D.Origin);
-                    distxVis = -(a - ac - h_evnodor - dswv / 2);
+                    distxVis = -(a - cvBst - h_evnodor - dswv / 2);
                     distyVis = l2 + da_HDU + cvo - dswv;
                     distyVis -= w4Stirrup;
                     // nSwerfV must be at least 2 here, otherwise the division by nSwerfV - 1
@@ -151,7 +151,7 @@ namespace EVNODOR.Windows.Controls {
                     distxHor = -dswv / 2;
                     distyVis = l2 + hk - cvo - dswv;
                     distyVis -= w4Stirrup;
-                    lswver_b = hk - ac - cvo + dswv;
+                    lswver_b = hk - cvBst - cvo + dswv;
                 } else {
                     stirrupBar_Vert.Rotate(-Math.PI / 2, G.Vector3D.AxisX, G.Point3D.Origin);
                     distyVis += w4Stirrup;
@@ -292,7 +292,7 @@ namespace EVNODOR.Windows.Controls {
                     double headExtra = Pos2Draw.ConstructiveSpec.CorbelType == "M" ? 0 : e_evnodor;
                     double topDist = cvHSCo + distx + dswh / 2;
                     if (Pos2Draw.Results.VHSCCS.nLayer == 2) topDist = cvHSCo + 2 * distx + headExtra + dswh / 2;
-                    double bottomDist = ac + dswv + dswh / 2;
+                    double bottomDist = cvBst + dswv + dswh / 2;
                     // The horizontal layers are centred between the top and bottom limits.
                     // offsetHor is half of the leftover height and becomes negative if the layers
                     // do not fit.
@@ -305,7 +305,7 @@ namespace EVNODOR.Windows.Controls {
                         // width by at least 0.1 mm.
                         lswhor_a += Math.Abs(tc - bc) < 0.1 ? 0 : w4Stirrup * 2;
                         if (Pos2Draw.Results.VSC.LswHor_a < Pos2Draw.Results.VSC.LswVer_a) distz += w4Stirrup;
-                        else distz = ac;
+                        else distz = cvBst;
                         lswhor_bc = Pos2Draw.Results.VSC.LswHor_bcolc;
                     } else {
                         if (Pos2Draw.Results.VSC.LswHor_a < Pos2Draw.Results.VSC.LswVer_a) distz += w4Stirrup;
@@ -334,11 +334,11 @@ namespace EVNODOR.Windows.Controls {
                             barH.Color = System.Drawing.Color.SteelBlue;
                             barH.EntityData = "StirrupH";
                             double shift = typUofBger == 1 && isDoubleCorbel ? cut / 2 : cut;
-                            barH.Translate(distz, -(lk - ac) + shift, zHor);
+                            barH.Translate(distz, -(lk - cvBst) + shift, zHor);
                             Entities.Add(barH);
                         } else {
                             Mesh barH = (Mesh)stirrupBar_Hor.Clone();
-                            barH.Translate(distz, -(lk - ac), zHor);
+                            barH.Translate(distz, -(lk - cvBst), zHor);
                             Entities.Add(barH);
                         }
                     }
@@ -354,11 +354,11 @@ namespace EVNODOR.Windows.Controls {
                                 barH_2.ColorMethod = colorMethodType.byEntity;
                                 barH_2.Color = System.Drawing.Color.SteelBlue;
                                 barH_2.EntityData = "StirrupH";
-                                barH_2.Translate(distz, hc + lk - ac - lswhor_bc, zHor);
+                                barH_2.Translate(distz, hc + lk - cvBst - lswhor_bc, zHor);
                                 Entities.Add(barH_2);
                             } else {
                                 Mesh barH_2 = (Mesh)stirrupBar_Hor.Clone();
-                                barH_2.Translate(distz, hc + lk - ac - lswhor_bc, zHor);
+                                barH_2.Translate(distz, hc + lk - cvBst - lswhor_bc, zHor);
                                 Entities.Add(barH_2);
                             }
                         }
