@@ -704,14 +704,14 @@ namespace EVNODOR.ViewModel
 					// With head "V", F_EVNODOR is the primary spacing and G_EVNODOR the secondary one, and
 					// otherwise they swap. The required height is 2·(cvo − (secondary − thread)/2)
 					// + n·secondary.
-					double FererlBefehlMoreEVNODORSchichten = (Position.ConstructiveSpec.Head == "V") ? F_EVNODOR : G_EVNODOR;
-					double FererlBefehlMoreEVNODORSchichten2 = (Position.ConstructiveSpec.Head == "V") ? G_EVNODOR : F_EVNODOR;
-					double erlBefehlMoreEVNODORSchich = mincvoOK - (FererlBefehlMoreEVNODORSchichten2 - thread) / 2.0;
-					if (Position.Geometry.Hc[Linear.mm] < 2.0 * erlBefehlMoreEVNODORSchich + n * FererlBefehlMoreEVNODORSchichten2)
+					double primarySpacing = (Position.ConstructiveSpec.Head == "V") ? F_EVNODOR : G_EVNODOR;
+					double secondarySpacing = (Position.ConstructiveSpec.Head == "V") ? G_EVNODOR : F_EVNODOR;
+					double edgeDistance = mincvoOK - (secondarySpacing - thread) / 2.0;
+					if (Position.Geometry.Hc[Linear.mm] < 2.0 * edgeDistance + n * secondarySpacing)
 					{
 						// The raised minimum is kept in minHcbeamDict, so the wall-corbel table
 						// later checks Hc against this larger value too.
-						minHcbeamDict = Math.Max(minHcbeamDict, 2.0 * erlBefehlMoreEVNODORSchich + n * FererlBefehlMoreEVNODORSchichten2);
+						minHcbeamDict = Math.Max(minHcbeamDict, 2.0 * edgeDistance + n * secondarySpacing);
 						txtMinPlateHCDetailHint = string.Format(GeneralResource.HintBeamMinSize, "min", minBcbeamDict, minHcbeamDict);
 
 						Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintPlateMinC1, txtMinPlateHCDetailHint);
