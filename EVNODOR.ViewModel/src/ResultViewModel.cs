@@ -88,9 +88,9 @@ namespace EVNODOR.ViewModel
 			get
 			{
 				string strConcrete = Position.ConstructiveSpec.Concrete;
-				double minORTnoA_128different_LcolD_mm = Position.EVNODORAnchor.DsLcol;
-				double minORTnoA_160different_BcolD_mm = Position.EVNODORAnchor.Dswcol;
-				double minORTnoA_160different_DswV_mm = Position.EVNODORAnchor.Dswv;
+				double minDsLcol = Position.EVNODORAnchor.DsLcol;
+				double minDswcol = Position.EVNODORAnchor.Dswcol;
+				double minDswv = Position.EVNODORAnchor.Dswv;
 				// The concrete class is the dictionary key. An unknown class makes the indexer
 				// throw, not return false.
 				double minBcDict = Position.EVNODORAnchor.MinBcDict[strConcrete];
@@ -132,11 +132,11 @@ namespace EVNODOR.ViewModel
 					return false;
 				}
 				else if (!(Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint && hcMM / Position.Geometry.Hcol[Linear.mm] > 2.0)
-					&& !(Position.ConstructiveSpec.ColReDs[Linear.mm] < minORTnoA_128different_LcolD_mm)
+					&& !(Position.ConstructiveSpec.ColReDs[Linear.mm] < minDsLcol)
 					&& !((Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint)
-					&& Position.ConstructiveSpec.Dsw[Linear.mm] < minORTnoA_160different_BcolD_mm)
+					&& Position.ConstructiveSpec.Dsw[Linear.mm] < minDswcol)
 					&& !((Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WallCorbel || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.WallCorbel_DPRS) 
-					&& Position.ConstructiveSpec.Dsw[Linear.mm] < minORTnoA_160different_DswV_mm)
+					&& Position.ConstructiveSpec.Dsw[Linear.mm] < minDswv)
 					&& !(Position.ConstructiveSpec.Cnom[Linear.mm] < minCVBst)
 					&& !(Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console
 						&& (lcc < 40.0 || ld < 40.0 || lb < 40.0))
@@ -425,8 +425,8 @@ namespace EVNODOR.ViewModel
 		private void InputValidationText()
 		{
 			string strConcrete = Position.ConstructiveSpec.Concrete;
-			double minORTnoA_128different_LcolD_mm = Position.EVNODORAnchor.DsLcol;
-			double minORTnoA_160different_BcolD_mm = Position.EVNODORAnchor.Dswcol;
+			double minDsLcol = Position.EVNODORAnchor.DsLcol;
+			double minDswcol = Position.EVNODORAnchor.Dswcol;
 			double minBcDict = Position.EVNODORAnchor.MinBcDict[strConcrete];
 			double minLcDict = Position.EVNODORAnchor.MinLcDict[strConcrete];
 			double minBcolDict = Position.EVNODORAnchor.MinBcolDict[strConcrete];
@@ -445,11 +445,11 @@ namespace EVNODOR.ViewModel
 			double lb = lcMM - acmm - aLMM / 2;
 			double lcc = (bcMM - bLMM) / 2;
 			double ld = (bcMM - bLMM) / 2;
-			double CVBStminORnoA_130bRow7_equal10_mm = Position.ConstructiveSpec.MinCvBst;
+			double minCnom = Position.ConstructiveSpec.MinCvBst;
 			// Any Cnom other than the spec minimum is checked against a fixed 10 mm instead.
 			// Example: MinCvBst=20 with Cnom=15 gives a threshold of 10, so no hint appears.
-			if (Position.ConstructiveSpec.Cnom[Linear.mm] != CVBStminORnoA_130bRow7_equal10_mm)
-				CVBStminORnoA_130bRow7_equal10_mm = 10.0;
+			if (Position.ConstructiveSpec.Cnom[Linear.mm] != minCnom)
+				minCnom = 10.0;
 
 			double tue_min = Position.UeMin;
 			double tue = Position.Ue;
@@ -589,24 +589,24 @@ namespace EVNODOR.ViewModel
 			}
 
 		
-			if (Position.ConstructiveSpec.ColReDs[Linear.mm] < minORTnoA_128different_LcolD_mm &&
+			if (Position.ConstructiveSpec.ColReDs[Linear.mm] < minDsLcol &&
 				(Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console || Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint))
 			{
-				txtMinLColReDHint = string.Format(GeneralResource.HintColRelMinD, Position.ConstructiveSpec.DAnker[Linear.mm].ToString("#"), minORTnoA_128different_LcolD_mm);
+				txtMinLColReDHint = string.Format(GeneralResource.HintColRelMinD, Position.ConstructiveSpec.DAnker[Linear.mm].ToString("#"), minDsLcol);
 				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintColRelMinD_CheckL1, txtMinLColReDHint);
 			}
 
-			if (Position.ConstructiveSpec.Dsw[Linear.mm] < minORTnoA_160different_BcolD_mm &&
+			if (Position.ConstructiveSpec.Dsw[Linear.mm] < minDswcol &&
 				(Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Console ||
 				 Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.BeamBeamJoint))
 			{
-				txtMinDSwHint = string.Format(GeneralResource.HintCorbelMinDsw, minORTnoA_160different_BcolD_mm);
+				txtMinDSwHint = string.Format(GeneralResource.HintCorbelMinDsw, minDswcol);
 				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.HintCorbelMinDsw_CheckBarExtra, txtMinDSwHint);
 			}
 
-			if (Position.ConstructiveSpec.Cnom[Linear.mm] < CVBStminORnoA_130bRow7_equal10_mm)
+			if (Position.ConstructiveSpec.Cnom[Linear.mm] < minCnom)
 			{
-				txtMinCnomHint = string.Format(GeneralResource.HintMinCnom, CVBStminORnoA_130bRow7_equal10_mm);
+				txtMinCnomHint = string.Format(GeneralResource.HintMinCnom, minCnom);
 				Position.Results.AddMsg(EValidationMessageType.Hint, EValidationMessageID.NoBttrfly, txtMinCnomHint);
 			}
 
@@ -1164,16 +1164,16 @@ namespace EVNODOR.ViewModel
 
 				if (results.VHSCAC != null)
 				{
-					double minORTnoA_128different_130Bottom_BcDict = Position.EVNODORAnchor.MinBcDict[strConcrete];
-					double minORTnoA_128different_130Bottom_LcDict = Position.EVNODORAnchor.MinLcDict[strConcrete];
+					double minBcDict = Position.EVNODORAnchor.MinBcDict[strConcrete];
+					double minLcDict = Position.EVNODORAnchor.MinLcDict[strConcrete];
 
 					rowContent[0] = GeneralResource.RSHSCAnchorage;
 					// The ! covers only the first two terms. A tension check is shown for more
 					// than one layer or for a Bc below the minimum, and also for any Lc below the
 					// minimum. Otherwise only the overhang pass/fail is written.
 					if (!(results.VHSCCS.nLayer <= 1
-						&& ncMM >= minORTnoA_128different_130Bottom_BcDict)
-						|| lcMM < minORTnoA_128different_130Bottom_LcDict)
+						&& ncMM >= minBcDict)
+						|| lcMM < minLcDict)
 					{
 						headline[1] = "Z" + Subscript("Ed") + "[kN]";
 						headline[2] = "Z" + Subscript("Rd") + "[kN]";
@@ -1288,12 +1288,12 @@ namespace EVNODOR.ViewModel
 
 				if (results.VHSCAC != null)
 				{
-					double minORTnoA_128different_130Bottom_BcDict = Position.EVNODORAnchor.MinBcbeamDict[strConcrete];
-					double minORTnoA_128different_130Bottom_HcDict = Position.EVNODORAnchor.MinHcbeamDict[strConcrete];
+					double minBcbeamDict = Position.EVNODORAnchor.MinBcbeamDict[strConcrete];
+					double minHcbeamDict = Position.EVNODORAnchor.MinHcbeamDict[strConcrete];
 
 					rowContent[0] = GeneralResource.RSHSCAnchorageBearing;
 
-					if ((minORTnoA_128different_130Bottom_BcDict > Position.Geometry.Bc[Linear.mm] || minORTnoA_128different_130Bottom_HcDict > Position.Geometry.Hc[Linear.mm])
+					if ((minBcbeamDict > Position.Geometry.Bc[Linear.mm] || minHcbeamDict > Position.Geometry.Hc[Linear.mm])
 						|| results.VHSCCS.nLayer > 1)
 					{
 						headline[1] = "Z" + Subscript("Ed") + "[kN]";
