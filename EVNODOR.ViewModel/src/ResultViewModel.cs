@@ -1798,8 +1798,8 @@ namespace EVNODOR.ViewModel
 								// nSwerfV−i stirrups.
 								if (Math.Abs(astart + abst * i) > lc_mm - lsc_mm)
 								{
-									double ehloa = results.VSC.LswVer_b - (Math.Abs(astart + abst * i) - (lc_mm - lsc_mm)) * evnodor_mm / lsc_mm;
-									List<string> Row22 = new List<string>() { GeneralResource.RSVertical, maxSmUnten.ToString("#"), results.VSC.Dswv.ToString("#"), results.VSC.LswVer_a.ToString("#"), ehloa.ToString("#"), (nswverBn == 1) ? "-" : results.VSC.SwVer.ToString("#") };
+									double shortenedLswVer_b = results.VSC.LswVer_b - (Math.Abs(astart + abst * i) - (lc_mm - lsc_mm)) * evnodor_mm / lsc_mm;
+									List<string> Row22 = new List<string>() { GeneralResource.RSVertical, maxSmUnten.ToString("#"), results.VSC.Dswv.ToString("#"), results.VSC.LswVer_a.ToString("#"), shortenedLswVer_b.ToString("#"), (nswverBn == 1) ? "-" : results.VSC.SwVer.ToString("#") };
 									TableRows.Add(Row22);
 								}
 								else
@@ -1836,8 +1836,8 @@ namespace EVNODOR.ViewModel
 					{
 						if (Math.Abs(astart + abst * i) > lc_mm - lsc_mm)
 						{
-							double ehloa = results.VSC.LswVer_b - (Math.Abs(astart + abst * i) - (lc_mm - lsc_mm)) * evnodor_mm / lsc_mm;
-							List<string> Row22 = new List<string>() { GeneralResource.RSVertical, maxSmUnten.ToString("#"), results.VSC.Dswv.ToString("#"), results.VSC.LswVer_a.ToString("#"), ehloa.ToString("#"), (nswverBn == 1) ? "-" : results.VSC.SwVer.ToString("#") };
+							double shortenedLswVer_b = results.VSC.LswVer_b - (Math.Abs(astart + abst * i) - (lc_mm - lsc_mm)) * evnodor_mm / lsc_mm;
+							List<string> Row22 = new List<string>() { GeneralResource.RSVertical, maxSmUnten.ToString("#"), results.VSC.Dswv.ToString("#"), results.VSC.LswVer_a.ToString("#"), shortenedLswVer_b.ToString("#"), (nswverBn == 1) ? "-" : results.VSC.SwVer.ToString("#") };
 							TableRows.Add(Row22);
 						}
 						else
@@ -1877,12 +1877,12 @@ namespace EVNODOR.ViewModel
 				// This spacing is not capped at Swhor. With etages = 1 it divides by zero and
 				// gives infinity or NaN.
 				s_schlaufe = swDAbst_erf / ((double)etages - 1);
-				double schorbeiH = position.Geometry.Hcol[Linear.mm] - 2 * cvBst;
-				double schorbeibc = position.Geometry.Bcol[Linear.mm] - 2 * cvBst;
+				double schlaufeH = position.Geometry.Hcol[Linear.mm] - 2 * cvBst;
+				double schlaufeBc = position.Geometry.Bcol[Linear.mm] - 2 * cvBst;
 
-				List<string> Row31 = new List<string>() { GeneralResource.RSStirrupCol1, number_swo_erf.ToString("F0"), results.VSC.Dswh.ToString("#"), schorbeibc.ToString("#"), schorbeiH.ToString("#"), s_schlaufe.ToString("#") };
+				List<string> Row31 = new List<string>() { GeneralResource.RSStirrupCol1, number_swo_erf.ToString("F0"), results.VSC.Dswh.ToString("#"), schlaufeBc.ToString("#"), schlaufeH.ToString("#"), s_schlaufe.ToString("#") };
 				TableRows.Add(Row31);
-				List<string> Row32 = new List<string>() { GeneralResource.RSStirrupCol2, number_swu.ToString("F0"), results.VSC.Dswh.ToString("#"), schorbeibc.ToString("#"), schorbeiH.ToString("#"), s_schlaufe.ToString("#") };
+				List<string> Row32 = new List<string>() { GeneralResource.RSStirrupCol2, number_swu.ToString("F0"), results.VSC.Dswh.ToString("#"), schlaufeBc.ToString("#"), schlaufeH.ToString("#"), s_schlaufe.ToString("#") };
 				TableRows.Add(Row32);
 				// Stirrups beyond the two required groups get a third row only when the count is
 				// positive.
@@ -1890,7 +1890,7 @@ namespace EVNODOR.ViewModel
 				int r1 = (r > 0) ? r : 0;
 				if (r1 > 0)
 				{
-					List<string> Row33 = new List<string> { GeneralResource.RSStirrupCol3, r1.ToString("F0"), results.VSC.Dswh.ToString("#"), schorbeibc.ToString("#"), schorbeiH.ToString("#"), s_schlaufe.ToString("#") };
+					List<string> Row33 = new List<string> { GeneralResource.RSStirrupCol3, r1.ToString("F0"), results.VSC.Dswh.ToString("#"), schlaufeBc.ToString("#"), schlaufeH.ToString("#"), s_schlaufe.ToString("#") };
 					TableRows.Add(Row33);
 				}
 
