@@ -446,9 +446,9 @@ public partial class ReportGenerator : ResultViewModelBase
         // bolt order-number switch below relies on this label.
         string str_M = nDiameter != 25 ? $"M{nDiameter}" : "M27";
         string str_CPSleeve = pos2report.HUC.CPSleeve;
-        Tuple<string, string> TiestrAbmGp = getHSCBBez(hscb);
-        string strBez = TiestrAbmGp.Item1;
-        string strNorm = TiestrAbmGp.Item2;
+        Tuple<string, string> hscbBez = getHSCBBez(hscb);
+        string strBez = hscbBez.Item1;
+        string strNorm = hscbBez.Item2;
 
         // Only the T type gets a bend diameter and a screw-in depth Y; every other type keeps 0
         // for both. For S, an offset is subtracted at each end, e.g. Hcol 400, DeltaT 10, plate 20
