@@ -333,20 +333,20 @@ namespace EVNODOR.ViewModel
                         // size. For example, Uemin + AL = 120 mm and Thread = 20 give max(120,
                         // 134) = 134 mm.
                         var ld6 = Math.Max(results.VHSCAC.Uemin + results.VHSCAC.AL, 6.7 * pos2report.EVNODORAnchor.Thread);
-                        var egdl = pos2report.ConstructiveSpec.UseElastomerlager ? pos2report.Geometry.A_L2[Linear.mm] : 0;
+                        var elastomerLength = pos2report.ConstructiveSpec.UseElastomerlager ? pos2report.Geometry.A_L2[Linear.mm] : 0;
                         // The effective embedment is the geometry length A minus the concrete
                         // cover CvBst. The elastomer bearing length A_L2 is also subtracted when
                         // an elastomer bearing is used.
-                        var ef = pos2report.Geometry.A[Linear.mm] - results.VCALPAR.CvBst - egdl;
+                        var ef = pos2report.Geometry.A[Linear.mm] - results.VCALPAR.CvBst - elastomerLength;
                         // This is the anchorage utilisation of the required bond length against
                         // the effective embedment. For example, ld6 = 134 mm and ef = 200 mm give
                         // 0.67, which shows as 67.00 %. An ef of zero or below yields an infinite
                         // or negative ratio that is not caught here.
-                        var uLkmr = ld6 / ef;
+                        var utilisation = ld6 / ef;
                         var r = new List<string>() { res[0],
                                 ef.ToString("F1"),
                                 ld6.ToString("F1"),
-                                uLkmr>1?"<Span Foreground=\"Red\">"+uLkmr.ToString("P",invC)+"</Span>":uLkmr.ToString("P",invC)
+                                utilisation>1?"<Span Foreground=\"Red\">"+utilisation.ToString("P",invC)+"</Span>":utilisation.ToString("P",invC)
                         };
                         resume.Add(r);
 
