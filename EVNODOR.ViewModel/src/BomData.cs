@@ -740,13 +740,13 @@ namespace EVNODOR.ViewModel
                 {
                     // A corbel of type "M" has no anchor head, so its size E_EVNODOR is not counted.
                     double EVNODORKopf = (pos.ConstructiveSpec.CorbelType == "M") ? 0 : E_EVNODOR; // no header for plot bried.
-                    double anLchor = cvEVNODORKopf_o + DSWDruck + Dswh / 2;
-                    if (pos.Results.VHSCCS.nLayer == 2) anLchor = cvEVNODORKopf_o + 2 * DSWDruck + EVNODORKopf + Dswh / 2;
-                    double anZsw = cvBst + Dswv + Dswh / 2;
+                    double unten_KAbst = cvEVNODORKopf_o + DSWDruck + Dswh / 2;
+                    if (pos.Results.VHSCCS.nLayer == 2) unten_KAbst = cvEVNODORKopf_o + 2 * DSWDruck + EVNODORKopf + Dswh / 2;
+                    double oben_KAbst = cvBst + Dswv + Dswh / 2;
                     // The remaining height, after both edge distances and the corbel stirrup span,
                     // is split evenly above and below.
-                    double BodPlatte = (Hc - anLchor - anZsw - Swhor * (nSwerfH2 - 1)) / 2;
-                    double anLsw = Hc - anLchor - BodPlatte;
+                    double BodPlatte = (Hc - unten_KAbst - oben_KAbst - Swhor * (nSwerfH2 - 1)) / 2;
+                    double unten = Hc - unten_KAbst - BodPlatte;
                     if (numCorbels == 1)
                     {
                         if (LSC > 0 && EVNODOR > 0)
@@ -755,11 +755,11 @@ namespace EVNODOR.ViewModel
                             // k counts how many more spacings fit down to the anchor edge. The
                             // first condition never changes inside the loop, so it only decides
                             // whether the loop runs at all.
-                            while (Swhor >= cvBst + Dswv + Dswh / 2 && Hc - nSwerfH2 * Swhor - k * Swhor >= anLchor)
+                            while (Swhor >= cvBst + Dswv + Dswh / 2 && Hc - nSwerfH2 * Swhor - k * Swhor >= unten_KAbst)
                             {
                                 k = k + 1;
                             }
-                            anLsw = nSwerfH2 * Swhor + (k-1) * Swhor;
+                            unten = nSwerfH2 * Swhor + (k-1) * Swhor;
                             // Walks from the top stirrup down. Each stirrup whose height lies
                             // inside the chamfer gets its own shortened line. The first one
                             // outside it takes all the remaining i + 1 stirrups at full length and
@@ -767,10 +767,10 @@ namespace EVNODOR.ViewModel
                             // line is written.
                             for (int i = nSwerfH2 -1; i >= 0; i--) 
                             {
-                                if (Math.Abs(anLsw - Swhor * i) < EVNODOR)
+                                if (Math.Abs(unten - Swhor * i) < EVNODOR)
                                 {
                                     // restricted
-                                    Double PosMitleH = (EVNODOR - (anLsw - Swhor * i)) * LSC / EVNODOR;
+                                    Double PosMitleH = (EVNODOR - (unten - Swhor * i)) * LSC / EVNODOR;
                                     if (pos.ConstructiveSpec.IsDoubleCorbel)
                                         PosMitleH = PosMitleH * 2; //zwei Kosole
                                     int quan = count;
@@ -803,9 +803,9 @@ namespace EVNODOR.ViewModel
                             // I-bearer 
                             for (int i = nSwerfH2-1; i >= 0; i--)
                             {
-                                if (Math.Abs(anLsw - Swhor * i) < EVNODOR)
+                                if (Math.Abs(unten - Swhor * i) < EVNODOR)
                                 {
-                                    Double PosMitleH = (EVNODOR - (anLsw - Swhor * i)) * LSC / EVNODOR;
+                                    Double PosMitleH = (EVNODOR - (unten - Swhor * i)) * LSC / EVNODOR;
                                     // Unlike the single-corbel branch, the shortened pieces here
                                     // are doubled for double corbels while the length is not.
                                     int quan = count * doubleMultiplier;
