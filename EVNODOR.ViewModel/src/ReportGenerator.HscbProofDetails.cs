@@ -269,32 +269,32 @@ namespace EVNODOR.ViewModel
             WriteFLine(String.Format(GeneralResource.RSProofSocketHint, Subscript("ij,Ed", "", false), String.Format("EVNODOR-B {0}", results.HSCB.Durchmesser)));
             D = new List<string> { GeneralResource.RSProofSocketT, "N" + Subscript("ij,Ed", "", false) + " = Z" + Subscript("Ed", "", false) + "/n" + Subscript("z", "", false), "=", String.Format("{0:F1} kN", (results.MuffenData.VorhZugkraft_N)) };
 
-            double bImbuss1 = results.MuffenData.VorhZugkraft_N / results.MuffenData.MaxZugkraft_N;
-            D = new List<string> { "", "N" + Subscript("ij,Ed", "", false) + "/N" + Subscript("ij,Rd,i", "", false) + "(V" + Subscript("ij,Ed", "", false) + ")", "=", bImbuss1 > 1 ? string.Format("<Span Foreground=\"Red\">{0:F2}</Span> ≥ 1.0", bImbuss1) : string.Format("{0:F2}  ≤ 1.0", bImbuss1) };
+            double vz_n_muffe = results.MuffenData.VorhZugkraft_N / results.MuffenData.MaxZugkraft_N;
+            D = new List<string> { "", "N" + Subscript("ij,Ed", "", false) + "/N" + Subscript("ij,Rd,i", "", false) + "(V" + Subscript("ij,Ed", "", false) + ")", "=", vz_n_muffe > 1 ? string.Format("<Span Foreground=\"Red\">{0:F2}</Span> ≥ 1.0", vz_n_muffe) : string.Format("{0:F2}  ≤ 1.0", vz_n_muffe) };
             tSL.Add(D);
 
-            double bImbuss2 = results.MuffenData.VorhQuerkraft_V / results.MuffenData.MaxQuerkraft_V;
-            D = new List<string> { "", "V" + Subscript("ij,Ed", "", false) + "/V" + Subscript("ij,Rd,i", "", false) + "(N" + Subscript("ij,Ed", "", false) + ")", "=", bImbuss2 > 1 ? string.Format("<Span Foreground=\"Red\">{0:F2}</Span> ≥ 1.0", bImbuss2) : string.Format("{0:F2}  ≤ 1.0", bImbuss2) };
+            double vz_v_muffe = results.MuffenData.VorhQuerkraft_V / results.MuffenData.MaxQuerkraft_V;
+            D = new List<string> { "", "V" + Subscript("ij,Ed", "", false) + "/V" + Subscript("ij,Rd,i", "", false) + "(N" + Subscript("ij,Ed", "", false) + ")", "=", vz_v_muffe > 1 ? string.Format("<Span Foreground=\"Red\">{0:F2}</Span> ≥ 1.0", vz_v_muffe) : string.Format("{0:F2}  ≤ 1.0", vz_v_muffe) };
             tSL.Add(D);
 
-            double bImbuss3 = results.MuffenData.Nachweis;
-            D = new List<string> { "", GeneralResource.RSCombinedFailure, "=", bImbuss3 > 1 ? string.Format("<Span Foreground=\"Red\">{0:F2}</Span> ≥ 1.0", bImbuss3) : string.Format("{0:F2}  ≤ 1.0", bImbuss3) };
+            double vz_ges_muffe = results.MuffenData.Nachweis;
+            D = new List<string> { "", GeneralResource.RSCombinedFailure, "=", vz_ges_muffe > 1 ? string.Format("<Span Foreground=\"Red\">{0:F2}</Span> ≥ 1.0", vz_ges_muffe) : string.Format("{0:F2}  ≤ 1.0", vz_ges_muffe) };
             tSL.Add(D);
 
             WriteTableBlock(4, "", null, tSL, "", "", "", "", false, C1);
             tSL.Clear();
             #endregion
             #region Muffenstab
-            XElement tatstablDiag = AddSocketInteractionDiagramVN(results);
+            XElement interactionDiagram = AddSocketInteractionDiagramVN(results);
             // The diagram's own Height attribute is copied into the Figure, so the figure takes
             // the diagram's height.
-            string height = tatstablDiag.Attribute("Height")?.Value;
+            string height = interactionDiagram.Attribute("Height")?.Value;
 
             sb.Append("<Paragraph>");
             sb.Append("<Figure HorizontalAnchor=\"ContentLeft\" Height=\"" + height + "\" Width=\"1Content\">");
             sb.Append("<Paragraph>");
             // The XElement is appended as its XAML text, inside the Paragraph wrapper.
-            sb.Append(tatstablDiag);
+            sb.Append(interactionDiagram);
             sb.Append("</Paragraph>");
             sb.Append("</Figure>");
             sb.Append("</Paragraph>");
