@@ -617,13 +617,13 @@ namespace EVNODOR.ViewModel
             double daltsw = Math.Max(pos2report.ConstructiveSpec.Dsw[Linear.mm], results.HSCB.Dsw2);
             // Bend diameter is 4 x ds below 20 mm and 7 x ds from 20 mm on.
             double daltsw5 = daltsw < 20 ? 4 * daltsw : 7 * daltsw;
-            // clenk locates the corner bar centre inside the bent stirrup. For example, cnom = 30,
+            // cornerBarCentre locates the corner bar centre inside the bent stirrup. For example, cnom = 30,
             // dsw = 10 and ds = 16 give 30 + 10 + 20 - (20 - 8) x 0.7071 = 51.5 mm.
-            double clenk = cnom + daltsw + daltsw5 / 2.0 - (daltsw5 / 2.0 - dslSalt / 2.0) * Math.Sin(Math.PI / 4);
+            double cornerBarCentre = cnom + daltsw + daltsw5 / 2.0 - (daltsw5 / 2.0 - dslSalt / 2.0) * Math.Sin(Math.PI / 4);
 
             // When the first tension point lies more than 200 mm beyond the corner bar, the corner
             // bar falls back to minL instead of the larger column bar diameter.
-            if (results.HSCB.ZuggurtPts[0] - clenk > 200)
+            if (results.HSCB.ZuggurtPts[0] - cornerBarCentre > 200)
             {
                 dslSalt = minL;
             }
@@ -633,8 +633,8 @@ namespace EVNODOR.ViewModel
             tSL.Add(D);
 
             // A double corbel doubles the count of intermediate longitudinal bars.
-            var metallrahmen = pos2report.ConstructiveSpec.IsDoubleCorbel ? 2 : 1;
-            D = new List<string> { GeneralResource.RSLongitudinalReHSCB, GeneralResource.RSRodRe, String.Format("{0:F0}", results.HSCB.DslBetween),  String.Format("{0}", metallrahmen * results.VProofValues.AnzahlLaengsBetween), GeneralResource.RSOneBetweenSocket };
+            var doubleMultiplier = pos2report.ConstructiveSpec.IsDoubleCorbel ? 2 : 1;
+            D = new List<string> { GeneralResource.RSLongitudinalReHSCB, GeneralResource.RSRodRe, String.Format("{0:F0}", results.HSCB.DslBetween),  String.Format("{0}", doubleMultiplier * results.VProofValues.AnzahlLaengsBetween), GeneralResource.RSOneBetweenSocket };
 
             tSL.Add(D);
 
