@@ -91,10 +91,10 @@ namespace EVNODOR.ViewModel
 					WriteFLine("");
 
 					WriteFLine(Resources.GeneralResource.RSOverlapInColumnHint);
-					double sighSd = results.VHSCCS.Zed / results.VHSCCS.AsHSCvorh;
+					double sigmaSd = results.VHSCCS.Zed / results.VHSCCS.AsHSCvorh;
 					// The basic bond length is lb,rqd = (dA / 4) * (sigma_sd / fbd). The steel
 					// stress is Zed / AsHSCvorh, so a zero provided area gives an infinite stress.
-					double lb_over2 = DA /4 * (sighSd / results.VCALPAR.fbd);
+					double lb_over2 = DA /4 * (sigmaSd / results.VCALPAR.fbd);
 					// The minimum bond length is the larger of 10 dA and 0.3 times the full-stress
 					// bond length.
 					double lb_over3 = Math.Max(10 * DA, 0.3 * (DA / 4) * (results.VCALPAR.fyd / results.VCALPAR.fbd));
@@ -131,7 +131,7 @@ namespace EVNODOR.ViewModel
 					row = new List<string> { $"l{Subscript("b,rqd", "", false)}", $"= (d{Subscript("a", "", false)} / 4) * ({SymbolCodes.sigma}{Subscript("sd", "", false)} / f{Subscript("bd", "", false)})", "", $"= {lb_over2.ToString("F0", invC)} mm" };
 					tableinput.Add(row);
 
-					row = new List<string> { $"{SymbolCodes.sigma}{Subscript("sd","",false)}", $"= Z{Subscript("Ed","",false)} / A{Subscript("s,sc,T","",false)}", "", $"= {sighSd.ToString("0.0", invC)} N/mm²" };
+					row = new List<string> { $"{SymbolCodes.sigma}{Subscript("sd","",false)}", $"= Z{Subscript("Ed","",false)} / A{Subscript("s,sc,T","",false)}", "", $"= {sigmaSd.ToString("0.0", invC)} N/mm²" };
 					tableinput.Add(row);
 
 					WriteTableBlock(4, "", null, tableinput, "", "", "", "", false, widths, null, "Center", "Left", "Left", "Center", null, null, false);
@@ -314,16 +314,16 @@ namespace EVNODOR.ViewModel
 
 						// The bend diameter is labelled 7d for bars over 16 mm and 4d otherwise.
 						// The label is decided separately for each U-bar.
-						string Dexps = results.VUSD.StirrupU1_Ds > 16 ? "7d" : "4d";
+						string bendDiameterLabel = results.VUSD.StirrupU1_Ds > 16 ? "7d" : "4d";
 						WriteFLine(Resources.GeneralResource.RSUStirrupHint1);
 						WriteFLine("");
-						WriteFLine($"- {Resources.GeneralResource.RSVerUBar}: Ø{results.VUSD.StirrupU1_Ds} / {results.VUSD.StirrupU1_Count} {Resources.GeneralResource.RSPiece} (D = {Dexps})");
+						WriteFLine($"- {Resources.GeneralResource.RSVerUBar}: Ø{results.VUSD.StirrupU1_Ds} / {results.VUSD.StirrupU1_Count} {Resources.GeneralResource.RSPiece} (D = {bendDiameterLabel})");
 						WriteFLine("");
 
-						Dexps = results.VUSD.StirrupU2_Ds > 16 ? "7d" : "4d";
+						bendDiameterLabel = results.VUSD.StirrupU2_Ds > 16 ? "7d" : "4d";
 						WriteFLine(Resources.GeneralResource.RSUStirrupHint2);
 						WriteFLine("");
-						WriteFLine($"- {Resources.GeneralResource.RSVerUBar}: Ø{results.VUSD.StirrupU2_Ds} / {results.VUSD.StirrupU2_Count} {Resources.GeneralResource.RSPiece} (D = {Dexps})");
+						WriteFLine($"- {Resources.GeneralResource.RSVerUBar}: Ø{results.VUSD.StirrupU2_Ds} / {results.VUSD.StirrupU2_Count} {Resources.GeneralResource.RSPiece} (D = {bendDiameterLabel})");
 
 						sb.Append("</Figure>");        // end figure
 						sb.Append("</Paragraph>");        // end paragraph
