@@ -44,7 +44,7 @@ namespace EVNODOR.ViewModel
 
             // These defaults stay in place for a diameter other than 12, 14, 16, 20 or 25. The
             // order numbers then keep only their prefixes, and the torque stays at 35.
-            int oshead = 35;
+            int torque = 35;
             string hscbOrderNo = "1060.";
             string accessoriesOrderNo = "1060.410.";
             // The SH order number is always built, whatever the anchor type. HSCB_H copies it as
@@ -54,7 +54,7 @@ namespace EVNODOR.ViewModel
 
             if (results.HSCB.Durchmesser == 12)
             {
-                oshead = 35;
+                torque = 35;
                 accessoriesOrderNo = $"{accessoriesOrderNo}00004";
                 // An unknown or empty sleeve code falls through to the "fv" number.
                 switch (pos2report.HUC.CPSleeve)
@@ -73,7 +73,7 @@ namespace EVNODOR.ViewModel
             }
             else if (results.HSCB.Durchmesser == 14)
             {
-                oshead = 60;
+                torque = 60;
                 accessoriesOrderNo = $"{accessoriesOrderNo}00005";
                 switch (pos2report.HUC.CPSleeve)
                 {
@@ -89,7 +89,7 @@ namespace EVNODOR.ViewModel
             }
             else if (results.HSCB.Durchmesser == 16)
             {
-                oshead = 90;
+                torque = 90;
                 accessoriesOrderNo = $"{accessoriesOrderNo}00001";
                 switch (pos2report.HUC.CPSleeve)
                 {
@@ -105,7 +105,7 @@ namespace EVNODOR.ViewModel
             }
             else if (results.HSCB.Durchmesser == 20)
             {
-                oshead = 180;
+                torque = 180;
                 accessoriesOrderNo = $"{accessoriesOrderNo}00002";
                 switch (pos2report.HUC.CPSleeve)
                 {
@@ -121,7 +121,7 @@ namespace EVNODOR.ViewModel
             }
             else if (results.HSCB.Durchmesser == 25)
             {
-                oshead = 420;
+                torque = 420;
                 accessoriesOrderNo = $"{accessoriesOrderNo}00003";
                 switch (pos2report.HUC.CPSleeve)
                 {
@@ -499,8 +499,8 @@ namespace EVNODOR.ViewModel
             string washerInfo = string.Format(EVNODOR.ViewModel.Resources.GeneralResource.RSWasherInfo, results.HSCB.Lochdurchmesser.ToString("#"), cpSleeveCoat);
             maxCols.Add(new List<string> { EVNODOR.ViewModel.Resources.GeneralResource.RSWasher, $"{(results.HSCB.AnzahlZuggurt + results.HSCB.AnzahlDruckgurt) * hscbNumsPerRow} x {washerInfo}" });
 
-            // The torque value oshead comes from the diameter switch at the top of the method.
-            maxCols.Add(new List<string> { EVNODOR.ViewModel.Resources.GeneralResource.RSInstTorque, $"{string.Format(EVNODOR.ViewModel.Resources.GeneralResource.RSInstTorqueHint, oshead, Subscript("A,Handfest"))}" });
+            // The torque comes from the diameter switch at the top of the method.
+            maxCols.Add(new List<string> { EVNODOR.ViewModel.Resources.GeneralResource.RSInstTorque, $"{string.Format(EVNODOR.ViewModel.Resources.GeneralResource.RSInstTorqueHint, torque, Subscript("A,Handfest"))}" });
 
             if (results.HSCB.Type == EHSCBType.HSCB_D)
             {

@@ -364,16 +364,16 @@ namespace EVNODOR.ViewModel
                
             // The torque is looked up from the thread string. An unlisted thread keeps 35 Nm, the
             // same value as M12. With this mapping, diameter 25 maps to the M27 entry, 420.
-            int toque1Cobel = 35;
+            int torque = 35;
             switch (HSCB_2)
             {
-                case "M12": toque1Cobel = 35;break;
-                case "M14": toque1Cobel = 60; break;
-                case "M16": toque1Cobel = 90; break;
-                case "M20": toque1Cobel = 180; break;
-                case "M27": toque1Cobel = 420; break;
+                case "M12": torque = 35;break;
+                case "M14": torque = 60; break;
+                case "M16": torque = 90; break;
+                case "M20": torque = 180; break;
+                case "M27": torque = 420; break;
             }
-            temp = new List<string>(new string[] { Resources.GeneralResource.RSInstTorque, string.Format(Resources.GeneralResource.RSInstTorqueHint, toque1Cobel, Subscript("A,Handfest"))});
+            temp = new List<string>(new string[] { Resources.GeneralResource.RSInstTorque, string.Format(Resources.GeneralResource.RSInstTorqueHint, torque, Subscript("A,Handfest"))});
             list.Add(temp);
 
             if (results.HSCB.Type == EHSCBType.SD)
