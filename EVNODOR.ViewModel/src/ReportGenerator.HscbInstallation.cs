@@ -571,7 +571,7 @@ namespace EVNODOR.ViewModel
             if (pos2report.ConstructiveSpec.ApplicationTyp == EApplicationTyp.FPDSTV_PPDSTV)
             {
                 var hscbCount = results.DSTV.hscbPts.Count;
-                var gerber = results.DSTV.col;
+                var colCount = results.DSTV.col;
 
                 // List 2D HSCB Points
                 for (int i = 0; i < hscbCount; i++)
@@ -583,14 +583,14 @@ namespace EVNODOR.ViewModel
                 }
 
                 // List PP Points
-                if (gerber > 2)
+                if (colCount > 2)
                 {
                     // With more than two columns, the plate holes sit midway between the first two
                     // and the last two anchors in x. In y they sit at the first and last anchor,
                     // and the four corners are formed from these two x and two y values.
                     var pt1X = (results.DSTV.hscbPts[0].X + results.DSTV.hscbPts[1].X) / 2.0 - (Bc / 2.0);  //assume pt 0 and 1
                     var pt1Y = -results.DSTV.hscbPts[0].Y + (Hc / 2.0);
-                    var pt2X = (results.DSTV.hscbPts[gerber - 2].X + results.DSTV.hscbPts[gerber - 1].X) / 2.0 - (Bc / 2.0);
+                    var pt2X = (results.DSTV.hscbPts[colCount - 2].X + results.DSTV.hscbPts[colCount - 1].X) / 2.0 - (Bc / 2.0);
                     var pt2Y = -results.DSTV.hscbPts[hscbCount - 1].Y + (Hc / 2.0);
                     fpPts.Add(new System.Windows.Point(pt1X, pt1Y));
                     fpPts.Add(new System.Windows.Point(pt2X, pt1Y));
