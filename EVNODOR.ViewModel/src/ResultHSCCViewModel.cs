@@ -202,17 +202,17 @@ namespace EVNODOR.ViewModel
                 {
                     // The user's earlier choice is preferred. The first suitable solution is used
                     // only when that name is no longer in the list.
-                    IResultsHSCC FisrtFitResult = ResultsListe.FirstOrDefault(obj => obj.SolutionName == Position.UserSelection);
-                    if(FisrtFitResult == null && ResultsListe.Count>0)
-                        FisrtFitResult =ResultsListe[0];
-                    if (FisrtFitResult != null)
+                    IResultsHSCC firstFitResult = ResultsListe.FirstOrDefault(obj => obj.SolutionName == Position.UserSelection);
+                    if(firstFitResult == null && ResultsListe.Count>0)
+                        firstFitResult =ResultsListe[0];
+                    if (firstFitResult != null)
                     {
                         // Setting null first makes the next assignment a real change, so bindings
                         // and the model notification fire even when the chosen item is the one
                         // already selected.
                         SelectedResultItem = null;
 
-                        SelectedResultItem = FisrtFitResult;
+                        SelectedResultItem = firstFitResult;
                         
                     }
                 }
@@ -366,11 +366,11 @@ namespace EVNODOR.ViewModel
                         Position.ResultsHSCC.AddMsg(EValidationMessageType.Error, EValidationMessageID.NoResult, GeneralResource.RSNoResult);
                         return;
                     }
-                    IResultsHSCC FisrtFitResult = ResultsListe.FirstOrDefault(obj => obj.SolutionName == Position.UserSelection);
-                    if (FisrtFitResult != null)
+                    IResultsHSCC firstFitResult = ResultsListe.FirstOrDefault(obj => obj.SolutionName == Position.UserSelection);
+                    if (firstFitResult != null)
                     {
-                        results = FisrtFitResult;
-                        Position.ResultsHSCC = FisrtFitResult;
+                        results = firstFitResult;
+                        Position.ResultsHSCC = firstFitResult;
                         Position.UserSelection = results.SolutionName;
 
                         // Alternatives are shown automatically after a calculation of the typical
