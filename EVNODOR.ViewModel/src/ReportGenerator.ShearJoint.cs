@@ -62,7 +62,7 @@ namespace EVNODOR.ViewModel
                 $"V{this.Subscript("Rd,ircc")}",
                 $"= min [V{this.Subscript("Rd,i")}; V{this.Subscript("Rd,i,max")}]",
                 "",
-                $"= {((double)(pos2report.Results.VSJ.Vrdj /1000)).ToString("0.0", invC)} kN",
+                $"= {(pos2report.Results.VSJ.Vrdj /1000).ToString("0.0", invC)} kN",
             };
           rows.Add(row);
 
@@ -75,8 +75,8 @@ namespace EVNODOR.ViewModel
                 {
                     $"V{this.Subscript("Rd,i")}",
                     $"= c * f{this.Subscript("ctd")} * b{this.Subscript("i")} * x{this.Subscript("i")} + 1.2 * {SymbolCodes.mu} * A{this.Subscript("s,i")} * f{this.Subscript("yd")}",
-                    $"= {pos2report.Results.VSJ.c.ToString("0.0", invC)} * {((double)pos2report.Results.VCALPAR.fctd / 10).ToString("0.00", invC)} * {((double)pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {((double)pos2report.Results.VSJ.Xjsz / 10).ToString("0.0", invC)} + 1.2 * {pos2report.Results.VSJ.miu.ToString("0.0", invC)} * {((double)pos2report.Results.VSJ.Asj / 100).ToString("0.0", invC)} * {((double)pos2report.Results.VCALPAR.fyd / 10).ToString("0.0", invC)}",
-                    $"= {((double)calc1 / 1000).ToString("0.0", invC)} kN",
+                    $"= {pos2report.Results.VSJ.c.ToString("0.0", invC)} * {(pos2report.Results.VCALPAR.fctd / 10).ToString("0.00", invC)} * {(pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {(pos2report.Results.VSJ.Xjsz / 10).ToString("0.0", invC)} + 1.2 * {pos2report.Results.VSJ.miu.ToString("0.0", invC)} * {(pos2report.Results.VSJ.Asj / 100).ToString("0.0", invC)} * {(pos2report.Results.VCALPAR.fyd / 10).ToString("0.0", invC)}",
+                    $"= {(calc1 / 1000).ToString("0.0", invC)} kN",
                 };
             rows.Add(row);
 
@@ -84,8 +84,8 @@ namespace EVNODOR.ViewModel
                 {
                     $"V{this.Subscript("Rd,i,max")}",
                     $"= 0.5  * {SymbolCodes.nu}{this.Subscript("i")} * f{this.Subscript("cd")} * b{this.Subscript("i")} * h{this.Subscript("i")}",
-                    $"= 0.5  * {pos2report.Results.VSJ.ny.ToString("0.0", invC)} * {((double)pos2report.Results.VCALPAR.fcd / 10).ToString("0.0", invC)} * {((double)pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {((double)pos2report.Results.VSJ.HceffSZ / 10).ToString("0.0", invC)}",
-                    $"= {((double)pos2report.Results.VSJ.Vrdjmax / 1000).ToString("0.0", invC)} kN",
+                    $"= 0.5  * {pos2report.Results.VSJ.ny.ToString("0.0", invC)} * {(pos2report.Results.VCALPAR.fcd / 10).ToString("0.0", invC)} * {(pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {(pos2report.Results.VSJ.HceffSZ / 10).ToString("0.0", invC)}",
+                    $"= {(pos2report.Results.VSJ.Vrdjmax / 1000).ToString("0.0", invC)} kN",
                 };
             rows.Add(row);
 
@@ -94,7 +94,7 @@ namespace EVNODOR.ViewModel
                 {
                     $"b{this.Subscript("i")}",
                     $"= {sBc} - 2 * r",
-                    $"= {((double)pos2report.Geometry.Bc[Linear.mm]).ToString("0.0", invC)} - 2 * {((double)pos2report.Geometry.Rj[Linear.mm]).ToString("0.0", invC)}",
+                    $"= {pos2report.Geometry.Bc[Linear.mm].ToString("0.0", invC)} - 2 * {pos2report.Geometry.Rj[Linear.mm].ToString("0.0", invC)}",
                     $"= {(pos2report.Results.VSJ.Bj).ToString("0.0", invC)} mm",
                 };
             rows.Add(row);
@@ -144,8 +144,8 @@ namespace EVNODOR.ViewModel
                 {
                     $"V{this.Subscript("Rd,i")}",
                     $"= c * f{this.Subscript("ctd")} * b{this.Subscript("i")} * x{this.Subscript("i")} + 1.2 * {SymbolCodes.mu} * A{this.Subscript("s,i")} * f{this.Subscript("yd")}",
-                    $"= {pos2report.Results.VSJ.c.ToString("0.0", invC)} * {((double)pos2report.Results.VCALPAR.fctd / 10).ToString("0.00", invC)} * {((double)pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {pos2report.Geometry.Hc[Linear.cm].ToString("0.0", invC)} + 1.2 * {pos2report.Results.VSJ.miu.ToString("0.0", invC)} * {((double)pos2report.Results.VSJ.Asj / 100).ToString("0.0", invC)} * {((double)pos2report.Results.VCALPAR.fyd / 10).ToString("0.0", invC)}",
-                    $"= {((double)calc1 / 1000).ToString("0.0", invC)} kN",
+                    $"= {pos2report.Results.VSJ.c.ToString("0.0", invC)} * {(pos2report.Results.VCALPAR.fctd / 10).ToString("0.00", invC)} * {(pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {pos2report.Geometry.Hc[Linear.cm].ToString("0.0", invC)} + 1.2 * {pos2report.Results.VSJ.miu.ToString("0.0", invC)} * {(pos2report.Results.VSJ.Asj / 100).ToString("0.0", invC)} * {(pos2report.Results.VCALPAR.fyd / 10).ToString("0.0", invC)}",
+                    $"= {(calc1 / 1000).ToString("0.0", invC)} kN",
                 };
             rows.Add(row);
 
@@ -153,8 +153,8 @@ namespace EVNODOR.ViewModel
                 {
                     $"V{this.Subscript("Rd,i,max")}",
                     $"= 0.5  * {SymbolCodes.nu}{this.Subscript("i")} * f{this.Subscript("cd")} * b{this.Subscript("i")} * h{this.Subscript("i")}",
-                    $"= 0.5  * {pos2report.Results.VSJ.ny.ToString("0.0", invC)} * {((double)pos2report.Results.VCALPAR.fcd / 10).ToString("0.0", invC)} * {((double)pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {((double)pos2report.Geometry.Hc[Linear.cm]).ToString("0.0", invC)}",
-                    $"= {((double)pos2report.Results.VSJ.Vrdjmax / 1000).ToString("0.0", invC)} kN",
+                    $"= 0.5  * {pos2report.Results.VSJ.ny.ToString("0.0", invC)} * {(pos2report.Results.VCALPAR.fcd / 10).ToString("0.0", invC)} * {(pos2report.Results.VSJ.Bj / 10).ToString("0.0", invC)} * {pos2report.Geometry.Hc[Linear.cm].ToString("0.0", invC)}",
+                    $"= {(pos2report.Results.VSJ.Vrdjmax / 1000).ToString("0.0", invC)} kN",
                 };
             rows.Add(row);
 
@@ -163,7 +163,7 @@ namespace EVNODOR.ViewModel
                 {
                     $"b{this.Subscript("i")}",
                     $"= {sBc} - 2 * r",
-                    $"= {((double)pos2report.Geometry.Bc[Linear.mm]).ToString("0.0", invC)} - 2 * {((double)pos2report.Geometry.Rj[Linear.mm]).ToString("0.0", invC)}",
+                    $"= {pos2report.Geometry.Bc[Linear.mm].ToString("0.0", invC)} - 2 * {pos2report.Geometry.Rj[Linear.mm].ToString("0.0", invC)}",
                     $"= {(pos2report.Results.VSJ.Bj).ToString("0.0", invC)} mm",
                 };
             rows.Add(row);
@@ -210,7 +210,7 @@ namespace EVNODOR.ViewModel
             {
                 $"(V{this.Subscript("Ed")} + G{this.Subscript("d,c")}) / V{this.Subscript("Rd,i,rcc")}",
                 "",
-                $"= ({pos2report.DesignLoad.Fed[Pointload.kN].ToString("0.0", invC)} + {pos2report.Results.VSJ.Gd.ToString("0.0", invC)}) / {((double)pos2report.Results.VSJ.Vrdj /1000).ToString("0.0", invC)}",
+                $"= ({pos2report.DesignLoad.Fed[Pointload.kN].ToString("0.0", invC)} + {pos2report.Results.VSJ.Gd.ToString("0.0", invC)}) / {(pos2report.Results.VSJ.Vrdj /1000).ToString("0.0", invC)}",
                 (pos2report.Results.VSJ.Beta > 1) ? $"= <Span Foreground=\"Red\">{pos2report.Results.VSJ.Beta.ToString("P", invC)}</Span>" : $"= {pos2report.Results.VSJ.Beta.ToString("P", invC)}",
             };
           rows.Add(row);
@@ -244,7 +244,7 @@ namespace EVNODOR.ViewModel
             {
                 $"b{this.Subscript("i")}",
                 $"= {sBc} - 2 * r",
-                $"= {((double)pos2report.Geometry.Bc[Linear.mm]).ToString("0.0", invC)} - 2 * {((double)pos2report.Geometry.Rj[Linear.mm]).ToString("0.0", invC)}",
+                $"= {pos2report.Geometry.Bc[Linear.mm].ToString("0.0", invC)} - 2 * {pos2report.Geometry.Rj[Linear.mm].ToString("0.0", invC)}",
                 $"= {(pos2report.Results.VSJ.Bj).ToString("0.0", invC)} mm",
             };
           rows.Add(row);
@@ -274,7 +274,7 @@ namespace EVNODOR.ViewModel
             {
                 $"{SymbolCodes.rho}",
                 $"= A{this.Subscript("s")} / (b{this.Subscript("i")} * {sHc})",
-                $"= {pos2report.Results.VSJ.Asj.ToString("0.0", invC)} / ({pos2report.Results.VSJ.Bj.ToString("0.0", invC)} * {((double)pos2report.Geometry.Hc[Linear.mm]).ToString("0.0", invC)})",
+                $"= {pos2report.Results.VSJ.Asj.ToString("0.0", invC)} / ({pos2report.Results.VSJ.Bj.ToString("0.0", invC)} * {pos2report.Geometry.Hc[Linear.mm].ToString("0.0", invC)})",
                 $"= {pos2report.Results.VSJ.Rho.ToString("0.000", invC)}",
             };
           rows.Add(row);
