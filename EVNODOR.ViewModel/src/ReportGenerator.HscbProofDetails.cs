@@ -186,7 +186,7 @@ namespace EVNODOR.ViewModel
 
             // For the "fv" sleeve the screw class gets the suffix U. Other sleeve types print the
             // class unchanged.
-            bClass = (string)(pos2report.HUC.CPSleeve == "fv" ? pos2report.ConstructiveSpec.ScrewClass + "U" : pos2report.ConstructiveSpec.ScrewClass);
+            bClass = (pos2report.HUC.CPSleeve == "fv" ? pos2report.ConstructiveSpec.ScrewClass + "U" : pos2report.ConstructiveSpec.ScrewClass);
 
             D = new List<string> { GeneralResource.RSBolts + " " + D1 + " - " + bClass + ", " + CP, SymbolCodes.aplha + Subscript("v", "", false), "=", String.Format("{0:F2}", results.BoltData.Alpha_v) };
             tSL.Add(D);

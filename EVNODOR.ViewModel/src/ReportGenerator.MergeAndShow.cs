@@ -226,7 +226,7 @@ namespace EVNODOR.ViewModel
                 PageRangeSelection = PageRangeSelection.AllPages 
                 ,UserPageRangeEnabled = true
             }; 
-            if ((bool)pd.ShowDialog().GetValueOrDefault()) 
+            if (pd.ShowDialog().GetValueOrDefault()) 
             {
                 FixedDocumentSequence fixedDocSeq = xpsDocument.GetFixedDocumentSequence();
 

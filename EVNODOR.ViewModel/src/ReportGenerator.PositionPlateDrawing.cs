@@ -545,7 +545,7 @@ namespace EVNODOR.ViewModel
                 drwPositionPlate = drwPositionPlate + ".xps";
 
                 XpsDocument outxpsDocPositionPlate =
-                     new XpsDocument((string)drwPositionPlate, FileAccess.ReadWrite);
+                     new XpsDocument(drwPositionPlate, FileAccess.ReadWrite);
 
 
                 var xpsWPositionPlate = System.Windows.Xps.Packaging.XpsDocument.CreateXpsDocumentWriter(outxpsDocPositionPlate);
@@ -592,7 +592,7 @@ namespace EVNODOR.ViewModel
                 drwPositionPlate = drwPositionPlate + ".xps";
 
                 XpsDocument outxpsDocPositionPlate =
-                     new XpsDocument((string)drwPositionPlate, FileAccess.ReadWrite);
+                     new XpsDocument(drwPositionPlate, FileAccess.ReadWrite);
 
 
                 var xpsWPositionPlate = System.Windows.Xps.Packaging.XpsDocument.CreateXpsDocumentWriter(outxpsDocPositionPlate);

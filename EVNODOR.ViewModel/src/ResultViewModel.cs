@@ -1682,8 +1682,8 @@ namespace EVNODOR.ViewModel
 
 			// Floor+1 counts stirrups at spacing Sw and ceiling+1 counts them at the shear
 			// spacing. Example: 400/150 gives 3 and 4, so etages is max(3+nSwerfH, 4).
-			int number_swo_erf = (int)Math.Floor((swDAbst_erf / (double)position.ConstructiveSpec.Sw[Linear.mm]) + 1);
-			int number_swo_erf2 = (int)Math.Ceiling((swDAbst_erf / (double)position.ConstructiveSpec.SwShear[Linear.mm]) + 1);
+			int number_swo_erf = (int)Math.Floor((swDAbst_erf / position.ConstructiveSpec.Sw[Linear.mm]) + 1);
+			int number_swo_erf2 = (int)Math.Ceiling((swDAbst_erf / position.ConstructiveSpec.SwShear[Linear.mm]) + 1);
 			int number_swu = position.Results.VSC.nSwerfH;
 			int etages = Math.Max(number_swo_erf + number_swu, number_swo_erf2);
 			double s_schlaufe = 0;

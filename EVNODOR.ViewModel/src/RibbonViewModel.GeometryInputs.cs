@@ -986,7 +986,7 @@ namespace EVNODOR.ViewModel
                 return Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Beam_Keyed_Joint || 
                        Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Joist_Corbel || 
                        Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Slab_Shear_Joint
-                    ? Position.HUC.Material : (string)Position.EVNODORAnchor.Material;
+                    ? Position.HUC.Material : Position.EVNODORAnchor.Material;
             }
             set
             {
