@@ -751,8 +751,7 @@ namespace EVNODOR.ViewModel
                     default: change_logPath += "\\Log\\Log-EVNODOR_EN.pdf"; break;
                 }
 
-                Uri returnValue = new Uri(change_logPath);
-                return returnValue;
+                return new Uri(change_logPath);
             }
         }
 
