@@ -1019,7 +1019,7 @@ namespace EVNODOR.ViewModel
 			string strRowColor = "Black";
 			string strValueColor = "Black";
 			string strConcrete = Position.ConstructiveSpec.Concrete;
-			double ncMM = Position.Geometry.Bc[Linear.mm];
+			double bcMM = Position.Geometry.Bc[Linear.mm];
 			double lcMM = Position.Geometry.Lc[Linear.mm];
 			CultureInfo invariantCultureInfo = CultureInfo.InvariantCulture;
 
@@ -1172,7 +1172,7 @@ namespace EVNODOR.ViewModel
 					// than one layer or for a Bc below the minimum, and also for any Lc below the
 					// minimum. Otherwise only the overhang pass/fail is written.
 					if (!(results.VHSCCS.nLayer <= 1
-						&& ncMM >= minBcDict)
+						&& bcMM >= minBcDict)
 						|| lcMM < minLcDict)
 					{
 						headline[1] = "Z" + Subscript("Ed") + "[kN]";
