@@ -412,7 +412,7 @@ namespace EVNODOR.Windows.Controls
         }
 
         /// <summary>
-        /// returns a mesh based on the width, length, ds (hole diameter) 
+        /// returns a mesh based on the width, length, ds (hole radius; callers pass half the bolt size) 
         /// and a list of holes coordinates the offset is the distance from the center as a 2D-Point.
         /// </summary>
         /// <param name="b, h, ds, coordinates, offsetDistance"></param>
