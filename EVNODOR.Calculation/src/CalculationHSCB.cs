@@ -38,7 +38,7 @@ namespace EVNODOR.Calculation
     protected const double epsilon = 0.01;
     private CHSCB_Data userHSCB = null;
     /// <summary>
-    /// Bolt tension factor in Grenzzugkraft = K2 * fub / gammaM2 * Asp.
+    /// Bolt tension factor in Grenzzugkraft = K2 * fub / gammaM2 * Asp / 10.
     /// </summary>
     protected double K2 = 0.9;
     /// <summary>
@@ -652,10 +652,9 @@ namespace EVNODOR.Calculation
         }
       }
 
-      // Design limits are kept in N·mm² units as read from the data, without the /10 scaling that
-      // CalculateBolt applies.
-      nextBolt.Grenzzugkraft = K2 * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp;
-      nextBolt.GrenzAbscherkraft = nextBolt.Alpha_v * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp;
+      // Design limits with the /10 scaling that CalculateBolt applies, in the units of the forces.
+      nextBolt.Grenzzugkraft = K2 * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp / 10;
+      nextBolt.GrenzAbscherkraft = nextBolt.Alpha_v * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp / 10;
 
 
 
@@ -829,9 +828,10 @@ namespace EVNODOR.Calculation
       muff.MaxQuerkraft_V = muff.MaxMoment_M * muff.Lamda /
                             (Math.Pow(Math.E, -Math.PI / 4) * Math.Sin(Math.PI / 4));
 
-      // Either load above its reduced limit fails at once, and Nachweis keeps its previous value.
+      // Either load above its reduced limit fails at once: the pass flag is cleared, and Nachweis
+      // keeps its previous value.
       if (muff.VorhZugkraft_N > muff.MaxZugkraft_N || muff.VorhQuerkraft_V > muff.MaxQuerkraft_V)
-        return false;
+        return muff.NachweisB = false;
 
       //BKMR-7.1-1-7.13
       muff.Nachweis = muff.VorhZugkraft_N / muff.Nij_pl_Rd + 2.0 / Math.PI *
@@ -1503,8 +1503,8 @@ namespace EVNODOR.Calculation
         BetaP = betaP
       };
       CalculateBolt(nextBolt);
-      nextBolt.Grenzzugkraft = K2 * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp;
-      nextBolt.GrenzAbscherkraft = nextBolt.Alpha_v * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp;
+      nextBolt.Grenzzugkraft = K2 * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp / 10;
+      nextBolt.GrenzAbscherkraft = nextBolt.Alpha_v * nextBolt.Zugfestigkeit_fub / gammaM2 * nextBolt.SpannungsQuerschnitt_Asp / 10;
 
       results.BoltData = nextBolt;
 
@@ -1650,7 +1650,7 @@ namespace EVNODOR.Calculation
       results.VUSD.StirrupU2_S = hrest;
       if (zuggurtPoint.Count > 1)
       {
-        hrest = zuggurtPoint.Count > 2 ? zuggurtPoint[0].X / 2 + zuggurtPoint[1].X / 2 - zuggurtPoint[1].X / 2 - zuggurtPoint[2].X / 2 : 0;
+        hrest = zuggurtPoint.Count > 2 ? zuggurtPoint[1].X / 2 + zuggurtPoint[2].X / 2 - zuggurtPoint[0].X / 2 - zuggurtPoint[1].X / 2 : 0;
         results.VUSD.StirrupU3_Count = zuggurtPoint.Count;
         results.VUSD.StirrupU3_Ds = dslBetween;
         results.VUSD.StirrupU3_B = hcol - 2 * cnom - 2 * dsw;

@@ -87,6 +87,22 @@ namespace EVNODOR.Tests
             Assert.Contains("EVNODOR-B SH - 12", results.SolutionName);
             Assert.Equal("D12", results.MuffenData.Name);
             Assert.StartsWith("M12", results.BoltData.Name);
+            // The bolt's limits are in the units of its forces.
+            Assert.Equal(results.BoltData.MaxZugkraft_N, results.BoltData.Grenzzugkraft, 0.01);
+
+            // A layout with fewer bars, rechecked as the result view does: the shear above the
+            // coupler's limit fails it.
+            var coupler = results.MuffenData;
+            coupler.VorhQuerkraft_V = 2 * coupler.MaxQuerkraft_V;
+            Assert.False(((ICalculationHSCB)core).CalculateMuffe(coupler));
+            Assert.True(results.IsFailed);
+
+            // At the column head the U3 stirrups lie between the outer bars, at their spacing.
+            position.Geometry.L1col[Linear.mm] = 20;
+            Calculate(calc);
+            results = position.ResultsHSCB;
+            Assert.True(results.VCALPAR.IsColumnHeadConnection);
+            Assert.Equal(results.HSCB.ZuggurtPts[1] - results.HSCB.ZuggurtPts[0], results.VUSD.StirrupU3_S, 6);
         }
 
         [Fact]
