@@ -1531,10 +1531,9 @@ namespace EVNODOR.Project
             // Values are written to the backing fields, not through the properties. The shown
             // setters only assign, so the result is the same either way.
             this.myName = XML.GetAttributes(xmlNode.SelectSingleNode("Name"), "value", "");
-            // The symbols are restored only when the stored name contains the pair "+_" next to
-            // each other. A name with a lone '+' or '_' is kept as written, and one that matches
-            // replaces every '+' and every '_' in it, not only the pair.
-            if (myName.Contains("+_"))
+            // The symbols are restored when the stored name contains a '+', as every name that
+            // GetXMLValues rewrote does; every '+' and every '_' in it is replaced.
+            if (myName.Contains('+'))
             {
                 this.myName = myName.Replace('+', '⬤');
                 this.myName = myName.Replace('_', '⭘');
