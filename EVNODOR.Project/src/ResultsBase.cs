@@ -52,14 +52,13 @@ namespace EVNODOR.Project
         {
             var newMessage = new ValidationMessage(id, type, messageString);
 
-            // Only the first equal entry is removed; the loop stops right after because changing
-            // the list mid-foreach would throw.
-            foreach (var item in messageList)
+            // An empty text removes every message of that type and id, whatever its text; any
+            // other text removes the equal entry. The loop runs over a copy of the list.
+            foreach (var item in new List<IValidationMessage>(messageList))
             {
-                if (item.Equals(newMessage))
+                if (item.Equals(newMessage) || messageString == "" && item.Type == type && item.ID == id)
                 {
                     messageList.Remove(item);
-                    break;
                 }
             }
 

@@ -191,6 +191,9 @@ namespace EVNODOR.ViewModel
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "0", "1200");
                             Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
                         }
+                        // BC's range error has the same text and was removed with HC's.
+                        if (BC < 0 || BC > 900)
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
                     }
                 }
                 else if (columnName == "BC")
@@ -213,6 +216,9 @@ namespace EVNODOR.ViewModel
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "32", "900");
                             Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
                         }
+                        // HC's range error shares Error28 and was removed with BC's.
+                        if (HC < 0 || HC > 1200)
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, Resources.GeneralResource.InvalidFPSize);
                     }
                 }
                 else if (columnName == "BP")
@@ -231,7 +237,8 @@ namespace EVNODOR.ViewModel
                 else if (columnName == "MED")
                 {
                     // MED and NED share Error29 with the same text, so validating either one
-                    // removes a load error the other may have added.
+                    // removes a load error the other may have added and adds it back while the
+                    // other load is out of range.
                     Position.ResultsHSCB.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                     if (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.HUC_SteelToConcrete)
                     {
@@ -240,6 +247,8 @@ namespace EVNODOR.ViewModel
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "0", "1500");
                             Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                         }
+                        if (NED < 0 || NED > 4000)
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                     }
                 }
                 else if (columnName == "NED")
@@ -252,6 +261,8 @@ namespace EVNODOR.ViewModel
                             resultMessage = string.Format(ViewModel.Resources.GeneralResource.DimValidValHint, "0", "4000");
                             Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                         }
+                        if (MED < 0 || MED > 1500)
+                            Position.ResultsHSCB.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error29, Resources.GeneralResource.InvalidLoad);
                     }
                 }
                 else if (columnName == "L1Col")
