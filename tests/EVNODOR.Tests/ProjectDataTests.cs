@@ -93,6 +93,43 @@ namespace EVNODOR.Tests
         }
 
         [Fact]
+        public void SavedSteelCorbelKeepsTheBoltPatternInItsName()
+        {
+            var (calc, position) = CalculationTests.Start(EApplicationTyp.HSCC);
+            position.Name = "C1";
+            position.ConstructiveSpec.ScrewClass = "10.9";
+            position.DesignLoad.Fed[Pointload.kN] = 250;
+            CalculationTests.Calculate(calc);
+            Assert.Equal("HSCC 16-3 (⬤⬤⬤)", position.ResultsHSCC.HSCC.Name);
+            var data = ApplicationServices.getService<IDataElementService>();
+            data.Add((StructureElement)position);
+            var file = Path.GetTempFileName();
+
+            data.Root.Save(file);
+            data.Root.Clear();
+            data.Root.Load(file);
+            File.Delete(file);
+
+            Assert.Equal("HSCC 16-3 (⬤⬤⬤)", ((IPosition)data.Root.RootComponent.List.Single()).ResultsHSCC.HSCC.Name);
+        }
+
+        [Fact]
+        public void InputErrorsAreRemovedByTheirTextOrAllOfTheirIdWithoutOne()
+        {
+            Runtime.Load();
+            var results = ((IPosition)ApplicationServices.getService<IViewController>().Model).ResultsHSCB;
+            results.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, "B");
+            results.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, "H");
+            results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error28, "H");
+            Assert.Equal("B", results.MessageList.Single().Message);
+            results.AddMsg(EValidationMessageType.Error, EValidationMessageID.Error28, "H");
+            // What the ribbon removes with no text, such as a corrected plate width, is gone
+            // whatever its text, and the input is valid again.
+            results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.Error28, "");
+            Assert.True(results.IsInputValid);
+        }
+
+        [Fact]
         public void BondStrengthFollowsTheConcreteClass()
         {
             Runtime.Load();
