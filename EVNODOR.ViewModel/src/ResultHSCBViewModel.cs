@@ -207,6 +207,7 @@ namespace EVNODOR.ViewModel
             if (DesignerProperties.GetIsInDesignMode(new FrameworkElement()))
                 return;
             ViewController?.Detach(this);
+            CalculationService?.detach(this);
         }
 
         #endregion
@@ -591,6 +592,7 @@ namespace EVNODOR.ViewModel
                 case EApplicationTyp.Befestigung_an_frei_benutzerdefiniertem_Träger:
                 case EApplicationTyp.Zuggurt_mit_Winkelstahl:               
                     ResultsListe = new List<IResultsHSCB>(((ICalculationHSCB)CalculationService.SelectedCalculationCore).SuitableResults);  // store all results
+                    originalRes = Position.ResultsHSCB;
                     // For Zuggurt_mit_Winkelstahl, a failed first solution counts the same as no
                     // solution at all.
                     if (ResultsListe.Count < 1 || (Position.ConstructiveSpec.ApplicationTyp == EApplicationTyp.Zuggurt_mit_Winkelstahl && ResultsListe[0].IsFailed))

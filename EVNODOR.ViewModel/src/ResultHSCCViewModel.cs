@@ -440,6 +440,8 @@ namespace EVNODOR.ViewModel
 
             if (ViewController != null)
                 ViewController.Detach(this);
+            if (CalculationService != null)
+                CalculationService.detach(this);
         }
 
         public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)

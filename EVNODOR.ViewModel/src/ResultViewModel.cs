@@ -2006,6 +2006,8 @@ namespace EVNODOR.ViewModel
 
 			if (ViewController != null)
 				ViewController.Detach(this);
+			if (CalculationService != null)
+				CalculationService.detach(this);
 		}
 
 		/// <summary>
