@@ -507,14 +507,15 @@ namespace EVNODOR.Windows
     private bool LoadFile(string restorationFileName)
     {
       window.Cursor = Cursors.Wait;
+      EVNODOR.Contracts.IViewController viewController = ApplicationServices.getService<EVNODOR.Contracts.IViewController>();
+      IModel model = null;
 
       try
       {
-        EVNODOR.Contracts.IViewController viewController = ApplicationServices.getService<EVNODOR.Contracts.IViewController>();
         // The view is disabled and detached from its model while the root is reloaded, so it does
         // not render half-loaded data.
         viewController.Enabled = false;
-        IModel model = viewController.Model;
+        model = viewController.Model;
         viewController.Model = null;
         if (restorationFileName.Length > 0)
         {
@@ -565,6 +566,10 @@ namespace EVNODOR.Windows
       catch (Exception e)
       { 
         MessageBox.Show(e.Message);
+        // A failed load gives the view its model back and enables it again.
+        if (viewController.Model == null)
+          viewController.Model = model;
+        viewController.Enabled = true;
         window.Cursor = Cursors.Arrow;
 
         return false;
